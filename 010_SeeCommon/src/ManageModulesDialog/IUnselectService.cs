@@ -1,0 +1,10 @@
+namespace SeeCommon.ManageModulesDialog
+{
+    public interface IUnselectService
+    {
+        /// <summary>
+        /// No argument, so the implementation decides what gets unselected.
+        /// </summary>
+        void Unselect();
+    }
+}

@@ -1,0 +1,16 @@
+namespace SeeCommon.SACTools
+{
+    class XmlConstants
+    {
+        //elements
+        public const string USER_RIGHT = "User_Right";
+
+        //attributes
+        public const string ID = "Id";
+        public const string LABEL = "Label";
+        public const string USER = "User";
+        public const string NAME = "Name";
+
+        public const string LIC_GR_NAME = "License_Group_Name";
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+using System.ComponentModel;
+
+namespace See.Common.ConnectionUI
+{
+    /// <summary>
+    /// Each delegate has the signature of the PropertyDescriptor method of the same name, one
+    /// delegate per method.
+    /// </summary>
+    internal delegate bool CanResetValueHandler(object component);
+
+    internal delegate PropertyDescriptorCollection GetChildPropertiesHandler(object instance, Attribute[] filter);
+
+    internal delegate object GetValueHandler(object component);
+
+    internal delegate void ResetValueHandler(object component);
+
+    internal delegate void SetValueHandler(object component, object value);
+
+    internal delegate bool ShouldSerializeValueHandler(object component);
+}

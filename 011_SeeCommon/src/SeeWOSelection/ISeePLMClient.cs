@@ -1,0 +1,147 @@
+using System;
+
+namespace SeeWOSelection
+{
+    /// <summary>
+    /// Represents the SeeSPMPLM API which interacts with SeeSPMPLM database.
+    /// </summary>
+    public interface ISeeSPMPLMClient : IPlmWorkOrderService
+    {
+        /// <summary>
+        /// Determines whether SeeSPMPLM Api Client is installed properly.
+        /// </summary>
+        /// <returns>true if SeeSPMPLM Api Client is installed properly; otherwise false.</returns>
+        bool IsVersionInstalled();
+
+        /// <summary>
+        /// Logins to the Access server using parameters passes to the method.
+        /// </summary>
+        /// <param name="appType">Type of the application requesting Login. Supported values: 
+        /// ePLMCA_P4 ==0, ePLMCA_Refine == 1, ePLMCA_Forecast==2, ePLMCA_Fido == 4, 
+        /// ePLMCA_Studio == 8 , ePLMCA_RAM == 13.
+        /// </param>
+        /// <param name="appName">The application name. This parameter is used only for logging purposes.</param>
+        /// <param name="clientAppID">The id of the client application.</param>
+        /// <param name="versionRegistered">Returns the registered version of the api.</param>
+        /// <returns>true if Login was successful; otherwise false.</returns>
+        bool LoginToAS(int appType, string appName, out int clientAppID, out bool versionRegistered);
+
+        /// <summary>
+        /// Extended version of Login to the Access server using user credentials, application name and database name passes to the method.
+        /// </summary>
+        /// <param name="appType">Type of the application requesting Login. Supported values: 
+        /// ePLMCA_P4 ==0, ePLMCA_Refine == 1, ePLMCA_Forecast==2, ePLMCA_Fido == 4, 
+        /// ePLMCA_Studio == 8 , ePLMCA_RAM == 13. 
+        /// userName - The name of user performing the login.
+        /// userPassword - The password of user performing the login.
+        /// </param>
+        /// <param name="appName">The application name. This parameter is used only for logging purposes.</param>
+        /// <param name="userName">User Login Name.</param>
+        /// <param name="userPassword">User Password.</param>
+        /// <param name="clientAppID">When successful, this returns the ID of the Client Application.</param>
+        /// <param name="versionRegistered">When successful, this returns TRUE if this version of PlmApi.dll has been registered as a client.</param>
+        /// <returns>true if Login was successful; otherwise false.</returns>
+        bool LoginToASEx(int appType, string appName, string userName, string userPassword, out int clientAppID, out bool versionRegistered);
+
+        /// <summary>
+        /// Logs out from the Access Server.
+        /// </summary>
+        /// <returns>true if the Logoff operation was successful; otherwise false.</returns>
+        bool LogoutFromAS();
+
+        /// <summary>
+        /// Gets the log if any of the objects are deleted and not deleted properly
+        /// </summary>
+        /// <param name="reportType">Type of the Managed Work Order. Supported values: 1 – LH, 2 - INS 4 – PH</param>
+        /// <param name="reportLog">Managed work order deletion log</param>
+        /// <returns>true if the Delete operation was successful; otherwise false.</returns>
+        bool GetReportLog(int reportType, out string reportLog);
+
+        /// <summary>
+        /// Activating the selected work order
+        /// </summary>
+        /// <param name="woIdentifier">Work order to be activated</param>
+        /// <returns></returns>
+        bool ActivateWO(string woIdentifier);
+
+        /// <summary>
+        /// Imports Change Managementdata from an XML Document
+        /// </summary>
+        /// <param name="cmXmldata">Xml representation</param>
+        /// <returns></returns>
+        bool ImportChangeManagement(string cmXmldata);
+
+        /// <summary>
+        /// Imports Device List data from an XML Document
+        /// </summary>
+        /// <param name="dlXmldata">Xml representation</param>
+        /// <param name="withPublish">withPublish</param>
+        /// <returns></returns>
+        bool ImportDeviceList(string dlXmldata, bool withPublish = true);
+
+        /// <summary>
+        /// Imports PN Connective Devices data from an XML Document
+        /// </summary>
+        /// <param name="cdXmlData">Xml representation</param>
+        /// <returns></returns>
+        bool ImportPNConnectiveDevices(string cdXmlData);
+
+        /// <summary>
+        /// To export all the EQL Object related information to the client
+        /// </summary>
+        /// <param name="objectsMetacommandsXml">eql files exported objects in xml formats</param>       
+        /// <returns></returns>
+        bool ExportAllEQLObjectsMetacommands(out string objectsMetacommandsXml);
+    }
+
+    /// <summary>
+    /// Exposes APIs to retrieve and manage Work Orders.
+    /// </summary>
+    public interface IPlmWorkOrderService
+    {
+        /// <summary>
+        /// Connects to the AS and get the work order list
+        /// </summary>
+        /// <param name="clientAppID">Client application Id.</param>
+        /// <param name="versionRegistered">Api registered version.</param>
+        /// <returns>true if the Connect operation was successful; otherwise false.</returns>
+        bool Connect(int clientAppID, out bool versionRegistered);
+
+        /// <summary>
+        /// Disconnects from the AS.
+        /// </summary>
+        /// <returns>true if the Disonnect operation was successful; otherwise false.</returns>
+        bool Disconnect();
+
+        /// <summary>
+        /// Executes the EQL query for the Metadata.
+        /// </summary>
+        /// <param name="eqlQuery">The eql query string.</param>
+        /// <param name="domain">The query passed domain.</param>
+        /// <param name="eqlQueryResult">Out parameter contains query result.</param>
+        /// <returns>true if the execute operation was successful; otherwise false.</returns>
+        bool ExecuteEQLQuery(string eqlQuery, SeeSPMPLMDomain domain, out string eqlQueryResult);
+
+        /// <summary>
+        /// Determines whether work order is currently in use.
+        /// </summary>
+        /// <param name="woIdentifier">The work order identifier.</param>
+        /// <param name="isInUse">Out parameter indicate work order is in use status.</param>
+        /// <returns>true if work order currently used; otherwise false.</returns>
+        bool IsWorkOrderInUse(string woIdentifier, out bool isInUse);
+
+        /// <summary>
+        ///  Promotes the work order.
+        /// </summary>
+        /// <param name="woIdentifier">Work order identifier</param>
+        /// <returns>true if the Promote Work Order operation was successful; otherwise false.</returns>
+        bool PromoteWorkOrder(string woIdentifier);
+
+        /// <summary>
+        ///  Demotes the work order.
+        /// </summary>
+        /// <param name="woIdentifier">Work order identifier.</param>
+        /// <returns>true if the Demote Work Order operation was successful; otherwise false.</returns>
+        bool DemoteWorkOrder(string woIdentifier);
+    }
+}

@@ -1,0 +1,476 @@
+using System;
+
+namespace SeeWOSelection
+{
+    /// <summary>
+    /// Adapter for the 4300 client library. It exposes session, query, work-order and XML-import
+    /// calls as bool results. Every library error code and every caught exception becomes false.
+    /// </summary>
+    public class TSeeSPMPLMClient4300 : ISeeSPMPLMClient, IPlmWorkOrderService
+    {
+        private SeeSPMPLMClientWrapper_4300.ISeeSessionManager _Session;
+        private SeeSPMPLMClientWrapper_4300.TPLMBObjectsManager _PLMObjectManager;
+        private SeeSPMPLMClientWrapper_4300.ISeeChangeManager _ChangeManager;
+        private SeeSPMPLMClientWrapper_4300.TPLM_XMLManager _plmXmlManager;
+        private int _ClientAppID;
+
+        /// <summary>
+        /// Creating the COM client object is the whole probe. Any exception during construction
+        /// counts as not installed.
+        /// </summary>
+        public bool IsVersionInstalled()
+        {
+            SeeSPMPLMClientWrapper_4300.ISeeSessionManager sessionManager = null;
+            try
+            {
+                sessionManager = new SeeSPMPLMClientWrapper_4300.TSeeSPMPLMClientClass();
+            }
+            catch { }
+
+            if (sessionManager != null)
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Attaches to an existing session by its client application id instead of logging in. It
+        /// refuses when this instance already holds an id or when the id is zero or negative.
+        /// </summary>
+        public bool Connect(int clientAppID, out bool versionRegistered)
+        {
+            // Starts as true. Only the specific COM error code below sets it to false, so any
+            // other failure still reports the version as registered.
+            versionRegistered = true;
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errUnkownErr;
+            if (_ClientAppID != 0 || clientAppID <= 0)
+            {
+                return false;
+            }
+
+            try
+            {
+                // The result of SetClientAppID is not inspected. Success is assumed once the
+                // object exists, and the two manager fetches that follow decide the outcome.
+                _Session = new SeeSPMPLMClientWrapper_4300.TSeeSPMPLMClientClass();
+                if (_Session != null)
+                {
+                    _Session.SetClientAppID(clientAppID);
+                    error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
+                }
+
+                if (error == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+                {
+                    // Each step runs only if every earlier step returned errNoError, so the first
+                    // failing code is the one kept.
+                    error = _Session.GetPLMBObjectsManager(out _PLMObjectManager);
+                }
+
+                if (error == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+                {
+                    error = _Session.GetCMManager(out _ChangeManager);
+                }
+
+                if (error == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+                {
+                    // The id is stored only after both managers were obtained. A failed attempt
+                    // leaves _ClientAppID at 0, so Connect can be called again.
+                    _ClientAppID = clientAppID;
+                }
+            }
+            catch (System.Runtime.InteropServices.COMException e)
+            {
+                error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+                // This COM error code is reported to the caller as the version not being
+                // registered. Other COM failures leave versionRegistered true.
+                if (e.ErrorCode == -2147221164)
+                {
+                    versionRegistered = false;
+                }
+            }
+            catch (System.Exception)
+            {
+                error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+            }
+
+            // Success needs both managers to be non-null as well as no error code.
+            if (_PLMObjectManager != null && _ChangeManager != null && error == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Runs an EQL query through the business-objects manager. eqlData is an empty string
+        /// unless the library fills it. The result is false when not connected or on any error or
+        /// exception.
+        /// </summary>
+        public bool ExecuteEQLQuery(string eqlQuery, SeeSPMPLMDomain domain, out string eqlData)
+        {
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
+            eqlData = "";
+            if (_PLMObjectManager != null)
+            {
+                try
+                {
+                    error = ((SeeSPMPLMClientWrapper_4300.IPLMBObjectsManager)_PLMObjectManager).ExecuteEQLQuery(eqlQuery, domain, out eqlData);
+                }
+                catch (System.Exception)
+                {
+                    error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+                }
+            }
+            else
+            {
+                return false;
+            }
+
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Without a change manager this returns false with isInUse left true.
+        /// </summary>
+        public bool IsWorkOrderInUse(string woIdentifier, out bool isInUse)
+        {
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
+            isInUse = true;
+            int isInUseInt = 0;
+            if (_ChangeManager != null)
+            {
+                try
+                {
+                    error = _ChangeManager.IsWOInUse(woIdentifier, ref isInUseInt);
+                }
+                catch (System.Exception)
+                {
+                    error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+                }
+            }
+            else
+            {
+                return false;
+            }
+
+            // This is assigned even when the call failed. After an exception isInUseInt is still
+            // 0, so isInUse reads false. Only trust it when the method returns true.
+            isInUse = isInUseInt != 0;
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        public bool DemoteWorkOrder(string woIdentifier)
+        {
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
+            if (_ChangeManager != null)
+            {
+                try
+                {
+                    error = _ChangeManager.DemoteWorkOrder(woIdentifier);
+                }
+                catch (System.Exception)
+                {
+                    error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+                }
+            }
+            else
+            {
+                return false;
+            }
+
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        public bool PromoteWorkOrder(string woIdentifier)
+        {
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
+            if (_ChangeManager != null)
+            {
+                try
+                {
+                    error = _ChangeManager.PromoteWorkOrder(woIdentifier);
+                }
+                catch (System.Exception)
+                {
+                    error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+                }
+            }
+            else
+            {
+                return false;
+            }
+
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// References are dropped only when Logout succeeds. A failed logout keeps the session and
+        /// managers usable. _ClientAppID is not reset here, so Connect on this instance keeps
+        /// refusing afterwards.
+        /// </summary>
+        public bool Disconnect()
+        {
+            if (_Session == null)
+            {
+                return false;
+            }
+
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = _Session.Logout();
+            if (error == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                _Session = null;
+                _ChangeManager = null;
+                _PLMObjectManager = null;
+                _plmXmlManager = null;
+            }
+
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Creates a fresh session and logs in. The server hands back the client application id,
+        /// which is stored only when both managers are obtained.
+        /// </summary>
+        public bool LoginToAS(int appType, string appName, out int clientAppID, out bool versionRegistered)
+        {
+            clientAppID = 0;
+            versionRegistered = true;
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errUnkownErr;
+            try
+            {
+                _Session = new SeeSPMPLMClientWrapper_4300.TSeeSPMPLMClientClass();
+                if (_Session != null)
+                {
+                    error = _Session.Login(out clientAppID, appType, appName);
+                }
+
+                if (error == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+                {
+                    error = _Session.GetPLMBObjectsManager(out _PLMObjectManager);
+                }
+
+                if (error == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+                {
+                    error = _Session.GetCMManager(out _ChangeManager);
+                }
+
+                if (error == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+                {
+                    _ClientAppID = clientAppID;
+                }
+            }
+            catch (System.Runtime.InteropServices.COMException e)
+            {
+                error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+                if (e.ErrorCode == -2147221164)
+                {
+                    versionRegistered = false;
+                }
+            }
+            catch (System.Exception)
+            {
+                error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+            }
+
+            if (_PLMObjectManager != null && _ChangeManager != null && error == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        public bool LogoutFromAS()
+        {
+            return Disconnect();
+        }
+
+        /// <summary>
+        /// Returns true with an empty log when the error manager cannot be obtained. Only a failing
+        /// GetReportLog call or an exception gives false.
+        /// </summary>
+        public bool GetReportLog(int reportType, out string reportLog)
+        {
+            reportLog = string.Empty;
+            if (_Session == null)
+            {
+                return false;
+            }
+
+            try
+            {
+                SeeSPMPLMClientWrapper_4300.TPLMErrorManager errorManager = null;
+                if (_Session.GetErrorManager(out errorManager) == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError && errorManager != null)
+                {
+                    if (errorManager.GetReportLog(out reportLog, reportType, true) != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+                    {
+                        return false;
+                    }
+                }
+            }
+            catch (System.Exception)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        public bool ActivateWO(string woIdentifier)
+        {
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
+            if (_ChangeManager == null)
+            {
+                return false;
+            }
+
+            try
+            {
+                error = _ChangeManager.ActivateWO(woIdentifier);
+            }
+            catch (System.Exception)
+            {
+                error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+            }
+
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// The XML manager is fetched on first use and cached until a successful Disconnect clears
+        /// it. This lazy fetch is shared by all three import methods.
+        /// </summary>
+        public bool ImportChangeManagement(string cmXmldata)
+        {
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
+            if (_plmXmlManager == null)
+            {
+                error = _Session.GetPLM_XMLManager(out _plmXmlManager);
+            }
+
+            // A fetch that reports no error but yields null is also treated as failure.
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError || _plmXmlManager == null)
+            {
+                return false;
+            }
+
+            try
+            {
+                error = _plmXmlManager.ImportChangeManagement(cmXmldata);
+            }
+            catch (System.Exception)
+            {
+                error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+            }
+
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        public bool ImportDeviceList(string dlXmldata, bool withPublish = true)
+        {
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
+            if (_plmXmlManager == null)
+            {
+                error = _Session.GetPLM_XMLManager(out _plmXmlManager);
+            }
+
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError || _plmXmlManager == null)
+            {
+                return false;
+            }
+
+            try
+            {
+                // withPublish defaults to true. False selects the library's import variant without
+                // publishing.
+                if (withPublish)
+                {
+                    error = _plmXmlManager.ImportDL(dlXmldata);
+                }
+                else
+                {
+                    error = _plmXmlManager.ImportDLWithoutPublish(dlXmldata);
+                }
+            }
+            catch (System.Exception)
+            {
+                error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+            }
+
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        public bool ImportPNConnectiveDevices(string cdXmlData)
+        {
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
+            if (_plmXmlManager == null)
+            {
+                error = _Session.GetPLM_XMLManager(out _plmXmlManager);
+            }
+
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError || _plmXmlManager == null)
+            {
+                return false;
+            }
+
+            try
+            {
+                error = _plmXmlManager.ImportPNConnectiveDevices(cdXmlData);
+            }
+            catch (System.Exception)
+            {
+                error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+            }
+
+            if (error != SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
+            {
+                return false;
+            }
+
+            return true;
+        }
+    }
+}
