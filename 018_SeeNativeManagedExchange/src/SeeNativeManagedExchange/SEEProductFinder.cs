@@ -42,14 +42,14 @@ namespace SeeNativeManagedExchange {
 		public int GetInstallLocation( ref string InstallLocation ) {
 			// Starts as NotFound so any exception before a lookup result is assigned reports
 			// NotFound.
-			EResult result = EResult.NotFound;
+			EResult result = EResult.eProductNotFoundInRegistry;
 			// Cleared up front so a failed or aborted lookup never hands back the caller's
 			// previous value.
 			InstallLocation = string.Empty;
 			try {
 				XmlReader reader = null;
 				result = this.getXML( ref reader );
-				if( reader != null && result == EResult.Success ) {
+				if( reader != null && result == EResult.eOK ) {
 					while( reader.Read() ) {
 						// Only Property elements that carry attributes are inspected; other nodes
 						// are skipped.
@@ -66,7 +66,7 @@ namespace SeeNativeManagedExchange {
 					// A present but empty or missing Value attribute turns a successful lookup
 					// into NotFound.
 					if( string.IsNullOrEmpty( InstallLocation ) ) {
-						result = EResult.NotFound;
+						result = EResult.eProductNotFoundInRegistry;
 					}
 				}
 			} catch( Exception ) {
@@ -82,11 +82,11 @@ namespace SeeNativeManagedExchange {
 		/// <param name="reader">Receives the XML reader</param>
 		/// <returns>The result code of the lookup</returns>
 		private EResult getXML( ref XmlReader reader ) {
-			EResult result = EResult.NotFound;
+			EResult result = EResult.eProductNotFoundInRegistry;
 			try {
 				IProductsFinder finder = ProductsManager.GetFinderService();
 				string xml = "";
-				result = finder.GetInfo3( this.applicationFamily, this.applicationVersion, ECPUArchitecture.Any, EProdNumberComparison.Equal, ref xml );
+				result = finder.GetInfo3( this.applicationFamily, this.applicationVersion, ECPUArchitecture.any, EProdNumberComparison.eIsEqual, ref xml );
 				// The reader is created whatever GetInfo3 returned; the caller checks the result
 				// before reading.
 				reader = XmlReader.Create( new StringReader( xml ) );

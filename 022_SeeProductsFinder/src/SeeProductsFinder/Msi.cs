@@ -35,6 +35,11 @@ namespace SeeProductsFinder
   /// </summary>
   static class MSI_Api
   {
+#if MSI_STANDIN
+    // msi.dll can't be loaded here: the two calls go to the Windows Installer stand-in (stubs/Msi).
+    internal static int MsiEnumRelatedProducts(string A_strUpgradeCode, int A_dwReserved, int A_iProductIndex, StringBuilder A_strProductBuf) => Msi.MsiDll.MsiEnumRelatedProducts(A_strUpgradeCode, A_dwReserved, A_iProductIndex, A_strProductBuf);
+    internal static int MsiGetProductInfo(string A_strProductCode, string A_strProperty, StringBuilder A_strValueBuf, ref int A_cchValueBuf) => Msi.MsiDll.MsiGetProductInfo(A_strProductCode, A_strProperty, A_strValueBuf, ref A_cchValueBuf);
+#else
     [DllImport("msi.dll", CharSet = CharSet.Unicode, SetLastError = true)]
     internal static extern int MsiEnumRelatedProducts(string A_strUpgradeCode, int A_dwReserved, int A_iProductIndex, StringBuilder A_strProductBuf);
 
@@ -44,6 +49,7 @@ namespace SeeProductsFinder
     /// </summary>
     [DllImport("msi.dll", CharSet = CharSet.Unicode, SetLastError = true)] //We use CharSet.Unicode to specify that the method has a StringBuilder argument that should be marshaled as Unicode.
     internal static extern int MsiGetProductInfo(string A_strProductCode, string A_strProperty, StringBuilder A_strValueBuf, ref int A_cchValueBuf);
+#endif
 
     /// <summary>
     /// List of properties that are returned using the MSI API

@@ -1,0 +1,31 @@
+namespace SeeProductsFinder.Properties {
+    
+    
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "11.0.0.0")]
+    internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
+        
+        private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
+        
+        public static Settings Default {
+            get {
+                return defaultInstance;
+            }
+        }
+        
+        /// <summary>
+        /// Repository of SeeProductsFinder.xml, relative to the common application data folder.
+        /// </summary>
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("/ELVOTOR/SeeProductsFinder/SeeProductsFinder.vrep")]
+        public string ConfigurationFilePath {
+            get {
+                return ((string)(this["ConfigurationFilePath"]));
+            }
+            set {
+                this["ConfigurationFilePath"] = value;
+            }
+        }
+    }
+}
