@@ -151,7 +151,7 @@ namespace ElvoTor.PanelThermalDissipation.Calculation
 
             // Positive only when the wanted minimum inside temperature is above the minimum
             // outside temperature.
-            var heaterPowerRequired = Math.Round(condCoeff * panelSurface * (insideTemp - outsideTemp), 2);
+            var heaterPowerRequired = Math.Round((condCoeff * panelSurface * (insideTemp - outsideTemp)).Value, 2);
             project.OutputData.HeaterResistorPower = heaterPowerRequired;
         }
 

@@ -631,8 +631,9 @@ namespace ElvoTor.PanelThermalDissipation.XmlModel
     {
         
         /// <summary>
-        /// Placing must match one of the twelve single capital letters A through L exactly. Lower
-        /// case and padded values fail because whitespace is preserved.
+        /// Placing must match one of the twelve single capital letters A through M, without I, exactly
+        /// (the types the calculation and the placing pictures know). Lower case and padded values
+        /// fail because whitespace is preserved.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public static SimpleTypeValidator TypeDefinition = new AtomicSimpleTypeValidator(global::System.Xml.Schema.XmlSchemaType.GetBuiltInSimpleType(global::System.Xml.Schema.XmlTypeCode.String), new RestrictionFacets(RestrictionFlags.Enumeration, new object[] {
@@ -644,10 +645,10 @@ namespace ElvoTor.PanelThermalDissipation.XmlModel
                         "F",
                         "G",
                         "H",
-                        "I",
                         "J",
                         "K",
-                        "L"}, 0, 0, null, null, 0, null, null, 0, null, 0, XmlSchemaWhiteSpace.Preserve));
+                        "L",
+                        "M"}, 0, 0, null, null, 0, null, null, 0, null, 0, XmlSchemaWhiteSpace.Preserve));
         private tPlacingType()
         {
         }

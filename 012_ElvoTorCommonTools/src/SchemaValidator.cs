@@ -7,6 +7,7 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Schema;
 using System.Text;
+using ElvoTor.CommonTools.Xml;
 
 
 namespace ElvoTor.CommonTools
