@@ -13,7 +13,8 @@ fi
 runner=$(find "$(dotnet nuget locals global-packages -l | sed 's/^[^:]*: *//')xunit.runner.console/2.9.3/tools/net48" -name xunit.console.exe | head -1)
 : > test.log
 crashed=0
-for dll in tests/*/bin/*.Tests.dll; do
+for proj in $(dotnet sln Parts.sln list | grep -E "^tests/.*\.Tests\.csproj$"); do
+  dll="$(dirname "$proj")/bin/$(basename "$proj" .csproj).dll"
   out=$(timeout 900 xvfb-run -a -s "-screen 0 1280x1024x24" mono "$runner" "$dll" -noshadow -parallel none 2>&1)
   echo "$out" >> test.log
   echo "$out" | grep -E "^\s*\[FAIL\]|Total: " || { echo "$dll: runner gave no summary"; crashed=$((crashed + 1)); }

@@ -130,7 +130,11 @@ public static class Extensions
             var objSerializer = new XmlSerializer(typeof(T));
             using (var xmlReader = XmlReader.Create(filePath))
             {
-                return (T)objSerializer.Deserialize(xmlReader);
+                T obj = (T)objSerializer.Deserialize(xmlReader);
+                // SEE2DData's constructor adds the "Default" layer and the serializer appends the
+                // stored layers after it, so that extra first layer is dropped here.
+                (obj as SEE2DData)?.layers.RemoveAt(0);
+                return obj;
             }
         }
 

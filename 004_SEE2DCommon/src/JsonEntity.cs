@@ -28,6 +28,8 @@ namespace SEE2DCommon
 	[XmlInclude(typeof(JsonTextAttribute))]
 	[XmlInclude(typeof(JsonTextFormular))]
 	[XmlInclude(typeof(JsonTextScript))]
+	[XmlInclude(typeof(JsonRectangle))]
+	[XmlInclude(typeof(JsonDimension))]
 	public abstract class JsonEntity : IDisposable
 	{
 		/// <summary>

@@ -36,6 +36,8 @@ namespace SEE2DCommon {
         [XmlArrayItem("TextAttribute", typeof(JsonTextAttribute))]
         [XmlArrayItem("TextTextFormular", typeof(JsonTextFormular))]
         [XmlArrayItem("TextTextScript", typeof(JsonTextScript))]
+        [XmlArrayItem("Rectangle", typeof(JsonRectangle))]
+        [XmlArrayItem("Dimension", typeof(JsonDimension))]
         public List<JsonEntity> entities { get { return _entities; } set { _entities = value; } }
         /// <summary>
         /// The setter can replace this list with null, after which Add throws.

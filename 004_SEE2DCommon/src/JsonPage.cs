@@ -155,6 +155,8 @@ namespace SEE2DCommon
 		[XmlArrayItem("TextFormular", typeof(JsonTextFormular))]
 		[XmlArrayItem("TextScript", typeof(JsonTextScript))]
 		[XmlArrayItem("Arrow", typeof(JsonArrow))]
+		[XmlArrayItem("Rectangle", typeof(JsonRectangle))]
+		[XmlArrayItem("Dimension", typeof(JsonDimension))]
 		public List<JsonEntity> entities { get { return this._entities; } set { this._entities = value; } }
 		/// <summary>
 		/// Replacing the whole list marks the page as updated, but changes made through

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using SeeElectricEvents;
-using SeeMessageSystem;
 
 namespace PelvaVel
 {

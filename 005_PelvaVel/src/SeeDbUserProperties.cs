@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using SeeMessageSystem;
 using System.Collections.Specialized;
 using System.Collections;
 

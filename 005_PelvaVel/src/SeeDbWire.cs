@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using SeeMessageSystem;
-using SeeElectricEvents;
-using SeeElectricTools;
 
 
 namespace PelvaVel

@@ -611,11 +611,11 @@ namespace PelvaVel
                         Type myType = dll.GetType("SeeDatabaseControls.SeeEquipmentEditorDialog");
                         if (myType != null)
                         {
-                            ConstructorInfo tConstructor = myType.GetConstructor(new Type[] { typeof(string) });
+                            ConstructorInfo tConstructor = myType.GetConstructor(new Type[] { typeof(string), typeof(bool) });
                             if (tConstructor != null)
                             {
                                 CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
-                                dynamic obj = tConstructor.Invoke(new Object[] { culture.Name });
+                                dynamic obj = tConstructor.Invoke(new Object[] { culture.Name, false });
                                 if (obj != null)
                                 {
                                     // les répertoires du produit

@@ -27,6 +27,27 @@ namespace PelvaVel
         MeduimDashDashDot = 18,
         LongDashDash = 19,
         LongDashDashDash = 20,
-        TooShortDot = 21
+        TooShortDot = 21,
+        // Names of the line type list in SolneVik, numbered after the styles above; they have no
+        // resource label, so their description is the member name.
+        Continuous = 22,
+        LongDash = 23,
+        DashDot2 = 24,
+        DashDot3 = 25,
+        DashTwoDot = 26,
+        DashTwoDot2 = 27,
+        ShortDot = 28,
+        ShortDashDot2 = 29,
+        ShortDashDot3 = 30,
+        ShortDashTwoDot = 31,
+        ShortDashTwoDot2 = 32,
+        ShortLineDash = 33,
+        ShortLineDotDash = 34,
+        ShortLineDash2 = 35,
+        ShortLineDashDot = 36,
+        ShortLineTwoDots = 37,
+        ShortLineTwoDots2 = 38,
+        HiddenDash = 39,
+        ByLayer = 40
     }
 }

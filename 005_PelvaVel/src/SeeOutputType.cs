@@ -6,6 +6,6 @@ namespace PelvaVel
     public enum SeeOutputType
     {
         Bitmap = 0,
-        Vectors = 1
+        Vector = 1
     }
 }

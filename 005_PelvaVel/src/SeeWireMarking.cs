@@ -9,6 +9,7 @@ namespace PelvaVel
         To_Up = 2,
         To_Down = 3,
         To_Left = 4,
-        To_Right = 5
+        To_Right = 5,
+        Full = 6
     }
 }

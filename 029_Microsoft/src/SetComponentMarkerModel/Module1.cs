@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Panel3DStarter;
-using Panel3DStarterCommonUtils;
-using DotNetManager;
 using PelvaVel;
 
 namespace SetComponentMarkerModel
