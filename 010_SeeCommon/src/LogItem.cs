@@ -3,7 +3,7 @@ using System.Windows.Media;
 using System.Xml;
 using System.Xml.Linq;
 
-namespace SeeCommon
+namespace SeeCommon.Data
 {
     /// <summary>
     /// One entry in the log preview: reads an XML log file once, on construction, and builds its

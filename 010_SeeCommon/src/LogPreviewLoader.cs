@@ -10,7 +10,7 @@ using System.Windows;
 using DevExpress.Data.Filtering;
 using SeeXmlLog;
  
-namespace SeeCommon
+namespace SeeCommon.Data
 {
     /// <summary>
     /// 打开文件后，用于装载文件数据以及绑定表格以供列表显示

@@ -5,7 +5,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using SeeCommon.Properties;
 
-namespace SeeCommon
+namespace SeeCommon.Data
 {
     public class TAboutDialogData
     {

@@ -6,7 +6,7 @@ using System.Windows.Data;
 using System.Windows.Media;
 using SeeCommon.Properties;
 
-namespace SeeCommon
+namespace SeeCommon.Data
 {
     /// <summary>
     /// Protection and licence details for the dialog. The general rows start empty and the Set

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Data;
 using SeeCommon.Properties;
 
-namespace SeeCommon
+namespace SeeCommon.Data
 {
     /// <summary>
     /// Snapshot of the machine's details, gathered once in the constructor and never refreshed.

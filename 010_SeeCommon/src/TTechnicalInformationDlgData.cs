@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using SeeCommon.Properties;
 
-namespace SeeCommon
+namespace SeeCommon.Data
 {
     public class TVersionInformationsData
     {

@@ -22,9 +22,9 @@ namespace SeeHTMLBrowserInterface
         /// </summary>
         Task<bool> RunJSFunctionAsync(string name, params object[] args);
         /// <summary>
-        /// forward defaults to true; pass false to search backwards.
+        /// findNext defaults to true; pass false to search backwards.
         /// </summary>
-        void Find(string text, bool forward = true);
+        void Find(string text, bool findNext = true);
 
         event EventHandler WebBrowserLoaded;
     }

@@ -71,7 +71,7 @@ namespace SeeCommon.ManageModulesDialogEx
         private string PrepareRequest(RequestType type)
         {
             StringBuilder request = new StringBuilder();
-            XmlWriter writer = XmlWriter.Create(request);
+            System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(request);
 
             switch (type)
             {

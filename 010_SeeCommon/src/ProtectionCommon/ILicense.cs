@@ -7,7 +7,9 @@ namespace SeeCommon.ProtectionCommon
     public enum EModuleAvailableState
     {
         Available,
-        NotAvailable
+        NotAvailable,
+        Taken,
+        Activated
     }
 
     public enum EModuleBorrowState

@@ -6,6 +6,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using System.Windows.Forms;
 using Microsoft.Win32;
+using ProtectionSettingsViewModel = SeeCommon.ProtectionSettingsCtrl.ProtectionSettingsViewModel;
 
 namespace SeeCommon.ProtectionConfigControl
 {

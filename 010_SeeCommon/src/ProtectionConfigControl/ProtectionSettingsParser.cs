@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Linq;
 using System.Windows;
+using ProtectionSettingsViewModel = SeeCommon.ProtectionConfigControl.Parsing.ProtectionSettingsViewModel;
 
 namespace SeeCommon.ProtectionConfigControl
 {

@@ -5,6 +5,7 @@ using System.Windows;
 using SeeCommon.ProxySettingsDlg;
 using SeeCommon.SeeMessageBox;
 using SeeCommon.Properties;
+using ProtectionSettingsViewModel = SeeCommon.ProtectionSettingsControl.ProtectionSettingsViewModel;
 
 namespace SeeCommon.ProtectionConfigControlEx
 {

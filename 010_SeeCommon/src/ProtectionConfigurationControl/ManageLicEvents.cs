@@ -1,3 +1,4 @@
+using WaitCursor = SeeCommon.ProtectionConfigControl.WaitCursor;
 namespace SeeCommon.ProtectionConfigurationControl
 {
     /// <summary>

@@ -1,5 +1,6 @@
 using Microsoft.Win32;
 using SeeCommon.ProxySettingsDlg;
+using SeeCommon.ProtectionConfigControlEx;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -7,6 +7,7 @@ using System.Windows.Controls;
 using System.Xml.Linq;
 using System.Windows.Documents;
 using System.Globalization;
+using ManageLicEvents = SeeCommon.ProtectionConfigControl.ManageLicEvents;
 
 namespace SeeCommon.ProtectionSettingsCtrl
 {

@@ -9,6 +9,7 @@ using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Xml.Linq;
+using ManageLicEvents = SeeCommon.ProtectionConfigControl.ManageLicEvents;
 
 namespace SeeCommon.ProtectionSettingsCtrl
 {

@@ -36,6 +36,7 @@ namespace SeeCommon.SACWrapper
         ErrWrongDBModuleVer = -25,
         ErrWrongSACStatusVal = -26,
         ErrUserNotExists = -27,
+        IncompatibleSACVersion = -28,
         /// <summary>
         /// The values jump after -27, so NotLoggedIn and ComAccessDenied sit at -100 and -101.
         /// </summary>

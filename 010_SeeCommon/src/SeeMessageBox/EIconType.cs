@@ -8,6 +8,10 @@ namespace SeeCommon.SeeMessageBox
 	    eIconExclamation,
 	    eIconQuestion,
 	    eIconHand,
-	    eIconInformation
+	    eIconInformation,
+	    Warning = eIconExclamation,
+	    Question = eIconQuestion,
+	    Error = eIconHand,
+	    Info = eIconInformation
 	}
 }

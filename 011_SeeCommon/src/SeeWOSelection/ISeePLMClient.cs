@@ -27,42 +27,10 @@ namespace SeeWOSelection
         bool LoginToAS(int appType, string appName, out int clientAppID, out bool versionRegistered);
 
         /// <summary>
-        /// Extended version of Login to the Access server using user credentials, application name and database name passes to the method.
-        /// </summary>
-        /// <param name="appType">Type of the application requesting Login. Supported values: 
-        /// ePLMCA_P4 ==0, ePLMCA_Refine == 1, ePLMCA_Forecast==2, ePLMCA_Fido == 4, 
-        /// ePLMCA_Studio == 8 , ePLMCA_RAM == 13. 
-        /// userName - The name of user performing the login.
-        /// userPassword - The password of user performing the login.
-        /// </param>
-        /// <param name="appName">The application name. This parameter is used only for logging purposes.</param>
-        /// <param name="userName">User Login Name.</param>
-        /// <param name="userPassword">User Password.</param>
-        /// <param name="clientAppID">When successful, this returns the ID of the Client Application.</param>
-        /// <param name="versionRegistered">When successful, this returns TRUE if this version of PlmApi.dll has been registered as a client.</param>
-        /// <returns>true if Login was successful; otherwise false.</returns>
-        bool LoginToASEx(int appType, string appName, string userName, string userPassword, out int clientAppID, out bool versionRegistered);
-
-        /// <summary>
         /// Logs out from the Access Server.
         /// </summary>
         /// <returns>true if the Logoff operation was successful; otherwise false.</returns>
         bool LogoutFromAS();
-
-        /// <summary>
-        /// Gets the log if any of the objects are deleted and not deleted properly
-        /// </summary>
-        /// <param name="reportType">Type of the Managed Work Order. Supported values: 1 – LH, 2 - INS 4 – PH</param>
-        /// <param name="reportLog">Managed work order deletion log</param>
-        /// <returns>true if the Delete operation was successful; otherwise false.</returns>
-        bool GetReportLog(int reportType, out string reportLog);
-
-        /// <summary>
-        /// Activating the selected work order
-        /// </summary>
-        /// <param name="woIdentifier">Work order to be activated</param>
-        /// <returns></returns>
-        bool ActivateWO(string woIdentifier);
 
         /// <summary>
         /// Imports Change Managementdata from an XML Document
@@ -86,12 +54,6 @@ namespace SeeWOSelection
         /// <returns></returns>
         bool ImportPNConnectiveDevices(string cdXmlData);
 
-        /// <summary>
-        /// To export all the EQL Object related information to the client
-        /// </summary>
-        /// <param name="objectsMetacommandsXml">eql files exported objects in xml formats</param>       
-        /// <returns></returns>
-        bool ExportAllEQLObjectsMetacommands(out string objectsMetacommandsXml);
     }
 
     /// <summary>

@@ -79,7 +79,8 @@ namespace SeeCommon.IISTools.IIS
         Started,
         Stopping,
         Stopped,
-        Unknown // required by remote scenario
+        Unknown, // required by remote scenario
+        NoConnection
     }
 
     public enum AspNetVersion

@@ -5,7 +5,8 @@ namespace SeeCommon.IISTools.Service
     public enum ServiceCreationMode
     {
         UseExistingWebSite,
-        CreateNewWebSite
+        CreateNewWebSite,
+        AddToExistingSite = UseExistingWebSite
     }
 
     /// <summary>
@@ -15,7 +16,8 @@ namespace SeeCommon.IISTools.Service
     {
         Ok,
         NeedsUpdate,
-        NeedsRepair
+        NeedsRepair,
+        Regular = Ok
     }
 
     public interface IServiceRepository

@@ -8,5 +8,6 @@ namespace SeeCommon.Infrastructure.Abstract
         /// Both overloads need an exception. There is no message-only log call.
         /// </summary>
         void Log(string message, Exception ex);
+        void Log(string message);
     }
 }

@@ -9,5 +9,6 @@ namespace SeeCommon.Infrastructure.Abstract
         /// can be replaced.
         /// </summary>
         Process Start(ProcessStartInfo startInfo);
+        Process Start(string fileName);
     }
 }

@@ -4941,5 +4941,179 @@ namespace SeeCommon.Properties {
                 return ResourceManager.GetString("XmlReportDialog_WrongFileExt", resourceCulture);
             }
         }
+        
+        public static string About_Button {
+            get {
+                return ResourceManager.GetString("About_Button", resourceCulture);
+            }
+        }
+        
+        public static string About_Version {
+            get {
+                return ResourceManager.GetString("About_Version", resourceCulture);
+            }
+        }
+        
+        public static string AppType_Cloud_1 {
+            get {
+                return ResourceManager.GetString("AppType_Cloud_1", resourceCulture);
+            }
+        }
+        
+        public static string AppType_InService_1 {
+            get {
+                return ResourceManager.GetString("AppType_InService_1", resourceCulture);
+            }
+        }
+        
+        public static string AppType_Instructions_1 {
+            get {
+                return ResourceManager.GetString("AppType_Instructions_1", resourceCulture);
+            }
+        }
+        
+        public static string AppType_Normal_1 {
+            get {
+                return ResourceManager.GetString("AppType_Normal_1", resourceCulture);
+            }
+        }
+        
+        public static string Collaborative_Title {
+            get {
+                return ResourceManager.GetString("Collaborative_Title", resourceCulture);
+            }
+        }
+        
+        public static string Language_German {
+            get {
+                return ResourceManager.GetString("Language_German", resourceCulture);
+            }
+        }
+        
+        public static string Language_US {
+            get {
+                return ResourceManager.GetString("Language_US", resourceCulture);
+            }
+        }
+        
+        public static string Protection_Block1 {
+            get {
+                return ResourceManager.GetString("Protection_Block1", resourceCulture);
+            }
+        }
+        
+        public static string Protection_Cat_Facilities {
+            get {
+                return ResourceManager.GetString("Protection_Cat_Facilities", resourceCulture);
+            }
+        }
+        
+        public static string Protection_Details {
+            get {
+                return ResourceManager.GetString("Protection_Details", resourceCulture);
+            }
+        }
+        
+        public static string Protection_Messages {
+            get {
+                return ResourceManager.GetString("Protection_Messages", resourceCulture);
+            }
+        }
+        
+        public static string Protection_Msg_NoProtInfo {
+            get {
+                return ResourceManager.GetString("Protection_Msg_NoProtInfo", resourceCulture);
+            }
+        }
+        
+        public static string Protection_Msg_NoProtKey {
+            get {
+                return ResourceManager.GetString("Protection_Msg_NoProtKey", resourceCulture);
+            }
+        }
+        
+        public static string Protection_Msg_NoVerInfo {
+            get {
+                return ResourceManager.GetString("Protection_Msg_NoVerInfo", resourceCulture);
+            }
+        }
+        
+        public static string Protection_Protection {
+            get {
+                return ResourceManager.GetString("Protection_Protection", resourceCulture);
+            }
+        }
+        
+        public static string Protection_Title {
+            get {
+                return ResourceManager.GetString("Protection_Title", resourceCulture);
+            }
+        }
+        
+        public static string Protection_VersionInfo {
+            get {
+                return ResourceManager.GetString("Protection_VersionInfo", resourceCulture);
+            }
+        }
+        
+        public static string RBMode_Select {
+            get {
+                return ResourceManager.GetString("RBMode_Select", resourceCulture);
+            }
+        }
+        
+        public static string SACSettings_Button {
+            get {
+                return ResourceManager.GetString("SACSettings_Button", resourceCulture);
+            }
+        }
+        
+        public static string SysInfo_Details {
+            get {
+                return ResourceManager.GetString("SysInfo_Details", resourceCulture);
+            }
+        }
+        
+        public static string SysInfo_SACLevel_1 {
+            get {
+                return ResourceManager.GetString("SysInfo_SACLevel_1", resourceCulture);
+            }
+        }
+        
+        public static string SysInfo_Server {
+            get {
+                return ResourceManager.GetString("SysInfo_Server", resourceCulture);
+            }
+        }
+        
+        public static string TechInfo_Button {
+            get {
+                return ResourceManager.GetString("TechInfo_Button", resourceCulture);
+            }
+        }
+        
+        public static string TechInfo {
+            get {
+                return ResourceManager.GetString("TechInfo", resourceCulture);
+            }
+        }
+        
+        public static string Tools_OpenFolderInExplorer {
+            get {
+                return ResourceManager.GetString("Tools_OpenFolderInExplorer", resourceCulture);
+            }
+        }
+        
+        public static string Version_Build {
+            get {
+                return ResourceManager.GetString("Version_Build", resourceCulture);
+            }
+        }
+        
+        public static string Version_Version {
+            get {
+                return ResourceManager.GetString("Version_Version", resourceCulture);
+            }
+        }
     }
 }

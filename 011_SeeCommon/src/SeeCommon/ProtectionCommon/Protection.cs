@@ -537,6 +537,8 @@ namespace SeeCommon.ProtectionCommon
 
 
         public int    Id                    { get; set; }
+        public int    ModuleId              => Id;
+        public bool   IsBundle              => this is Bundle;
         public string Name                  { get; set; }
         public bool   Present               { get; set; }
         public int    ExpirationYear        { get; set; }

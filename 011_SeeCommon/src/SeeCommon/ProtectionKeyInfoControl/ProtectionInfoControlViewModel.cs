@@ -7,7 +7,6 @@ using System.Windows.Media.Imaging;
 using SeeCommon.Data;
 using SeeCommon.Handlers;
 using SeeCommon.Mvvm.Services;
-using SeeCommon.Resources;
 
 using DevExpress.Mvvm;
 using DevExpress.Mvvm.UI;

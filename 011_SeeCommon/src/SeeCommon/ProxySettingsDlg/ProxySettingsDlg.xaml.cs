@@ -1,6 +1,5 @@
 using System.Windows;
 
-using SeeCommon.Resources;
 using SeeCommon.SeeMessageBox;
 
 namespace SeeCommon.ProxySettingsDlg

@@ -6,7 +6,6 @@ namespace SeeCommon.SeeLogSettingsCtrl
     using System.IO;
     using System.ComponentModel.DataAnnotations;
     using SeeCommon.SeeMessageBox;
-    using SeeCommon.FolderBrowserDialog;
     using SeeCommon.EnterTextWindow;
     using DevExpress.Xpf.Grid;
     using DevExpress.Xpf.Docking;

@@ -430,7 +430,7 @@ namespace SeeCommon.SeeLogSettingsCtrl
                 titleWindow = thisWindow.Title;
             }
 
-            MessageBoxResult result = SeeMessageBoxHelper.Show(
+            MessageBoxResult result = (MessageBoxResult)SeeMessageBoxHelper.Show(
                 thisWindow,
                 Properties.Resources.LogConfig_LoadDefaultsConfirm,
                 titleWindow,

@@ -236,7 +236,7 @@ namespace SeeCommon.TabControl
             bool result = false;
             if (IsSaveNotifying && TabItem.RootCollection.Unsaved)
             {
-                MessageBoxResult answer = TabItem.RootCollection.ShowSavePrompt();
+                MessageBoxResult answer = (MessageBoxResult)TabItem.RootCollection.ShowSavePrompt();
 
                 if (answer == MessageBoxResult.Yes)
                 {

@@ -177,11 +177,11 @@ namespace SeeCommon.TabControl
                             MessageBoxButton.YesNoCancel,
                             EIconType.eIconQuestion);
 
-                        if (messageBoxResult == MessageBoxResult.Yes)
+                        if (messageBoxResult == (int)MessageBoxResult.Yes)
                         {
                             ApplicationCommands.Save.Execute(this, SeeTabInstance);
                         }
-                        else if (messageBoxResult == MessageBoxResult.Cancel)
+                        else if (messageBoxResult == (int)MessageBoxResult.Cancel)
                         {
                             e.Cancel = true;
                         }
@@ -199,7 +199,7 @@ namespace SeeCommon.TabControl
                             MessageBoxButton.YesNoCancel,
                             EIconType.eIconExclamation);
 
-                        if (messageBoxResult == MessageBoxResult.Yes)
+                        if (messageBoxResult == (int)MessageBoxResult.Yes)
                         {
                             SeeTabInstance.Tabs.DiscardChanges();
                         }

@@ -573,7 +573,9 @@ namespace SeeCommon.XmlReport
             // Only Write mode has a writer to append into.
             ValidateReportWritable(true);
 
-            reader.ReadStartElement(Definition.Xml.Element_ReportRoot);
+            // Stops on the root: the loop's first Read steps onto its first child (ReadStartElement would
+            // already stand there, and that first message would be skipped while its end tag is copied).
+            reader.MoveToContent();
 
             while (reader.Read())
             {
@@ -612,8 +614,10 @@ namespace SeeCommon.XmlReport
                     }
                     else if (reader.Name == Definition.Xml.Element_Table)
                     {
-                        // Copies the whole table subtree, header, rows and metadata included.
-                        _writer.WriteNode(reader, true);
+                        // Copies the whole table subtree, header, rows and metadata included. Through a
+                        // subtree reader the loop's next Read starts after the table's end tag (WriteNode on
+                        // the reader itself would leave it on the following node, which that Read skips).
+                        _writer.WriteNode(reader.ReadSubtree(), true);
                     }
                 }
                 else if (reader.NodeType == XmlNodeType.EndElement && reader.Name == Definition.Xml.Element_Message)
@@ -936,7 +940,7 @@ namespace SeeCommon.XmlReport
             foreach (Match match in Regex.Matches(message, "{.[^{}]+}"))
             {
                 if (!metadata.Select(m => m).Where(m => m.Type == MetadataItemType.String).Where(m => "{" + m.Name + "}" == match.ToString()).Any())
-                    throw new ArgumentException(string.Format(Resources.XmlReport_MissingMetadataValue, match.ToString()));
+                    throw new ArgumentException(string.Format(Resources.XmlReport_MissingMetadataValue, match.ToString(), message)); // the text names the placeholder and the message
             }
         }
 

@@ -132,7 +132,7 @@ namespace SeeCommon.IISTools.IIS
 
                 state = appPool.State;
             }
-            return state;
+            return (IISObjectState)state;
         }
 
         public static IISObjectState? GetWebsiteState(long websiteID)
@@ -146,7 +146,7 @@ namespace SeeCommon.IISTools.IIS
                 state = site.State;
             }
 
-            return state;
+            return (IISObjectState)state;
         }
 
         #endregion

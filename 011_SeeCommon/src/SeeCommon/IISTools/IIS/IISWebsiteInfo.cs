@@ -56,7 +56,7 @@ namespace SeeCommon.IISTools.IIS
             //get physical path of root application
             PhysicalPath = site.Applications["/"].VirtualDirectories["/"].PhysicalPath;
 
-            State = site.State;
+            State = (IISObjectState)site.State;
 
             // The root application is described by PhysicalPath, so only child applications are
             // listed.

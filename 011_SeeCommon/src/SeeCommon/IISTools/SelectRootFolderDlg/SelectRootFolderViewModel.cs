@@ -5,6 +5,7 @@ using DevExpress.Mvvm.DataAnnotations;
 using DevExpress.Mvvm.POCO;
 using DevExpress.Mvvm.UI;
 using SeeCommon.Mvvm.Services;
+using IFolderBrowserDialogService = SeeCommon.Mvvm.Services.IFolderBrowserDialogService;
 
 namespace SeeCommon.IISTools.SelectRootFolderDlg
 {

@@ -23,7 +23,7 @@ namespace SeeCommon.Infrastructure.Concrete
                 message = message + " " + exception.InnerException.Message;
             }
 
-            SLogger.Log(ELogLevel.Error, message, exception.StackTrace, string.Empty);
+            SLogger.Log(ELogLevel.eError, message, exception.StackTrace, string.Empty);
         }
 
         public void Log(string message, Exception ex)
@@ -32,14 +32,14 @@ namespace SeeCommon.Infrastructure.Concrete
             // A null exception drops the whole entry, including the message.
             if (ex == null) return;
             
-            SLogger.Log(ELogLevel.Error, message, ex.StackTrace);
+            SLogger.Log(ELogLevel.eError, message, ex.StackTrace, string.Empty);
         }
 
         public void Log(string message)
         {
             if (!SLogger.IsInitialized) return;
 
-            SLogger.Log(ELogLevel.Error, message);
+            SLogger.Log(ELogLevel.eError, message);
         }
 
         void ILogger.Log(Exception ex)

@@ -1,0 +1,11 @@
+using System;
+
+namespace SeeCommon.Impersonation
+{
+    /// <summary>
+    /// An impersonation in force until it is disposed.
+    /// </summary>
+    public interface IImpersonationContext : IDisposable
+    {
+    }
+}
