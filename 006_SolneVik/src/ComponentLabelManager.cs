@@ -106,12 +106,12 @@ namespace SolneVik
             for (int i = 0; i < lstComponent.Count; i++)
             {
                 aEntity = lstComponent[i];
-                aComponentData = aEntity.GetComponentData();
+                aComponentData = SeeBaseUtility.GetComponentData(aEntity);
                 if (aComponentData == null)
                 {
                     continue;
                 }
-                strComponentType = aEntity.GetAttributeValue("$ComponentType");
+                strComponentType = SeeBaseUtility.GetAttributeValue(aEntity, "$ComponentType");
                 // Entries in ExcludeComponentTypes are matched against the entity's $ComponentType
                 // attribute.
                 if (_printView.Settings.ExcludeComponentTypes.Contains(strComponentType))
@@ -120,7 +120,7 @@ namespace SolneVik
                 }
 
                 //计算包围盒
-                aEntity.GetMinMaxGraphicsBox(seePaper.Blocks, false, true, typeof(ConnectionPresentationData),
+                SeeBaseMathUtility.GetMinMaxGraphicsBox(aEntity, seePaper.Blocks, false, true, typeof(ConnectionPresentationData),
                     out ptMin, out ptMax, lstBoundCorners);
                 //计算投影多边形
                 lstBoundPolygon = SeeBaseMathUtility.GetProjectedBoundPolygon(lstBoundCorners, pl);
@@ -226,7 +226,7 @@ namespace SolneVik
                     Utility.DegToRad(_printView.Settings.LabelAngle),
                     _printView.Settings.LabelFontStyle,
                     _printView.Settings.LabelFontName,
-                    _printView.Settings.LabelJustification,
+                    (SeeTextJustification)_printView.Settings.LabelJustification,
                     _printView.Settings.LabelLineSpaceDistance,
                     0.25f, _printView.Settings.LabelColor, _printView.Settings.UseBackgroundFilling,
                     _printView.Settings.BackgroundColor, _printView.Settings.MergeBackground);
@@ -280,7 +280,7 @@ namespace SolneVik
                         Utility.DegToRad(_printView.Settings.LabelAngle),
                         _printView.Settings.LabelFontStyle,
                         _printView.Settings.LabelFontName,
-                        _printView.Settings.LabelJustification,
+                        (SeeTextJustification)_printView.Settings.LabelJustification,
                         _printView.Settings.LabelLineSpaceDistance,
                         0.25f, _printView.Settings.LabelColor, _printView.Settings.UseBackgroundFilling,
                         _printView.Settings.BackgroundColor, _printView.Settings.MergeBackground);
@@ -737,10 +737,10 @@ namespace SolneVik
                 return null;
             }
             // The values come from entity attributes with the same names as the format tokens.
-            string strFunction = _component.GetAttributeValue("$Function");
-            string strLocation = _component.GetAttributeValue("$Location");
-            string strProduct = _component.GetAttributeValue("$Product");
-            string strDescription = _component.GetAttributeValue("$Description");
+            string strFunction = SeeBaseUtility.GetAttributeValue(_component, "$Function");
+            string strLocation = SeeBaseUtility.GetAttributeValue(_component, "$Location");
+            string strProduct = SeeBaseUtility.GetAttributeValue(_component, "$Product");
+            string strDescription = SeeBaseUtility.GetAttributeValue(_component, "$Description");
             return GetLabelTexts(_labelFormat, strFunction, strLocation, strProduct, strDescription, _oneLineText);
         }
 

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using devDept.Eyeshot.Entities;
 using devDept.Geometry;
+using Attribute = devDept.Eyeshot.Entities.Attribute;
 
 namespace SolneVik
 {

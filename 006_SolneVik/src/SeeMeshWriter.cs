@@ -174,6 +174,9 @@ namespace SolneVik
 
                 switch (nature)
                 {
+                    // Plain triangles carry no extra data either (WriteTriangles writes none for
+                    // them); region triangles are written and read as Plain.
+                    case Mesh.natureType.Plain:
                     case Mesh.natureType.NotWelded:
                         trg = new IndexTriangle(v1, v2, v3);
                         break;

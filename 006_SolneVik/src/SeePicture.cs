@@ -73,10 +73,10 @@ namespace SolneVik
             this.Image = _image;
 
             // Adapt aspect ratio
-            if (this.imageDisplayMode == ImageDisplayMode.NormalImageRatio)
+            if (this.imageDisplayMode == ImageDisplayMode.PreserveRatio)
             {
                 double new_w, new_h;
-                // Only in NormalImageRatio mode: the picture shrinks inside its current width and
+                // Only in PreserveRatio mode: the picture shrinks inside its current width and
                 // height to the new image's ratio. In other modes the new image takes the existing
                 // size.
                 SeePicture.FindBestRegionFitPreservingRatio(this.Width, this.Height, this.ImageRatio, out new_w, out new_h);

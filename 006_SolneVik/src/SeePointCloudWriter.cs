@@ -33,7 +33,7 @@ namespace SolneVik
 			if (_reader == null)
 				return null;
 
-			List<Point3D> lstVertices = SeeEntityWriter.ReadVertices(_reader, _dataVersion);
+			Point3D[] lstVertices = SeeEntityWriter.ReadVertices(_reader, _dataVersion);
 			PointCloud point = new PointCloud(lstVertices);
 			point.DrawingStyle = (PointCloud.drawingStyleType) _reader.ReadByte();
 			SeeEntityWriter.ReadCommonData(_reader, _dataVersion, point);

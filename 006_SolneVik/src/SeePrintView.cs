@@ -6,7 +6,7 @@ using devDept.Eyeshot.Entities;
 using devDept.Eyeshot;
 using devDept.Geometry;
 using devDept.Graphics;
-using devDept.Eyeshot.Entities.Text;
+using static devDept.Eyeshot.Entities.Text;
 
 namespace SolneVik
 {

@@ -11,7 +11,7 @@ using System.Xml.Serialization;
 
 using devDept.Eyeshot;
 using devDept.Eyeshot.Entities;
-using devDept.Eyeshot.Entities.Text;
+using static devDept.Eyeshot.Entities.Text;
 using devDept.Geometry;
 using PelvaVel;
 

@@ -719,7 +719,7 @@ namespace SolneVik
             ComponentData elemData = null;
             foreach (Entity entity in _lstEntites)
             {
-                elemData = entity.GetComponentData();
+                elemData = SeeBaseUtility.GetComponentData(entity);
                 if (elemData == null)
                 {
                     _topParent = null;
@@ -890,7 +890,7 @@ namespace SolneVik
                 for (int eqInd = entitiesCountBeforeEquipment; eqInd < _seeSymbol.Entities.Count; eqInd++)
                 {
                     Entity ent = _seeSymbol.Entities[eqInd];
-                    ent.SetAttributeValue("$PartsCount", strEquipmentPartsCount);
+                    SeeBaseUtility.SetAttributeValue(ent, "$PartsCount", strEquipmentPartsCount);
                 }
             }
 
@@ -991,11 +991,11 @@ namespace SolneVik
                     macroBlockReference = _seeSymbol.Entities[entitiesCountBefore] as BlockReference;
                     if (macroBlockReference != null)
                     {
-                        if (!macroBlockReference.IsEntityComponent() || macroBlockReference.ComponentHasType("$Macro Reference"))
+                        if (!SeeBaseUtility.IsEntityComponent(macroBlockReference) || SeeBaseUtility.ComponentHasType(macroBlockReference, "$Macro Reference"))
                             macroBlockReference = null;
                     }
                     // Falls back to _parentData when the nested macro added nothing.
-                    macroComponentData = _seeSymbol.Entities[entitiesCountBefore].GetComponentData();
+                    macroComponentData = SeeBaseUtility.GetComponentData(_seeSymbol.Entities[entitiesCountBefore]);
 
                     for (int i = entitiesCountBefore; i < _seeSymbol.Entities.Count; i++)
                     {
@@ -1081,7 +1081,7 @@ namespace SolneVik
                         return false;
                     }
 
-                    ComponentData newComponentData = newComponent.GetComponentData();
+                    ComponentData newComponentData = SeeBaseUtility.GetComponentData(newComponent);
                     if (newComponentData == null)
                     {
                         _errorText = String.Format(Properties.SRB_Strings_Resources.Symbol_incorrect_component_structure, _macro.fullPath);
@@ -1300,7 +1300,7 @@ namespace SolneVik
             if (!String.IsNullOrEmpty(_sourceMacro.PlaneName) && !String.IsNullOrEmpty(_sourceMacro.ParentPlaneName) && _targetRef != null)
             {
                 // first plane definition from macro symbol
-                BlockData firstBlockData = _sourceRef.GetBlockData();
+                BlockData firstBlockData = SeeBaseUtility.GetBlockData(_sourceRef);
                 if (firstBlockData == null)
                 {
                     _errorText = String.Format(Properties.SRB_Strings_Resources.Symbol_wrong_structure, _sourceMacro.fullPath);
@@ -1314,7 +1314,7 @@ namespace SolneVik
                 }
 
                 // second plane definition - parent plane from macro symbol
-                BlockData secondBlockData = _targetRef.GetBlockData();
+                BlockData secondBlockData = SeeBaseUtility.GetBlockData(_targetRef);
                 if (secondBlockData == null)
                 {
                     _errorText = String.Format(Properties.SRB_Strings_Resources.Symbol_wrong_structure, _targetMacro.fullPath);
@@ -1417,7 +1417,7 @@ namespace SolneVik
             long newId = 0;
             foreach (Entity en in _seeSymbol.Entities)
             {
-                elemData = en.GetComponentData();
+                elemData = SeeBaseUtility.GetComponentData(en);
                 if (elemData != null)
                 {
                     newId = GetNextComponentId(ref _componentId);
@@ -1477,15 +1477,15 @@ namespace SolneVik
             // The GUID name keeps this block from clashing with other blocks once it is merged
             // into the target symbol.
             string newName = Guid.NewGuid().ToString();
-            devDept.Eyeshot.Block newRefBlock = new devDept.Eyeshot.Block(newName, (Point3D)newRefPoint.Clone(), devDept.Eyeshot.linearUnitsType.Millimeters);
+            devDept.Eyeshot.Block newRefBlock = new devDept.Eyeshot.Block(newName, (Point3D)newRefPoint.Clone(), devDept.Geometry.linearUnitsType.Millimeters);
 
             devDept.Eyeshot.Entities.Point point = new devDept.Eyeshot.Entities.Point((Point3D)newRefPoint.Clone());
-            point.ColorMethod = devDept.Eyeshot.colorMethodType.byParent;
+            point.ColorMethod = devDept.Eyeshot.Entities.colorMethodType.byParent;
             newRefBlock.Entities.Add(point);
 
             BlockReference newRefMacro = new BlockReference((Point3D)newRefPoint.Clone(), newName, 0);
             newRefMacro.Color = System.Drawing.Color.FromArgb(0, 255, 255, 255);
-            newRefMacro.ColorMethod = devDept.Eyeshot.colorMethodType.byLayer;
+            newRefMacro.ColorMethod = devDept.Eyeshot.Entities.colorMethodType.byLayer;
             // The placeholder only marks a position, so it cannot be selected.
             newRefMacro.Selectable = false;
 

@@ -1,0 +1,4 @@
+// Namespace named by using directives of the writers; it holds no types.
+namespace See3DBaseModel
+{
+}
