@@ -118,6 +118,7 @@ namespace SeePropertyCard.Api
         eError_UserCustomValidation = 2,
         eError_ValidationScript = 3,
         eError_IncorrectValue = 4,
+        NotScripted = 5,
     }
 
     public enum FilePathAction
@@ -150,7 +151,7 @@ namespace SeePropertyCard.Api
         SeePropertyCard.Api.DocumentMode Mode { get; }
         bool MultilanguageEnabled { get; }
         string Name { get; set; }
-        SeePropertyCard.Controls.SeePropertyGrid PropertyCardControl { get; }
+        SeePropertyCard.SeePropertyGrid PropertyCardControl { get; }
         SeePropertyCard.Api.Property SelectedProperty { get; set; }
         string SelectedPropertyGroupId { get; set; }
         string SelectedPropertyId { get; set; }
@@ -452,6 +453,7 @@ namespace SeePropertyCard.Api.Scripts
     {
         AfterValueChanged = 0,
         ButtonClicked = 1,
+        GetFilterPopupDisplayValue = 2,
     }
 }
 

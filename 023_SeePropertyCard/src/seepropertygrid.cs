@@ -1582,7 +1582,7 @@ namespace SeePropertyCard
                         FileDialog dialog;
                         switch (fileProperty.Action)
                         {
-                            case EPathElementAction.Load:
+                            case FilePathAction.Open:
                                 dialog = new OpenFileDialog();
                                 break;
                             default:
@@ -1665,7 +1665,7 @@ namespace SeePropertyCard
                 if (property != null)
                 {
                     var editValue = property.TranslateValueForValidation(e.Value);
-                    var result = property.CheckValue(editValue, isControlAttached: true);
+                    var result = property.CheckValue(editValue, true);
                     if (result == EValidationStatus.eSucceeded)
                     {
                         result = this.ValidatePropertyByEvent(property, editValue, e.IsValid);
@@ -1702,7 +1702,7 @@ namespace SeePropertyCard
 
                         case EValidationStatus.eError_ValidationScript:
                             e.ErrorContent = property.ValidationScript.Messages.LocalizedValue;
-                            e.ErrorType = (property.ValidationScript.Type == ValidationType.Error)
+                            e.ErrorType = (property.ValidationScript.Type == SeePropertyCard.Api.ValidationType.Error)
                                     ? DevExpress.XtraEditors.DXErrorProvider.ErrorType.Critical
                                     : DevExpress.XtraEditors.DXErrorProvider.ErrorType.Warning;
                             e.IsValid = false;

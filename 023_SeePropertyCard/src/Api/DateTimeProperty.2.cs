@@ -9,7 +9,7 @@ namespace SeePropertyCard.Api
     /// Date/time field whose Behaviour decides how the value is parsed and formatted; a null value
     /// stands for no date.
     /// </summary>
-    public class DateTimeProperty : Property<DateTime?>
+    public partial class DateTimeProperty : Property<DateTime?>
     {
         private DateTime? _MinValue;
         private DateTime? _MaxValue;
@@ -32,7 +32,7 @@ namespace SeePropertyCard.Api
         public override PropertyType PropertyType { get { return PropertyType.DateTimeProperty; } }
         protected override DateTime? ConvertValueFromString(string value)
         {
-            return this.Behaviour.FromString(value);
+            return this.Behaviour.FromString(value, true);
         }
         protected override string ConvertValueToString(DateTime? value)
         {
@@ -68,13 +68,13 @@ namespace SeePropertyCard.Api
             {
                 DateTime minDateTime;
                 // The behaviour must already be read above, because the limits are parsed with it.
-                _Behaviour.FromString(element.XGetAttribute("MinValue"), out minDateTime, DateTime.MinValue);
+                _Behaviour.FromString(element.XGetAttribute("MinValue"), out minDateTime, DateTime.MinValue, true);
                 _MinValue = minDateTime;
             }
             if (maxValue != null)
             {
                 DateTime maxDateTime;
-                _Behaviour.FromString(element.XGetAttribute("MaxValue"), out maxDateTime, DateTime.MaxValue);
+                _Behaviour.FromString(element.XGetAttribute("MaxValue"), out maxDateTime, DateTime.MaxValue, true);
                 _MaxValue = maxDateTime;
             }
             // Blank or whitespace-only formats are stored as null, so serialization leaves the

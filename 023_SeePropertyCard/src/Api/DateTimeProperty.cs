@@ -9,26 +9,10 @@ namespace SeePropertyCard.Api
     /// </summary>
     public partial class DateTimeProperty : Property<DateTime?>
     {
-        #region C'tors
+        // The constructor, PropertyType, the value conversions and the settings (de)serialization
+        // stand once, in their fuller form, in DateTimeProperty.2.cs; both parts share _Behaviour.
 
-        internal DateTimeProperty(ApiDocument document)
-            : base(document)
-        {
-
-        }
-        #endregion
         #region Not Serialized Members
-
-        /// <summary>
-        /// Gets the type of the property.
-        /// </summary>
-        public override PropertyType PropertyType
-        {
-            get
-            {
-                return PropertyType.DateTimeProperty;
-            }
-        }
 
         /// <summary>
         /// Gets a value, indicating if editor value changes require a commit
@@ -37,8 +21,6 @@ namespace SeePropertyCard.Api
         /// <value></value>
         public override bool IsEditorValueImmediateCommitRequired { get { return true; } }
 
-        private DateTimeBehaviour _DateTimeBehaviour = DateTimeBehaviour.DateTime;
-
         /// <summary>
         /// Gets or sets the display part of the <see cref="DateTimeProperty"/>.
         /// Note: For binary representation the entire <see cref="DateTime"/> will be used.
@@ -46,8 +28,8 @@ namespace SeePropertyCard.Api
         /// <value></value>
         public DateTimeBehaviour DateTimeBehaviour
         {
-            get { return _DateTimeBehaviour; }
-            set { _DateTimeBehaviour = value; }
+            get { return _Behaviour; }
+            set { _Behaviour = value; }
         }
         #endregion
 
@@ -62,8 +44,8 @@ namespace SeePropertyCard.Api
         /// <returns></returns>
         public DateTimeBehaviour DateTimeDisplay
         {
-            get { return _DateTimeBehaviour; }
-            set { _DateTimeBehaviour = value; }
+            get { return _Behaviour; }
+            set { _Behaviour = value; }
         }
         #endregion
 
@@ -79,67 +61,11 @@ namespace SeePropertyCard.Api
 
             // Display-format input; empty or unparsable text becomes the current time rather than
             // throwing.
-            _DateTimeBehaviour.FromString(value, out result, DateTime.Now, false);
+            _Behaviour.FromString(value, out result, DateTime.Now, false);
 
             Value = result;
         }
         #endregion
 
-        internal override bool CanSerializeDefinitionSettings
-        {
-            get
-            {
-                return true;
-            }
-        }
-        #region XML Serialize / Deserialize
-
-        internal override void OnDeserializeDefinitionSettings(ref XmlElement element)
-        {
-            base.OnDeserializeDefinitionSettings(ref element);
-
-            // A missing attribute keeps the full date and time behaviour.
-            _DateTimeBehaviour = element.XGetAttribute("DateTimeBehaviour", DateTimeBehaviour.DateTime);
-        }
-
-        internal override void OnSerializeDefinitionSettings(ref XmlElement element)
-        {
-            base.OnSerializeDefinitionSettings(ref element);
-
-            element.XSetAttribute("DateTimeBehaviour", _DateTimeBehaviour);
-        }
-        #endregion
-        #region Overrides
-        /// <summary>
-        /// Implemented in derived classes. This function set the value that was converted from string.
-        /// </summary>
-        /// <param name="value"></param>
-        /// <returns></returns>
-        protected override DateTime? ConvertValueFromString(string value)
-        {
-            // Stored values use the fixed invariant format; text that does not parse gives null.
-            return _DateTimeBehaviour.FromString(value, true);
-        }
-        /// <summary>
-        /// Implemented in derived classes. This function converts _Value into a string.
-        /// </summary>
-        /// <param name="value">
-        /// Value to convert.
-        /// </param>
-        /// <returns>
-        /// String representation of value.
-        /// </returns>
-        protected override string ConvertValueToString(DateTime? value)
-        {
-            if (value.HasValue)
-            {
-                return value.Value.ToString(_DateTimeBehaviour, true);
-            }
-            else
-            {
-                return null;
-            }
-        }
-        #endregion
     }
 }

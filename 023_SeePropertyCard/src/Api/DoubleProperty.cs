@@ -303,7 +303,7 @@ namespace SeePropertyCard.Api
             UpdateValue();
             // Content loading sets the value directly, so the display text is rebuilt and the
             // change is announced here.
-            OnValueChanged(textDisplayValueChanged: true);
+            OnValueChanged();
         }
         #endregion
         #region Xml

@@ -154,7 +154,7 @@ namespace SeePropertyCard.Api
         {
             // Designer mode reads and writes the loaded definition values; other modes use the
             // separate runtime copies.
-            get { return this.Document.Mode == DocumentMode.Designer ? this._Loaded_UserCustomizationShow : _UserCustomizationShow; }
+            get { return this.Document.Mode == DocumentMode.DesignTime ? this._Loaded_UserCustomizationShow : _UserCustomizationShow; }
             set
             {
                 // Setting the same value is a no-op, which also keeps the hidden counter from
@@ -162,7 +162,7 @@ namespace SeePropertyCard.Api
                 if (this.UserCustomizationShow == value)
                     return;
 
-                if (this.Document.Mode == DocumentMode.Designer)
+                if (this.Document.Mode == DocumentMode.DesignTime)
                     this._Loaded_UserCustomizationShow = value;
                 else
                     _UserCustomizationShow = value;
@@ -184,14 +184,14 @@ namespace SeePropertyCard.Api
         {
             get
             {
-                return this.Document.Mode == DocumentMode.Designer ? this._Loaded_UserCustomizationOrder : this._UserCustomizationOrder;
+                return this.Document.Mode == DocumentMode.DesignTime ? this._Loaded_UserCustomizationOrder : this._UserCustomizationOrder;
             }
             set
             {
                 if (this.UserCustomizationOrder == value)
                     return;
 
-                if (this.Document.Mode == DocumentMode.Designer)
+                if (this.Document.Mode == DocumentMode.DesignTime)
                     this._Loaded_UserCustomizationOrder = value;
                 else
                     this._UserCustomizationOrder = value;
@@ -257,13 +257,13 @@ namespace SeePropertyCard.Api
             if (!Document.IsInteractionLocked && Document.BatchOperationType != BatchOperationType.Serialization)
             {
                 // Process validations
-                if (Document.BatchOperationType == BatchOperationType.Default && validate && _ValueValidationStatus != ValidationStatus.NotScripted)
+                if (Document.BatchOperationType == BatchOperationType.None && validate && _ValueValidationStatus != EValidationStatus.NotScripted)
                 {
                     ValidateValue();
                 }
 
                 // Process after value changed scripts
-                if ((Document.BatchOperationType == BatchOperationType.Default || Document.BatchOperationType == BatchOperationType.AcceptRestoreValues) 
+                if ((Document.BatchOperationType == BatchOperationType.None || Document.BatchOperationType == BatchOperationType.AcceptRestoreValues) 
                     && (scripts && ActionScripts != null && ActionScripts.Count > 0))
                 {
                     // The lock is set around script execution so value changes made by the scripts
@@ -286,12 +286,12 @@ namespace SeePropertyCard.Api
                 }
 
                 // Process value changed event
-                if ((Document.BatchOperationType == BatchOperationType.Default || Document.BatchOperationType == BatchOperationType.AcceptRestoreValues) && events)
+                if ((Document.BatchOperationType == BatchOperationType.None || Document.BatchOperationType == BatchOperationType.AcceptRestoreValues) && events)
                     Document.OnPropertyValueChanged(this);
             }
             // Update bindings
             if (Document.BatchOperationType != BatchOperationType.UpdateBindings && updateBindings)
-                this.RaisePropertyChanged(() => this.BindingProxyValue);
+                this.RaisePropertyChanged("BindingProxyValue");
 
             Document.OnDetectViewChanges();
 

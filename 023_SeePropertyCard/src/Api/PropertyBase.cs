@@ -718,6 +718,12 @@ namespace SeePropertyCard.Api
         /// Gets or sets whether value of that property must be commited to underlying data source immediately when editor is loosing focus.
         /// </summary>   
         public virtual bool IsEditorValueImmediateCommitRequired { get { return false; } } 
+
+        /// <summary>
+        /// Gets or sets whether the editor's custom command for this property has been verified
+        /// (EditorEventProxy raises the verification event until it is).
+        /// </summary>
+        public bool IsCustomCommandVerified { get; set; }
         #endregion
 
         /// <summary>
@@ -1089,6 +1095,14 @@ namespace SeePropertyCard.Api
             public static readonly string Attribute_MultilanguagePresentation_Description = "Description";
 
             public static readonly string Attribute_ContentAlignment = "ContentAlignment";
+            public static readonly string Attribute_UserCustomizationShow = "UserCustomizationShow";
+            public static readonly string Attribute_UserCustomizationOrder = "UserCustomizationOrder";
+        }
+
+        internal static class StateXML
+        {
+            public static readonly string ElementName = "Property";
+            public static readonly string Attribute_IsValueChanged = "IsValueChanged";
         }
 
         internal static class XmlValues
@@ -1198,7 +1212,7 @@ namespace SeePropertyCard.Api
 
                     // Only a Warning-type script lowers severity. A missing mandatory value is
                     // always Critical.
-                    if (ValidationScript.Type == ValidationScriptType.Warning)
+                    if (ValidationScript.Type == ValidationType.Warning)
                         info.ErrorType = ErrorType.Warning;
                     else
                         info.ErrorType = ErrorType.Critical;

@@ -262,7 +262,7 @@ namespace SeePropertyCard.Api
                     }
                 }
                 if (changed)
-                    OnValueChanged(notifyBindings: true, isValidationRequired: true, validateBindings: true, sendToClient: true);
+                    OnValueChanged(true, true, true, true);
             }
         }
         public override string Value
@@ -845,7 +845,7 @@ namespace SeePropertyCard.Api
                             ValueID = value_id;
                             isValueIsLoaded = true;
                         }
-                        OnValueChanged(notifyBindings: true, isValidationRequired: true, validateBindings: true, sendToClient: true);
+                        OnValueChanged(true, true, true, true);
                     }
                 }
                 else
@@ -922,7 +922,7 @@ namespace SeePropertyCard.Api
                             _PreviousValueID = ValueID;
                     }
                     
-                    OnValueChanged(notifyBindings: true, isValidationRequired: true, validateBindings: true, sendToClient: true);
+                    OnValueChanged(true, true, true, true);
                 }
                 if (Document.EventTrace != null)
                 {

@@ -281,7 +281,7 @@ namespace SeePropertyCard.Api
         /// </summary>
         protected override bool CanHandlePropertyScriptImpl(PropertyScriptType scriptType)
         {
-            return scriptType == PropertyScriptType.Changed || scriptType == PropertyScriptType.ButtonClicked;
+            return scriptType == PropertyScriptType.AfterValueChanged || scriptType == PropertyScriptType.ButtonClicked;
         }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace SeePropertyCard.Api
             _ButtonEvent[2] = ButtonEventTypeExtensions.XGetAttribute(element, StringWithButtonsPropertyDefinitionXML.Attribute_ButtonEvent3, ButtonEventType.Internal);
             // ButtonCount is always written by the serializer, so the default 0 applies only to
             // XML from elsewhere.
-            _ButtonCount = element.XGetAttribute(StringWithButtonsPropertyDefinitionXML.Attribute_ButtonCount, 0);
+            _ButtonCount = element.XGetAttribute<int>(StringWithButtonsPropertyDefinitionXML.Attribute_ButtonCount, 0);
             _IsEditable = element.XGetAttribute(StringWithButtonsPropertyDefinitionXML.Attribute_Editable, true);
             _Mask = element.XGetAttribute(StringWithButtonsPropertyDefinitionXML.Attribute_Mask, default(string));
         }

@@ -2,26 +2,8 @@ using System;
 
 namespace SeePropertyCard.Api
 {
-  /// <summary>
-  /// Type of translation string
-  /// </summary>
-  public enum TranslationStringType
-  {
-    /// <summary>
-    /// String is a group display name
-    /// </summary>
-    GroupDisplayName,
-
-    /// <summary>
-    /// String is a property display name
-    /// </summary>
-    Name,
-
-    /// <summary>
-    /// String is a value of property
-    /// </summary>
-    Value
-  }
+  // TranslationStringType stands once, in SeePropertyCard.cs (it has the Description and
+  // ValueDescription members the translators use).
 
   /// <summary>
   /// Event arguments for the SeePropertyCard TranslateString event

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Data;
-using SeeFV_PropertyDefinition.Api;
+using SeePropertyCard.Api;
 
 namespace SeePropertyCard.Converters
 {

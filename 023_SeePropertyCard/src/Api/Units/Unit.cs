@@ -149,9 +149,8 @@ namespace SeePropertyCard.Api.Units
         public static Unit Create<T>(bool isFloating)
                 where T : struct, IConvertible
         {
-            // This compares the type's Name with Namespace.Name, while the overload below compares
-            // its Namespace.
-            if (typeof(T).Name != Namespace.Name)
+            // Like the overload below, the type's Namespace must be the units namespace.
+            if (typeof(T).Namespace != Namespace.Name)
             {
                 throw new ArgumentException(String.Format("Enum type '{0}' is invalid.", typeof(T)));
             }
@@ -206,7 +205,7 @@ namespace SeePropertyCard.Api.Units
         /// </summary> 
         internal void OnDeserialize(ref XmlElement element)
         {
-            // Any lookup failure marks the unit disabled instead of propagating; a type of eNone
+            // Any lookup failure marks the unit disabled instead of propagating; a type of eUndefined
             // also counts as disabled.
             try
             {
@@ -214,7 +213,7 @@ namespace SeePropertyCard.Api.Units
                 // UnitType must be set first, since its setter resets DisplayUnit to the base unit
                 // before the stored unit is applied.
                 this.DisplayUnit = UnitSupport.GetUnitIndexByUnitName(this.UnitType, element.XGetAttribute("DisplayUnit", String.Empty));
-                this.IsEnabled = this.UnitType != EUnitType.eNone;
+                this.IsEnabled = this.UnitType != EUnitType.eUndefined;
             }
             catch 
             {
@@ -258,7 +257,7 @@ namespace SeePropertyCard.Api.Units
         /// </summary> 
         public bool IsConvertible
         {
-            // Only eUndefined is excluded here; eNone still counts as convertible.
+            // Only eUndefined is excluded here.
             get { return this._UnitType != EUnitType.eUndefined; }
         } 
 

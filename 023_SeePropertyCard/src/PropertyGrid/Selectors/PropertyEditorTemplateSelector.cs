@@ -86,9 +86,9 @@ namespace SeePropertyCard.PropertyGrid.Selectors
 
                     case PropertyType.DoubleProperty:
                         var d_p = p as DoubleProperty;
-                        // The unit editor needs a unit that exists, is not PureNumber and is
+                        // The unit editor needs a unit that exists, is not eUndefined and is
                         // enabled; failing any of these gives the plain number editor.
-                        if (d_p.Unit != null && d_p.Unit.UnitType != PhysicalUnitType.PureNumber && d_p.Unit.IsEnabled)
+                        if (d_p.Unit != null && d_p.Unit.UnitType != Api.Units.EUnitType.eUndefined && d_p.Unit.IsEnabled)
                         {
                             return Template_DoubleProperty_Units;
                         }

@@ -1,0 +1,313 @@
+// Host verbs of SeeCommon (010 + 011) jobs: XML report, API rights, version information, log settings,
+// licences (over a licence server that always refuses), IIS tools, work orders, database script text,
+// cryptography. The WPF dialogs these jobs sit behind cannot run under Mono; each verb does what the host
+// does with the view model or service under the dialog.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using SeeCommon.Handlers;
+using SeeCommon.ManageModulesDialog;
+using SeeCommon.ProtectionCommon;
+using Module = SeeCommon.ProtectionCommon.Module;
+using SeeCommon.XmlReport;
+
+namespace HostStandIn
+{
+    /// <summary>
+    /// The host's licence handler: a licence-server stand-in that refuses every request (no key,
+    /// no licence data), with the dialog's window settings kept in memory.
+    /// </summary>
+    public class RefusingLicenceServer : IProtectionInfoLicenseHandler, IManageModulesLicenseHandler, IManageModulesSettings
+    {
+        public const int Refused = -15;
+
+        public int GetStatus(out string statusXml) { statusXml = null; return Refused; }
+        public int GetModuleInfo(int moduleId, out string moduleXml) { moduleXml = null; return Refused; }
+        public int GetModulesInfo(out string modulesXml) { modulesXml = null; return Refused; }
+        public int Refresh(out string modulesXml) { modulesXml = null; return Refused; }
+        public int BorrowLicenses(string requestXml, out Dictionary<string, string> exitCodesMap) { exitCodesMap = new Dictionary<string, string>(); return Refused; }
+        public int TakeLicenses(string requestXml, out Dictionary<string, string> exitCodesMap) { exitCodesMap = new Dictionary<string, string>(); return Refused; }
+        public int ReturnLicenses(string requestXml, out Dictionary<string, string> exitCodesMap) { exitCodesMap = new Dictionary<string, string>(); return Refused; }
+        public string TranslateErrorCode(int errorCode) { return errorCode == Refused ? "The licence server refused the request." : "Error " + errorCode; }
+
+        public string ManageLicensesDialogWindowLayout { get; set; }
+        public string ManageLicensesDialogWindowPlacement { get; set; }
+        public void Save() { }
+    }
+
+    public static partial class Verbs
+    {
+        /// <summary>
+        /// seecommon-report &lt;out.xml&gt; [other-report.xml]: writes a report (messages, a nested
+        /// message, a table, the summary), appends the other report if given, saves it and prints
+        /// its counts.
+        /// </summary>
+        public static int seecommon_report(string[] args)
+        {
+            if (args.Length < 1)
+            {
+                Console.Error.WriteLine("usage: seecommon-report <out.xml> [other-report.xml]");
+                return 2;
+            }
+            using (var report = new XmlReport(new MemoryStream(), XmlReportMode.Write))
+            {
+                report.WriteInformation("Host job started");
+                report.Indent();
+                report.WriteWarning("A part without a symbol");
+                report.Unindent();
+                report.WriteStartTable(XmlReportMessageType.Information, "Wires");
+                report.WriteTableHeader("Name", "Gauge");
+                report.WriteTableRow("W1", "0.5");
+                report.WriteEndTable();
+                if (args.Length > 1)
+                    report.AppendReportFile(args[1]);
+                report.Close();
+                report.SaveAsXml(args[0]);
+                string xml = report.SaveAsString();
+                Console.WriteLine("errors: {0}, warnings: {1}, informations: {2}", report.Summary.Errors, report.Summary.Warnings, report.Summary.Informations);
+                Console.WriteLine("warning and error messages: " + XmlReportHelper.GetMessageCount(xml, XmlReportMessageType.Warning | XmlReportMessageType.Error));
+                Console.WriteLine("saved: " + args[0]);
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// seecommon-api-rights &lt;methods.xml&gt; &lt;rights.xml&gt; &lt;method&gt; [argument value]: loads the
+        /// API methods definition and the user's SAC rights and answers whether the method may run.
+        /// </summary>
+        public static int seecommon_api_rights(string[] args)
+        {
+            if (args.Length < 3)
+            {
+                Console.Error.WriteLine("usage: seecommon-api-rights <methods.xml> <rights.xml> <method> [argument value]");
+                return 2;
+            }
+            var check = new SeeCommon.SeeAPIRightCheck.SeeAPIRightCheckImpl();
+            check.Init(File.ReadAllText(args[0]), File.ReadAllText(args[1]));
+            bool allowed = args.Length > 4 ? check.Query(args[2], args[3], args[4]) : check.Query(args[2]);
+            Console.WriteLine("roles: " + string.Join(", ", check.GetRoles()));
+            Console.WriteLine(args[2] + (allowed ? " allowed" : " refused"));
+            var holder = new SeeCommon.SACTools.SACUserRightsHolder();
+            if (holder.Initialize(File.ReadAllText(args[1])))
+                Console.WriteLine("user: " + holder.UserName + " (" + holder.LicenseGroupName + ")");
+            return allowed ? 0 : 1;
+        }
+
+        /// <summary>
+        /// seecommon-version &lt;file&gt; [sign]: reads a Version.xml (2.00) or Business_Version_Info.xml
+        /// (3.00) after checking its signature; with "sign" the file is signed first (the signing
+        /// tool's part, through SeeCommon's internal VersionInfoHandler).
+        /// </summary>
+        public static int seecommon_version(string[] args)
+        {
+            if (args.Length < 1)
+            {
+                Console.Error.WriteLine("usage: seecommon-version <file> [sign]");
+                return 2;
+            }
+            if (args.Length > 1 && args[1] == "sign")
+            {
+                Type handlerType = typeof(SeeCommon.BusinessVersionInfoEx.BusinessVersionInfo).Assembly.GetType("SeeCommon.BusinessVersionInfoEx.VersionInfoHandler");
+                object handler = Activator.CreateInstance(handlerType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { false }, null);
+                handlerType.GetMethod("Load").Invoke(handler, new object[] { args[0] });
+                handlerType.GetMethod("SignFile").Invoke(handler, null);
+                Console.WriteLine("signed");
+            }
+            string name, version, patch, build;
+            try
+            {
+                new SeeCommon.BusinessVersionInfoEx.BusinessVersionInfo().GetVersionInformations(args[0], out name, out version, out patch, out build);
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine("refused: " + ex.Message);
+                return 1;
+            }
+            Console.WriteLine("name: {0}, version: {1}, patch: {2}, build: {3}", name, version, patch, build);
+            return 0;
+        }
+
+        /// <summary>
+        /// seecommon-log-settings &lt;config.xml&gt; [application-version]: loads a log configuration into
+        /// the log settings view model, sets the version if given, checks it, prints the configuration
+        /// it gives back and hands that to SeeLog (a local logger).
+        /// </summary>
+        public static int seecommon_log_settings(string[] args)
+        {
+            if (args.Length < 1)
+            {
+                Console.Error.WriteLine("usage: seecommon-log-settings <config.xml> [application-version]");
+                return 2;
+            }
+            var vm = new SeeCommon.SeeLogSettingsCtrl.SeeLogConfigViewModel();
+            if (!vm.SetData(File.ReadAllText(args[0])))
+            {
+                Console.WriteLine("configuration refused");
+                return 1;
+            }
+            if (args.Length > 1)
+                vm.ApplicationVersion = args[1];
+            Console.WriteLine("settings " + (vm.CheckSettings() ? "complete" : "incomplete"));
+            string xml = vm.GetData();
+            Console.WriteLine(xml);
+            Console.WriteLine("SeeLog " + (SeeLog.SeeLogger.SeeLoggerInitLocalXML(xml).IsInitialized ? "accepts it" : "refuses it"));
+            return 0;
+        }
+
+        /// <summary>
+        /// seecommon-licences [modules.xml]: opens the manage-licences view model over the host's
+        /// licence handler (a licence server that refuses) and prints what the dialog shows; with a
+        /// modules list file, prints its modules and the borrow request the dialog would send.
+        /// </summary>
+        public static int seecommon_licences(string[] args)
+        {
+            var server = new RefusingLicenceServer();
+            var vm = new ManageLicensesViewModel(server, server, new RequestHandler(), new NoCursor(), new SeeCommon.ManageModulesDialog.Factory.ViewModelFactory());
+            vm.Loaded();
+            Console.WriteLine("error shown: " + vm.IsErrorMsgVisible);
+            Console.WriteLine(vm.ErrorMsg);
+            if (args.Length > 0)
+            {
+                ModulesList list = new XmlSerializer().Deserialize<ModulesList>(File.ReadAllText(args[0]));
+                var modules = new List<Module>();
+                if (list.Bundle != null)
+                    modules.Add(list.Bundle);
+                if (list.Modules != null)
+                    modules.AddRange(list.Modules.List);
+                foreach (Module m in modules)
+                    Console.WriteLine("{0} {1}: {2}, {3}, {4}", m.IsBundle ? "bundle" : "module", m.Name, m.Type, m.GetLevel(), m.Present ? m.GetExpirationDate() : "not available");
+                Console.WriteLine(new RequestHandler().PrepareBorrowRequest(modules, DateTime.Now.AddDays(7)));
+            }
+            return 0;
+        }
+
+        // The WPF wait cursor cannot be set under Mono.
+        class NoCursor : ICursorHandler
+        {
+            public bool WaitingCursor { get; set; }
+        }
+
+        /// <summary>
+        /// seecommon-iis &lt;root-folder&gt; &lt;service-name&gt; [port]: over the in-memory IIS stand-in (one
+        /// process), creates a service instance from the root folder's _default template with a new
+        /// https site, lists it, stops/starts/recycles its pool (IISManager), updates and deletes it.
+        /// </summary>
+        public static int seecommon_iis(string[] args)
+        {
+            if (args.Length < 2)
+            {
+                Console.Error.WriteLine("usage: seecommon-iis <root-folder> <service-name> [port]");
+                return 2;
+            }
+            // The root folder dialog hands in a full path.
+            string root = Path.GetFullPath(args[0]);
+            var repository = new SeeCommon.IISTools.Service.ServiceRepository(new SeeCommon.IISTools.Files.FilesManager(root), new SeeCommon.IISTools.Service.ServiceItemFactory());
+            string folder = repository.CreateService(new SeeCommon.IISTools.Service.ServiceCreationData
+            {
+                ServiceName = args[1], CreateServiceFolder = true, CreateIISApplication = true,
+                CreationMode = SeeCommon.IISTools.Service.ServiceCreationMode.CreateNewWebSite, WebsiteName = args[1] + " Site",
+                WebsitePhysicalPath = root, IPAddress = "*", PortNumber = args.Length > 2 ? int.Parse(args[2]) : 8443
+            });
+            Console.WriteLine("created: " + folder);
+            foreach (var item in repository.GetServicesList())
+                Console.WriteLine("listed: {0} {1} {2} {3}", item.FolderName, item.Status, item.AppState, item.Address);
+            var service = repository.GetServicesList().Single(s => s.FolderName == args[1]);
+            SeeCommon.IISTools.IIS.IISManager.StopApplicationPool(service.PhysicalPath);
+            Console.WriteLine("stopped: " + SeeCommon.IISTools.IIS.IISManager.GetApplicationState(service.PhysicalPath));
+            SeeCommon.IISTools.IIS.IISManager.StartApplicationPool(service.PhysicalPath);
+            Console.WriteLine("started: " + SeeCommon.IISTools.IIS.IISManager.GetApplicationState(service.PhysicalPath));
+            SeeCommon.IISTools.IIS.IISManager.RecycleApplicationPool(service.PhysicalPath);
+            Console.WriteLine("recycled: " + SeeCommon.IISTools.IIS.IISManager.GetApplicationState(service.PhysicalPath));
+            repository.UpdateService(service, false);
+            Console.WriteLine("updated: " + repository.GetServicesList().Single(s => s.FolderName == args[1]).Status);
+            repository.DeleteService(service, true);
+            Console.WriteLine("deleted: " + !Directory.Exists(folder));
+            return 0;
+        }
+
+        /// <summary>
+        /// seecommon-workorder &lt;eql-query&gt; [work-order]: wraps the query as the selection dialog
+        /// does, connects the 4800 client to the SPM/PLM server stand-in, runs the query and checks
+        /// whether the work order is in use.
+        /// </summary>
+        public static int seecommon_workorder(string[] args)
+        {
+            if (args.Length < 1)
+            {
+                Console.Error.WriteLine("usage: seecommon-workorder <eql-query> [work-order]");
+                return 2;
+            }
+            string query = SeeCommon.TEQLHelper.WrapEQLQuery(args[0]);
+            Console.WriteLine(query);
+            var client = new SeeWOSelection.TSeeSPMPLMClient4800();
+            bool registered;
+            if (!client.Connect(1, out registered))
+            {
+                Console.WriteLine("connection failed, registered: " + registered);
+                return 1;
+            }
+            string data;
+            Console.WriteLine("query " + (client.ExecuteEQLQuery(query, SeeWOSelection.SeeSPMPLMDomain.ePLMDC_LH, out data) ? "answered: " + data : "failed"));
+            bool inUse;
+            if (args.Length > 1 && client.IsWorkOrderInUse(args[1], out inUse))
+                Console.WriteLine(args[1] + (inUse ? " in use" : " free"));
+            client.Disconnect();
+            return 0;
+        }
+
+        // The application's script builder: its own CREATE DATABASE and table text, the rest from SeeCommon.
+        class HostDbScriptBuilder : SeeCommon.DatabaseCreation.Models.Abstract.DbScriptBuilderBase
+        {
+            public override void CreateEmptyDb(string databaseName) { Append("CREATE DATABASE [" + databaseName.Replace("]", "]]") + "]"); }
+            public override void CreateEmptyDbStructure(string databaseName) { Append("CREATE TABLE [PROJECTS] ([ID] INT NOT NULL PRIMARY KEY, [NAME] NVARCHAR(255))"); }
+        }
+
+        /// <summary>
+        /// seecommon-db-script &lt;database&gt; &lt;login&gt; [out.sql]: builds the database creation script
+        /// text (database, structure, Windows login and user, owner) and prints or saves it.
+        /// </summary>
+        public static int seecommon_db_script(string[] args)
+        {
+            if (args.Length < 2)
+            {
+                Console.Error.WriteLine("usage: seecommon-db-script <database> <login> [out.sql]");
+                return 2;
+            }
+            var builder = new HostDbScriptBuilder();
+            builder.CreateEmptyDb(args[0]);
+            builder.UseDatabase(args[0]);
+            builder.CreateEmptyDbStructure(args[0]);
+            builder.CreateLogin(args[1]);
+            builder.CreateUser(args[1]);
+            builder.SetOwner(args[1], args[0]);
+            string script = builder.GenerateDbScript();
+            if (args.Length > 2)
+            {
+                File.WriteAllText(args[2], script);
+                Console.WriteLine("saved: " + args[2]);
+            }
+            else
+                Console.Write(script);
+            return 0;
+        }
+
+        /// <summary>
+        /// seecommon-crypt &lt;text&gt;: protects the text for the current user and opens it again.
+        /// </summary>
+        public static int seecommon_crypt(string[] args)
+        {
+            if (args.Length < 1)
+            {
+                Console.Error.WriteLine("usage: seecommon-crypt <text>");
+                return 2;
+            }
+            var crypto = new SeeCommon.Cryptography.CryptographyHandler();
+            byte[] secret = crypto.EncryptString(args[0]);
+            Console.WriteLine("protected: " + Convert.ToBase64String(secret));
+            Console.WriteLine("opened: " + crypto.DecryptString(secret));
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System;
+using System.Reflection;
+using System.Reflection.Emit;
+
+namespace SeePropertyCard.Tests
+{
+    /// <summary>
+    /// Test support for runs without WPF (Mono). IApiDocument names the WPF grid control, so
+    /// loading ApiDocument loads SeePropertyGrid's base classes. When PresentationCore /
+    /// PresentationFramework cannot be found, this hands the runtime an in-memory assembly of that
+    /// name holding only empty classes for the base classes and field types of the grid
+    /// (UserControl ... UIElement, Visual, DockPanel, Label, ...) and IStyleConnector, so the
+    /// classes load; no WPF code runs in these tests.
+    /// </summary>
+    internal static class WpfTypeShim
+    {
+        private static readonly object Lock = new object();
+        private static bool _Installed;
+        private static Assembly _Core;
+        private static Assembly _Framework;
+
+        public static void Install()
+        {
+            lock (Lock)
+            {
+                if (_Installed)
+                    return;
+                _Installed = true;
+                if (Type.GetType("System.Windows.UIElement, PresentationCore, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35", false) != null)
+                    return;
+                AppDomain.CurrentDomain.AssemblyResolve += OnAssemblyResolve;
+            }
+        }
+
+        private static Assembly OnAssemblyResolve(object sender, ResolveEventArgs args)
+        {
+            string name = new AssemblyName(args.Name).Name;
+            lock (Lock)
+            {
+                if (name == "PresentationCore")
+                    return Core();
+                if (name == "PresentationFramework")
+                    return Framework();
+            }
+            return null;
+        }
+
+        private static Assembly Core()
+        {
+            if (_Core == null)
+            {
+                AssemblyBuilder assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("PresentationCore"), AssemblyBuilderAccess.Run);
+                ModuleBuilder module = assembly.DefineDynamicModule("PresentationCore");
+                Type visual = Define(module, "System.Windows.Media.Visual", typeof(System.Windows.DependencyObject));
+                Define(module, "System.Windows.UIElement", visual);
+                Define(module, "System.Windows.ContentElement", typeof(System.Windows.DependencyObject));
+                _Core = assembly;
+            }
+            return _Core;
+        }
+
+        private static Assembly Framework()
+        {
+            if (_Framework == null)
+            {
+                Type uiElement = Core().GetType("System.Windows.UIElement");
+                Type contentElement = Core().GetType("System.Windows.ContentElement");
+                AssemblyBuilder assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("PresentationFramework"), AssemblyBuilderAccess.Run);
+                ModuleBuilder module = assembly.DefineDynamicModule("PresentationFramework");
+                Type frameworkElement = Define(module, "System.Windows.FrameworkElement", uiElement);
+                Type control = Define(module, "System.Windows.Controls.Control", frameworkElement);
+                Type contentControl = Define(module, "System.Windows.Controls.ContentControl", control);
+                Define(module, "System.Windows.Controls.UserControl", contentControl);
+                Define(module, "System.Windows.Controls.Label", contentControl);
+                Define(module, "System.Windows.Controls.ItemsControl", control);
+                Type panel = Define(module, "System.Windows.Controls.Panel", frameworkElement);
+                Define(module, "System.Windows.Controls.DockPanel", panel);
+                Define(module, "System.Windows.FrameworkContentElement", contentElement);
+                TypeBuilder styleConnector = module.DefineType("System.Windows.Markup.IStyleConnector", TypeAttributes.Public | TypeAttributes.Interface | TypeAttributes.Abstract);
+                styleConnector.DefineMethod("Connect", MethodAttributes.Public | MethodAttributes.Abstract | MethodAttributes.Virtual | MethodAttributes.HideBySig | MethodAttributes.NewSlot,
+                    typeof(void), new[] { typeof(int), typeof(object) });
+                styleConnector.CreateType();
+                _Framework = assembly;
+            }
+            return _Framework;
+        }
+
+        private static Type Define(ModuleBuilder module, string name, Type parent)
+        {
+            TypeBuilder type = module.DefineType(name, TypeAttributes.Public | TypeAttributes.Class, parent);
+            type.DefineDefaultConstructor(MethodAttributes.Public);
+            return type.CreateType();
+        }
+    }
+
+    /// <summary>
+    /// Installs the WPF type shim before a test method that touches the document is compiled.
+    /// </summary>
+    public abstract class PropertyCardTestBase
+    {
+        protected PropertyCardTestBase()
+        {
+            WpfTypeShim.Install();
+        }
+    }
+}
