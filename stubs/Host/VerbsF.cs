@@ -23,7 +23,7 @@ namespace HostStandIn
                 Console.Error.WriteLine("usage: property-card <definition.xml> [values.xml]");
                 return 2;
             }
-            PropertyCardWpfShim.Install();
+            WpfTypeShim.Install();
             return PropertyCardVerbs.Show(args);
         }
 
@@ -38,7 +38,7 @@ namespace HostStandIn
                 Console.Error.WriteLine("usage: property-card-set <definition.xml> <property id> <value>");
                 return 2;
             }
-            PropertyCardWpfShim.Install();
+            WpfTypeShim.Install();
             return PropertyCardVerbs.Set(args);
         }
 
@@ -132,80 +132,6 @@ namespace HostStandIn
             Property property = item as Property;
             if (property != null)
                 Console.WriteLine("{0}{1} {2} = {3}{4}", indent, property.Id, property.DisplayName, property.ValueAsString, property.IsMandatory ? " (mandatory)" : string.Empty);
-        }
-    }
-
-    /// <summary>
-    /// The card document names its WPF grid, so loading it loads WPF base classes. Where WPF is
-    /// missing (Mono) this hands the runtime an in-memory PresentationCore / PresentationFramework
-    /// holding only empty classes for the grid's base classes and field types; no WPF code runs.
-    /// </summary>
-    internal static class PropertyCardWpfShim
-    {
-        private static Assembly _Core;
-        private static Assembly _Framework;
-
-        public static void Install()
-        {
-            if (Type.GetType("System.Windows.UIElement, PresentationCore, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35", false) != null)
-                return;
-            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
-            {
-                string name = new AssemblyName(e.Name).Name;
-                if (name == "PresentationCore")
-                    return Core();
-                if (name == "PresentationFramework")
-                    return Framework();
-                return null;
-            };
-        }
-
-        private static Assembly Core()
-        {
-            if (_Core == null)
-            {
-                AssemblyBuilder assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("PresentationCore"), AssemblyBuilderAccess.Run);
-                ModuleBuilder module = assembly.DefineDynamicModule("PresentationCore");
-                Type dependencyObject = Type.GetType("System.Windows.DependencyObject, WindowsBase, Version=4.0.0.0, Culture=neutral, PublicKeyToken=31bf3856ad364e35");
-                Type visual = Define(module, "System.Windows.Media.Visual", dependencyObject);
-                Define(module, "System.Windows.UIElement", visual);
-                Define(module, "System.Windows.ContentElement", dependencyObject);
-                _Core = assembly;
-            }
-            return _Core;
-        }
-
-        private static Assembly Framework()
-        {
-            if (_Framework == null)
-            {
-                Type uiElement = Core().GetType("System.Windows.UIElement");
-                Type contentElement = Core().GetType("System.Windows.ContentElement");
-                AssemblyBuilder assembly = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName("PresentationFramework"), AssemblyBuilderAccess.Run);
-                ModuleBuilder module = assembly.DefineDynamicModule("PresentationFramework");
-                Type frameworkElement = Define(module, "System.Windows.FrameworkElement", uiElement);
-                Type control = Define(module, "System.Windows.Controls.Control", frameworkElement);
-                Type contentControl = Define(module, "System.Windows.Controls.ContentControl", control);
-                Define(module, "System.Windows.Controls.UserControl", contentControl);
-                Define(module, "System.Windows.Controls.Label", contentControl);
-                Define(module, "System.Windows.Controls.ItemsControl", control);
-                Type panel = Define(module, "System.Windows.Controls.Panel", frameworkElement);
-                Define(module, "System.Windows.Controls.DockPanel", panel);
-                Define(module, "System.Windows.FrameworkContentElement", contentElement);
-                TypeBuilder styleConnector = module.DefineType("System.Windows.Markup.IStyleConnector", TypeAttributes.Public | TypeAttributes.Interface | TypeAttributes.Abstract);
-                styleConnector.DefineMethod("Connect", MethodAttributes.Public | MethodAttributes.Abstract | MethodAttributes.Virtual | MethodAttributes.HideBySig | MethodAttributes.NewSlot,
-                    typeof(void), new[] { typeof(int), typeof(object) });
-                styleConnector.CreateType();
-                _Framework = assembly;
-            }
-            return _Framework;
-        }
-
-        private static Type Define(ModuleBuilder module, string name, Type parent)
-        {
-            TypeBuilder type = module.DefineType(name, TypeAttributes.Public | TypeAttributes.Class, parent);
-            type.DefineDefaultConstructor(MethodAttributes.Public);
-            return type.CreateType();
         }
     }
 }

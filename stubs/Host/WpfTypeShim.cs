@@ -2,10 +2,10 @@ using System;
 using System.Reflection;
 using System.Reflection.Emit;
 
-namespace SeePropertyCard.Tests
+namespace HostStandIn
 {
     /// <summary>
-    /// Test support for runs without WPF (Mono). IApiDocument names the WPF grid control, so
+    /// Support for runs without WPF (Mono), shared by the host stand-in and the tests. IApiDocument names the WPF grid control, so
     /// loading ApiDocument loads SeePropertyGrid's base classes. When PresentationCore /
     /// PresentationFramework cannot be found, this hands the runtime an in-memory assembly of that
     /// name holding only empty classes for the base classes and field types of the grid
@@ -90,17 +90,6 @@ namespace SeePropertyCard.Tests
             TypeBuilder type = module.DefineType(name, TypeAttributes.Public | TypeAttributes.Class, parent);
             type.DefineDefaultConstructor(MethodAttributes.Public);
             return type.CreateType();
-        }
-    }
-
-    /// <summary>
-    /// Installs the WPF type shim before a test method that touches the document is compiled.
-    /// </summary>
-    public abstract class PropertyCardTestBase
-    {
-        protected PropertyCardTestBase()
-        {
-            WpfTypeShim.Install();
         }
     }
 }

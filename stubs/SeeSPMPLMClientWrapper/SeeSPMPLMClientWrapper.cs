@@ -1,16 +1,60 @@
-// Stand-in for SeeSPMPLMClientWrapper_4200, the interop assembly of the host's SPM/PLM client (version
-// 4200): a plain server the code commands. A session logs in (client id 1), its managers accept
-// every command (promote, demote, activate, imports) and answer "espmErrorNO"; a work order is never
+// Stand-in for SeeSPMPLMClientWrapper_4000 ... _4800, the interop assemblies of the host's SPM/PLM
+// client, one per version, all of the same shape: each project compiles this file with its version's
+// symbol (V4000 ... V4800), which picks the namespace and the names of the error enum. A plain server
+// the code commands: a session logs in (client id 1), its managers accept every command (promote,
+// demote, activate, imports) and answer the enum's success value (0); a work order is never
 // in use; an EQL query finds no object (an empty EQL_RESULT); exports and report logs are empty.
 using System;
 
+#if V4000
+namespace SeeSPMPLMClientWrapper_4000
+#elif V4100
+namespace SeeSPMPLMClientWrapper_4100
+#elif V4200
 namespace SeeSPMPLMClientWrapper_4200
+#elif V4300
+namespace SeeSPMPLMClientWrapper_4300
+#elif V4400
+namespace SeeSPMPLMClientWrapper_4400
+#elif V4500
+namespace SeeSPMPLMClientWrapper_4500
+#elif V4600
+namespace SeeSPMPLMClientWrapper_4600
+#elif V4700
+namespace SeeSPMPLMClientWrapper_4700
+#elif V4800
+namespace SeeSPMPLMClientWrapper_4800
+#endif
 {
     public enum ESPMPLMClientError
     {
+#if V4000
+        epceOK = 0,
+        epceFailed = -1,
+#elif V4100 || V4200
         espmErrorNO = 0,
         espmErrorUnknown = -1,
         espmDefaultValue = -2,
+#elif V4300 || V4500
+        errNoError = 0,
+        errUnkownErr = -1,
+        errWrapper = -2,
+#elif V4400
+        erSPMPLM_CLIENT_NO_ERROR = 0,
+        erSPMPLM_CLIENT_UNKNOWN_ERROR = -1,
+        erSPMPLM_CLIENT_CANNOT_CREATE_COMPONENT = -2,
+#elif V4600 || V4700
+        SPMPLMClientError_OK = 0,
+        SPMPLMClientError_ObjectNotFound3 = -1,
+#elif V4800
+        OK = 0,
+        Error = -1,
+#endif
+    }
+
+    internal static class Answer
+    {
+        internal const ESPMPLMClientError OK = 0;
     }
 
     public enum EPLMBODomainTypes { Domain0 = 0, Domain1 = 1, Domain2 = 2, Domain3 = 3 }
@@ -27,7 +71,7 @@ namespace SeeSPMPLMClientWrapper_4200
         public ESPMPLMClientError ExecuteEQLQuery(string eqlQuery, object domain, out string eqlData)
         {
             eqlData = "<EQL_RESULT/>";
-            return ESPMPLMClientError.espmErrorNO;
+            return Answer.OK;
         }
     }
 
@@ -42,11 +86,11 @@ namespace SeeSPMPLMClientWrapper_4200
 
     public class TSeeChangeManager : ISeeChangeManager
     {
-        public ESPMPLMClientError IsWOInUse(string woIdentifier, ref int refCount) { refCount = 0; return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError IsWOInUse(string woIdentifier, out bool isInUse) { isInUse = false; return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError PromoteWorkOrder(string woIdentifier) { return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError DemoteWorkOrder(string woIdentifier) { return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError ActivateWO(string woIdentifier) { return ESPMPLMClientError.espmErrorNO; }
+        public ESPMPLMClientError IsWOInUse(string woIdentifier, ref int refCount) { refCount = 0; return Answer.OK; }
+        public ESPMPLMClientError IsWOInUse(string woIdentifier, out bool isInUse) { isInUse = false; return Answer.OK; }
+        public ESPMPLMClientError PromoteWorkOrder(string woIdentifier) { return Answer.OK; }
+        public ESPMPLMClientError DemoteWorkOrder(string woIdentifier) { return Answer.OK; }
+        public ESPMPLMClientError ActivateWO(string woIdentifier) { return Answer.OK; }
     }
 
     public interface IPLM_XMLManager
@@ -61,12 +105,12 @@ namespace SeeSPMPLMClientWrapper_4200
 
     public class TPLM_XMLManager : IPLM_XMLManager
     {
-        public ESPMPLMClientError ImportChangeManagement(string cmXmlData) { return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError ImportChangeManagement(string cmXmlData, bool withPublish) { return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError ImportDL(string dlXmlData) { return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError ImportDL(string dlXmlData, bool withPublish) { return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError ImportDLWithoutPublish(string dlXmlData) { return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError ImportPNConnectiveDevices(string cdXmlData) { return ESPMPLMClientError.espmErrorNO; }
+        public ESPMPLMClientError ImportChangeManagement(string cmXmlData) { return Answer.OK; }
+        public ESPMPLMClientError ImportChangeManagement(string cmXmlData, bool withPublish) { return Answer.OK; }
+        public ESPMPLMClientError ImportDL(string dlXmlData) { return Answer.OK; }
+        public ESPMPLMClientError ImportDL(string dlXmlData, bool withPublish) { return Answer.OK; }
+        public ESPMPLMClientError ImportDLWithoutPublish(string dlXmlData) { return Answer.OK; }
+        public ESPMPLMClientError ImportPNConnectiveDevices(string cdXmlData) { return Answer.OK; }
     }
 
     public interface IPLMErrorManager
@@ -79,7 +123,7 @@ namespace SeeSPMPLMClientWrapper_4200
         public ESPMPLMClientError GetReportLog(out string reportLog, object reportType, bool arg1, bool arg2 = false)
         {
             reportLog = string.Empty;
-            return ESPMPLMClientError.espmErrorNO;
+            return Answer.OK;
         }
     }
 
@@ -93,7 +137,7 @@ namespace SeeSPMPLMClientWrapper_4200
         public ESPMPLMClientError ExportAllEQLObjectsMetacommands(out string objectsMetacommandsXml)
         {
             objectsMetacommandsXml = "<EQL_METACOMMANDS/>";
-            return ESPMPLMClientError.espmErrorNO;
+            return Answer.OK;
         }
     }
 
@@ -119,12 +163,12 @@ namespace SeeSPMPLMClientWrapper_4200
     {
         public int ClientAppID { get; private set; }
 
-        public ESPMPLMClientError SetClientAppID(int clientAppID) { ClientAppID = clientAppID; return ESPMPLMClientError.espmErrorNO; }
+        public ESPMPLMClientError SetClientAppID(int clientAppID) { ClientAppID = clientAppID; return Answer.OK; }
 
         public ESPMPLMClientError Login(out int clientAppID)
         {
             ClientAppID = clientAppID = 1;
-            return ESPMPLMClientError.espmErrorNO;
+            return Answer.OK;
         }
 
         public ESPMPLMClientError Login(out int clientAppID, int appType, string appName) { return Login(out clientAppID); }
@@ -141,15 +185,15 @@ namespace SeeSPMPLMClientWrapper_4200
             return Login(out clientAppID);
         }
 
-        public ESPMPLMClientError Logout() { ClientAppID = 0; return ESPMPLMClientError.espmErrorNO; }
+        public ESPMPLMClientError Logout() { ClientAppID = 0; return Answer.OK; }
 
-        public ESPMPLMClientError GetPLMBObjectsManager(out TPLMBObjectsManager manager) { manager = new TPLMBObjectsManager(); return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError GetPLMBObjectsManager(out IPLMBObjectsManager manager) { manager = new TPLMBObjectsManager(); return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError GetCMManager(out ISeeChangeManager manager) { manager = new TSeeChangeManager(); return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError GetPLM_XMLManager(out TPLM_XMLManager manager) { manager = new TPLM_XMLManager(); return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError GetPLM_XMLManager(out IPLM_XMLManager manager) { manager = new TPLM_XMLManager(); return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError GetErrorManager(out TPLMErrorManager manager) { manager = new TPLMErrorManager(); return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError GetErrorManager(out IPLMErrorManager manager) { manager = new TPLMErrorManager(); return ESPMPLMClientError.espmErrorNO; }
-        public ESPMPLMClientError GetPLMExportManager(out TPLMExportManager manager) { manager = new TPLMExportManager(); return ESPMPLMClientError.espmErrorNO; }
+        public ESPMPLMClientError GetPLMBObjectsManager(out TPLMBObjectsManager manager) { manager = new TPLMBObjectsManager(); return Answer.OK; }
+        public ESPMPLMClientError GetPLMBObjectsManager(out IPLMBObjectsManager manager) { manager = new TPLMBObjectsManager(); return Answer.OK; }
+        public ESPMPLMClientError GetCMManager(out ISeeChangeManager manager) { manager = new TSeeChangeManager(); return Answer.OK; }
+        public ESPMPLMClientError GetPLM_XMLManager(out TPLM_XMLManager manager) { manager = new TPLM_XMLManager(); return Answer.OK; }
+        public ESPMPLMClientError GetPLM_XMLManager(out IPLM_XMLManager manager) { manager = new TPLM_XMLManager(); return Answer.OK; }
+        public ESPMPLMClientError GetErrorManager(out TPLMErrorManager manager) { manager = new TPLMErrorManager(); return Answer.OK; }
+        public ESPMPLMClientError GetErrorManager(out IPLMErrorManager manager) { manager = new TPLMErrorManager(); return Answer.OK; }
+        public ESPMPLMClientError GetPLMExportManager(out TPLMExportManager manager) { manager = new TPLMExportManager(); return Answer.OK; }
     }
 }
