@@ -220,10 +220,10 @@ namespace SeeDatabaseControls
                 equipment = itemsList[0].Trim();
                 if (seeEquipmentGrid.SeeTypeDbQueries != null)
                 {
-                    // The status is ignored, so on a failed lookup the description and group are
+                    // No status comes back, so on a failed lookup the description and group are
                     // whatever ReadEquipmentInfo leaves in them, while the equipment name is still
                     // returned.
-                    bool status = seeEquipmentGrid.SeeTypeDbQueries.ReadEquipmentInfo(equipment, out _description, out _equipmentGroup);
+                    seeEquipmentGrid.SeeTypeDbQueries.ReadEquipmentInfo(equipment, out _description, out _equipmentGroup);
                 }
             }
             return equipment;
@@ -241,9 +241,9 @@ namespace SeeDatabaseControls
                 equipment = itemsList[0].Trim();
                 if (seeEquipmentGrid.SeeTypeDbQueries != null)
                 {
-                    // As in the two-out overload, the status is ignored and the name is returned
+                    // As in the two-out overload, no status comes back and the name is returned
                     // even when the lookup fails.
-                    bool status = seeEquipmentGrid.SeeTypeDbQueries.ReadEquipmentInfo(equipment, out _description, out _equipmentGroup, out _manufacturer);
+                    seeEquipmentGrid.SeeTypeDbQueries.ReadEquipmentInfo(equipment, out _description, out _equipmentGroup, out _manufacturer);
                 }
             }
             return equipment;

@@ -611,10 +611,10 @@ namespace SeeTypeDbUtilities
                     if (rowCounter == 0)
                     {
                         counterId = row["Counter"].ToString();
-                        mapOfProperties.Add(SeeTypeIDs.CIIDPartnumber, row["Type"].ToString());
-                        mapOfProperties.Add(SeeTypeIDs.CIDPartnumberDescription, row["Description"].ToString());
-                        mapOfProperties.Add(SeeTypeIDs.CIDPartnumberSupplier, row["Name"].ToString());
-                        mapOfProperties.Add(SeeTypeIDs.CIDPartnumberGoodsgroup, row["Group"].ToString());
+                        mapOfProperties.Add(SeeTypeIDs.typeId, row["Type"].ToString());
+                        mapOfProperties.Add(SeeTypeIDs.descriptionId, row["Description"].ToString());
+                        mapOfProperties.Add(SeeTypeIDs.supplierId, row["Name"].ToString());
+                        mapOfProperties.Add(SeeTypeIDs.goodsgroupId, row["Group"].ToString());
                     }
                     if(row["TypePropertyID"].ToString() != "") 
                     {
@@ -625,13 +625,13 @@ namespace SeeTypeDbUtilities
 
             if (counterId != "")
             {
-                if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPinnumber))
+                if (mapOfProperties.ContainsKey(SeeTypeIDs.pinNumbersNumberOfId))
                 {
                     Dictionary<string, string> mapOfChildProperties = GetMapOfConnectorPinsProperties(counterId, connection);
                     mapOfProperties = mapOfProperties.Union(mapOfChildProperties).ToDictionary(x => x.Key, x => x.Value);
                 }
 
-                if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDCableCore))
+                if (mapOfProperties.ContainsKey(SeeTypeIDs.cableCoresNumberOfId))
                 {
                     Dictionary<string, string> mapOfChildProperties = GetMapOfCableCoresProperties(counterId, connection);
                     mapOfProperties = mapOfProperties.Union(mapOfChildProperties).ToDictionary(x => x.Key, x => x.Value);
@@ -919,8 +919,8 @@ namespace SeeTypeDbUtilities
                     pinNameList.Add(row["PinName"].ToString());
                 }
             }
-            mapOfProperties.Add(SeeTypeIDs.CIDConnectorPins, string.Join(";", pinList));
-            mapOfProperties.Add(SeeTypeIDs.CIDConnectorPinNames, string.Join(";", pinNameList));
+            mapOfProperties.Add(SeeTypeIDs.pinNumbersIndexesId, string.Join(";", pinList));
+            mapOfProperties.Add(SeeTypeIDs.pinNumbersNamesId, string.Join(";", pinNameList));
 
             return mapOfProperties;
         }
@@ -948,9 +948,9 @@ namespace SeeTypeDbUtilities
                     crossSectionList.Add(row["CrossSection"].ToString());
                 }
             }
-            mapOfProperties.Add(SeeTypeIDs.CIDCableCoreCoreCounter, string.Join(";", coreList));
-            mapOfProperties.Add(SeeTypeIDs.CIDCableCoreCoreColor, string.Join(";", colorList));
-            mapOfProperties.Add(SeeTypeIDs.CIDCableCoreCoreCrossSection, string.Join(";", crossSectionList));
+            mapOfProperties.Add(SeeTypeIDs.cableCoresIndexesId, string.Join(";", coreList));
+            mapOfProperties.Add(SeeTypeIDs.cableCoresColorsId, string.Join(";", colorList));
+            mapOfProperties.Add(SeeTypeIDs.cableCoresCrossSectionsId, string.Join(";", crossSectionList));
 
             return mapOfProperties;
         }
@@ -1388,38 +1388,38 @@ namespace SeeTypeDbUtilities
             string goodsgroupId = "";
 
             DateTime time = DateTime.Now;
-            if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberUsageDate))
+            if (mapOfProperties.ContainsKey(SeeTypeIDs.dateCreatedId))
             {
-                mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberUsageDate);
+                mapOfProperties.Remove(SeeTypeIDs.dateCreatedId);
             }
-            if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberModifiedDate))
+            if (mapOfProperties.ContainsKey(SeeTypeIDs.dateModifiedId))
             {
-                mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberModifiedDate);
+                mapOfProperties.Remove(SeeTypeIDs.dateModifiedId);
             }
-            mapOfProperties.Add(SeeTypeIDs.CIDPartnumberUsageDate, SeeDbQueries.ConvertDateToString(time));
+            mapOfProperties.Add(SeeTypeIDs.dateCreatedId, SeeDbQueries.ConvertDateToString(time));
 
             string typeId = "";
-            if (mapOfProperties.ContainsKey(SeeTypeIDs.CIIDPartnumber))
+            if (mapOfProperties.ContainsKey(SeeTypeIDs.typeId))
             {
-                typeId = mapOfProperties[SeeTypeIDs.CIIDPartnumber].Trim();
-                mapOfProperties.Remove(SeeTypeIDs.CIIDPartnumber);
+                typeId = mapOfProperties[SeeTypeIDs.typeId].Trim();
+                mapOfProperties.Remove(SeeTypeIDs.typeId);
             }
 
             string description = "_Undefined";
-            if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberDescription))
+            if (mapOfProperties.ContainsKey(SeeTypeIDs.descriptionId))
             {
-                description = mapOfProperties[SeeTypeIDs.CIDPartnumberDescription].Trim();
-                mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberDescription);
+                description = mapOfProperties[SeeTypeIDs.descriptionId].Trim();
+                mapOfProperties.Remove(SeeTypeIDs.descriptionId);
             }
 
             string supplierCounter = "";
-            if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberSupplier))
+            if (mapOfProperties.ContainsKey(SeeTypeIDs.supplierId))
             {
-                supplierCounter = mapOfProperties[SeeTypeIDs.CIDPartnumberSupplier].Trim();
+                supplierCounter = mapOfProperties[SeeTypeIDs.supplierId].Trim();
                 supplierId = supplierCounter;
 
                 string supplierName = supplierCounter;
-                mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberSupplier);
+                mapOfProperties.Remove(SeeTypeIDs.supplierId);
                 supplierCounter = GetSupplierCounter(supplierCounter, connection);
                 if (supplierCounter == "")
                 {
@@ -1428,13 +1428,13 @@ namespace SeeTypeDbUtilities
                 }
             }
             string goodsgroupCounter = "";
-            if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberGoodsgroup))
+            if (mapOfProperties.ContainsKey(SeeTypeIDs.goodsgroupId))
             {
-                goodsgroupCounter = mapOfProperties[SeeTypeIDs.CIDPartnumberGoodsgroup].Trim();
+                goodsgroupCounter = mapOfProperties[SeeTypeIDs.goodsgroupId].Trim();
                 goodsgroupId = goodsgroupCounter;
 
                 string goodsgroupName = goodsgroupCounter;
-                mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberGoodsgroup);
+                mapOfProperties.Remove(SeeTypeIDs.goodsgroupId);
                 goodsgroupCounter = GetGoodsGroupCounter(goodsgroupCounter, connection);
                 if (goodsgroupCounter == "")
                 {
@@ -1458,11 +1458,11 @@ namespace SeeTypeDbUtilities
                     {
                         string keyId = pair.Key;
                         string valueId = pair.Value.Trim();
-                        if (SeeTypeIDs.CIDCableCore == keyId || SeeTypeIDs.IsCableCore(keyId))
+                        if (SeeTypeIDs.cableCoresNumberOfId == keyId || SeeTypeIDs.IsCableCore(keyId))
                         {
                             addCableCoreProperty = true;
                         }
-                        else if (SeeTypeIDs.CIDPinnumber == keyId || SeeTypeIDs.IsPinnumber(keyId))
+                        else if (SeeTypeIDs.pinNumbersNumberOfId == keyId || SeeTypeIDs.IsPinnumber(keyId))
                         {
                             addConnectorPinProperty = true;
                         }
@@ -1491,16 +1491,16 @@ namespace SeeTypeDbUtilities
                 }
 
                 //Reinsert props for analysing
-                mapOfProperties.Add(SeeTypeIDs.CIDPartnumberDescription, description);
-                mapOfProperties.Add(SeeTypeIDs.CIDPartnumberSupplier, supplierId);
-                mapOfProperties.Add(SeeTypeIDs.CIDPartnumberGoodsgroup, goodsgroupId);
+                mapOfProperties.Add(SeeTypeIDs.descriptionId, description);
+                mapOfProperties.Add(SeeTypeIDs.supplierId, supplierId);
+                mapOfProperties.Add(SeeTypeIDs.goodsgroupId, goodsgroupId);
                 return true;
             }
 
             //Reinsert props for analysing
-            mapOfProperties.Add(SeeTypeIDs.CIDPartnumberDescription, description);
-            mapOfProperties.Add(SeeTypeIDs.CIDPartnumberSupplier, supplierId);
-            mapOfProperties.Add(SeeTypeIDs.CIDPartnumberGoodsgroup, goodsgroupId);
+            mapOfProperties.Add(SeeTypeIDs.descriptionId, description);
+            mapOfProperties.Add(SeeTypeIDs.supplierId, supplierId);
+            mapOfProperties.Add(SeeTypeIDs.goodsgroupId, goodsgroupId);
             return false;
         }
 
@@ -1512,11 +1512,11 @@ namespace SeeTypeDbUtilities
                 bool addCableCoreProperty = false;
                 bool addConnectorPinProperty = false;
                 DateTime time = DateTime.Now;
-                if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberModifiedDate))
+                if (mapOfProperties.ContainsKey(SeeTypeIDs.dateModifiedId))
                 {
-                    mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberModifiedDate);
+                    mapOfProperties.Remove(SeeTypeIDs.dateModifiedId);
                 }
-                mapOfProperties.Add(SeeTypeIDs.CIDPartnumberModifiedDate, SeeDbQueries.ConvertDateToString(time));
+                mapOfProperties.Add(SeeTypeIDs.dateModifiedId, SeeDbQueries.ConvertDateToString(time));
 
                 foreach (KeyValuePair<string, string> pair in mapOfProperties)
                 {
@@ -1526,7 +1526,7 @@ namespace SeeTypeDbUtilities
                     {
                         if (valueId != "")
                         {
-                            if (keyId == SeeTypeIDs.CIDPartnumberSupplier)
+                            if (keyId == SeeTypeIDs.supplierId)
                             {
                                 string supplierName = valueId;
                                 valueId = GetSupplierCounter(valueId, connection);
@@ -1536,7 +1536,7 @@ namespace SeeTypeDbUtilities
                                     valueId = GetSupplierCounter(supplierName, connection);
                                 }
                             }
-                            if (keyId == SeeTypeIDs.CIDPartnumberGoodsgroup)
+                            if (keyId == SeeTypeIDs.goodsgroupId)
                             {
                                 string goodsgroupName = valueId;
                                 valueId = GetGoodsGroupCounter(valueId, connection);
@@ -1548,19 +1548,19 @@ namespace SeeTypeDbUtilities
                             }
 
                             string stringQuery = "";
-                            if (keyId == SeeTypeIDs.CIIDPartnumber)
+                            if (keyId == SeeTypeIDs.typeId)
                             {
                                 stringQuery = String.Format("UPDATE Types SET Type='{0}' WHERE ((Counter)={1})", SeeDbQueries.SqlCharactorMapping(valueId), typeCounter);
                             }
-                            else if (keyId == SeeTypeIDs.CIDPartnumberDescription)
+                            else if (keyId == SeeTypeIDs.descriptionId)
                             {
                                 stringQuery = String.Format("UPDATE Types SET Description='{0}' WHERE ((Counter)={1})", SeeDbQueries.SqlCharactorMapping(valueId), typeCounter);
                             }
-                            else if (keyId == SeeTypeIDs.CIDPartnumberSupplier)
+                            else if (keyId == SeeTypeIDs.supplierId)
                             {
                                 stringQuery = String.Format("UPDATE Types SET Supplier={0} WHERE ((Counter)={1})", valueId, typeCounter);
                             }
-                            else if (keyId == SeeTypeIDs.CIDPartnumberGoodsgroup)
+                            else if (keyId == SeeTypeIDs.goodsgroupId)
                             {
                                 stringQuery = String.Format("UPDATE Types SET GoodsGroup={0} WHERE ((Counter)={1})", valueId, typeCounter);
                             }
@@ -1579,11 +1579,11 @@ namespace SeeTypeDbUtilities
                         {
                             if (typeProperty != valueId)
                             {
-                                if (SeeTypeIDs.CIDCableCore == keyId || SeeTypeIDs.IsCableCore(keyId))
+                                if (SeeTypeIDs.cableCoresNumberOfId == keyId || SeeTypeIDs.IsCableCore(keyId))
                                 {
                                     addCableCoreProperty = true;
                                 }
-                                else if (SeeTypeIDs.CIDPinnumber == keyId || SeeTypeIDs.IsPinnumber(keyId))
+                                else if (SeeTypeIDs.pinNumbersNumberOfId == keyId || SeeTypeIDs.IsPinnumber(keyId))
                                 {
                                     addConnectorPinProperty = true;
                                 }
@@ -1602,11 +1602,11 @@ namespace SeeTypeDbUtilities
                         {
                             if (valueId != "")
                             {
-                                if (SeeTypeIDs.CIDCableCore == keyId || SeeTypeIDs.IsCableCore(keyId))
+                                if (SeeTypeIDs.cableCoresNumberOfId == keyId || SeeTypeIDs.IsCableCore(keyId))
                                 {
                                     addCableCoreProperty = true;
                                 }
-                                else if (SeeTypeIDs.CIDPinnumber == keyId || SeeTypeIDs.IsPinnumber(keyId))
+                                else if (SeeTypeIDs.pinNumbersNumberOfId == keyId || SeeTypeIDs.IsPinnumber(keyId))
                                 {
                                     addConnectorPinProperty = true;
                                 }
@@ -1622,46 +1622,46 @@ namespace SeeTypeDbUtilities
                 if (addCableCoreProperty)
                 {
                     Dictionary<string, string> childMapOfProperties = GetMapOfCableCoresProperties(typeCounter, connection);
-                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.CIDCableCore))
+                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.cableCoresNumberOfId))
                     {
-                        string value = GetTypeProperty(typeCounter, SeeTypeIDs.CIDCableCore, connection);
+                        string value = GetTypeProperty(typeCounter, SeeTypeIDs.cableCoresNumberOfId, connection);
                         if (value != null)
                         {
-                            mapOfProperties.Add(SeeTypeIDs.CIDCableCore, value);
+                            mapOfProperties.Add(SeeTypeIDs.cableCoresNumberOfId, value);
                         }
                     }
-                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.CIDCableCoreCoreCounter) && childMapOfProperties.ContainsKey(SeeTypeIDs.CIDCableCoreCoreCounter))
+                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.cableCoresIndexesId) && childMapOfProperties.ContainsKey(SeeTypeIDs.cableCoresIndexesId))
                     {
-                        mapOfProperties.Add(SeeTypeIDs.CIDCableCoreCoreCounter, childMapOfProperties[SeeTypeIDs.CIDCableCoreCoreCounter]);
+                        mapOfProperties.Add(SeeTypeIDs.cableCoresIndexesId, childMapOfProperties[SeeTypeIDs.cableCoresIndexesId]);
                     }
-                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.CIDCableCoreCoreColor) && childMapOfProperties.ContainsKey(SeeTypeIDs.CIDCableCoreCoreColor))
+                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.cableCoresColorsId) && childMapOfProperties.ContainsKey(SeeTypeIDs.cableCoresColorsId))
                     {
-                        mapOfProperties.Add(SeeTypeIDs.CIDCableCoreCoreColor, childMapOfProperties[SeeTypeIDs.CIDCableCoreCoreColor]);
+                        mapOfProperties.Add(SeeTypeIDs.cableCoresColorsId, childMapOfProperties[SeeTypeIDs.cableCoresColorsId]);
                     }
-                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.CIDCableCoreCoreCrossSection) && childMapOfProperties.ContainsKey(SeeTypeIDs.CIDCableCoreCoreCrossSection))
+                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.cableCoresCrossSectionsId) && childMapOfProperties.ContainsKey(SeeTypeIDs.cableCoresCrossSectionsId))
                     {
-                        mapOfProperties.Add(SeeTypeIDs.CIDCableCoreCoreCrossSection, childMapOfProperties[SeeTypeIDs.CIDCableCoreCoreCrossSection]);
+                        mapOfProperties.Add(SeeTypeIDs.cableCoresCrossSectionsId, childMapOfProperties[SeeTypeIDs.cableCoresCrossSectionsId]);
                     }
                     AddCableCoreProperties(typeCounter, mapOfProperties, connection);
                 }
                 if (addConnectorPinProperty)
                 {
                     Dictionary<string, string> childMapOfProperties = GetMapOfConnectorPinsProperties(typeCounter, connection);
-                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.CIDPinnumber))
+                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.pinNumbersNumberOfId))
                     {
-                        string value = GetTypeProperty(typeCounter, SeeTypeIDs.CIDPinnumber, connection);
+                        string value = GetTypeProperty(typeCounter, SeeTypeIDs.pinNumbersNumberOfId, connection);
                         if (value != null)
                         {
-                            mapOfProperties.Add(SeeTypeIDs.CIDPinnumber, value);
+                            mapOfProperties.Add(SeeTypeIDs.pinNumbersNumberOfId, value);
                         }
                     }
-                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.CIDConnectorPins) && childMapOfProperties.ContainsKey(SeeTypeIDs.CIDConnectorPins))
+                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.pinNumbersIndexesId) && childMapOfProperties.ContainsKey(SeeTypeIDs.pinNumbersIndexesId))
                     {
-                        mapOfProperties.Add(SeeTypeIDs.CIDConnectorPins, childMapOfProperties[SeeTypeIDs.CIDConnectorPins]);
+                        mapOfProperties.Add(SeeTypeIDs.pinNumbersIndexesId, childMapOfProperties[SeeTypeIDs.pinNumbersIndexesId]);
                     }
-                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.CIDConnectorPinNames) && childMapOfProperties.ContainsKey(SeeTypeIDs.CIDConnectorPinNames))
+                    if (!mapOfProperties.ContainsKey(SeeTypeIDs.pinNumbersNamesId) && childMapOfProperties.ContainsKey(SeeTypeIDs.pinNumbersNamesId))
                     {
-                        mapOfProperties.Add(SeeTypeIDs.CIDConnectorPinNames, childMapOfProperties[SeeTypeIDs.CIDConnectorPinNames]);
+                        mapOfProperties.Add(SeeTypeIDs.pinNumbersNamesId, childMapOfProperties[SeeTypeIDs.pinNumbersNamesId]);
                     }
                     AddPinnumberProperties(typeCounter, mapOfProperties, connection);
                 }
@@ -1720,22 +1720,22 @@ namespace SeeTypeDbUtilities
                 string keyId = pair.Key;
                 string valueId = pair.Value.Trim();
 
-                if (SeeTypeIDs.CIDCableCore == keyId || SeeTypeIDs.IsCableCore(keyId))
+                if (SeeTypeIDs.cableCoresNumberOfId == keyId || SeeTypeIDs.IsCableCore(keyId))
                 {
-                    if (keyId == SeeTypeIDs.CIDCableCore)
+                    if (keyId == SeeTypeIDs.cableCoresNumberOfId)
                     {
                         cableCoreValue = valueId;
                         addProperty = true;
                     }
-                    else if (keyId == SeeTypeIDs.CIDCableCoreCoreCounter)
+                    else if (keyId == SeeTypeIDs.cableCoresIndexesId)
                     {
                         coreValue = valueId;
                     }
-                    else if (keyId == SeeTypeIDs.CIDCableCoreCoreColor)
+                    else if (keyId == SeeTypeIDs.cableCoresColorsId)
                     {
                         colorValue = valueId;
                     }
-                    else if (keyId == SeeTypeIDs.CIDCableCoreCoreCrossSection)
+                    else if (keyId == SeeTypeIDs.cableCoresCrossSectionsId)
                     {
                         crossSectionValue = valueId;
                     }
@@ -1746,7 +1746,7 @@ namespace SeeTypeDbUtilities
                 string queryDeleteStringCableCore = String.Format("DELETE FROM CableCores WHERE ((TypeCounter)={0})", counterId);
                 ExecuteOleDbCommand(queryDeleteStringCableCore, connection);
 
-                string queryDeleteString = String.Format("DELETE FROM TypeProperties WHERE (((TypeCounter)={0}) AND ((TypePropertyID)={1}));", counterId, SeeTypeIDs.CIDCableCore);
+                string queryDeleteString = String.Format("DELETE FROM TypeProperties WHERE (((TypeCounter)={0}) AND ((TypePropertyID)={1}));", counterId, SeeTypeIDs.cableCoresNumberOfId);
                 ExecuteOleDbCommand(queryDeleteString, connection);
             }
             else if (cableCoreValue != "" && IsIntegerDigitsOnly(cableCoreValue))
@@ -1772,11 +1772,11 @@ namespace SeeTypeDbUtilities
                             }
                         }
                     }
-                    string queryDeleteString = String.Format("DELETE FROM TypeProperties WHERE (((TypeCounter)={0}) AND ((TypePropertyID)={1}));", counterId, SeeTypeIDs.CIDCableCore);
+                    string queryDeleteString = String.Format("DELETE FROM TypeProperties WHERE (((TypeCounter)={0}) AND ((TypePropertyID)={1}));", counterId, SeeTypeIDs.cableCoresNumberOfId);
                     ExecuteOleDbCommand(queryDeleteString, connection);
                     if (cableCoreValueCounter > 0)
                     {
-                        string queryInsertPropertyString = String.Format("INSERT INTO TypeProperties (TypeCounter, TypePropertyID, TypeProperty) VALUES ('{0}', '{1}', '{2:d}');", counterId, SeeTypeIDs.CIDCableCore, cableCoreValueCounter);
+                        string queryInsertPropertyString = String.Format("INSERT INTO TypeProperties (TypeCounter, TypePropertyID, TypeProperty) VALUES ('{0}', '{1}', '{2:d}');", counterId, SeeTypeIDs.cableCoresNumberOfId, cableCoreValueCounter);
                         ExecuteOleDbCommand(queryInsertPropertyString, connection);
                     }
                 }
@@ -1795,18 +1795,18 @@ namespace SeeTypeDbUtilities
                 string keyId = pair.Key;
                 string valueId = pair.Value.Trim();
 
-                if (SeeTypeIDs.CIDPinnumber == keyId || SeeTypeIDs.IsPinnumber(keyId))
+                if (SeeTypeIDs.pinNumbersNumberOfId == keyId || SeeTypeIDs.IsPinnumber(keyId))
                 {
-                    if (keyId == SeeTypeIDs.CIDPinnumber)
+                    if (keyId == SeeTypeIDs.pinNumbersNumberOfId)
                     {
                         pinCounterValue = valueId;
                         addProperty = true;
                     }
-                    else if (keyId == SeeTypeIDs.CIDConnectorPins)
+                    else if (keyId == SeeTypeIDs.pinNumbersIndexesId)
                     {
                         pinValue = valueId;
                     }
-                    else if (keyId == SeeTypeIDs.CIDConnectorPinNames)
+                    else if (keyId == SeeTypeIDs.pinNumbersNamesId)
                     {
                         pinNameValue = valueId;
                     }
@@ -1818,7 +1818,7 @@ namespace SeeTypeDbUtilities
                 string queryDeleteStringPin = String.Format("DELETE FROM ConnectorPins WHERE ((TypeCounter)={0})", counterId);
                 ExecuteOleDbCommand(queryDeleteStringPin, connection);
 
-                string queryDeleteString = String.Format("DELETE FROM TypeProperties WHERE (((TypeCounter)={0}) AND ((TypePropertyID)={1}));", counterId, SeeTypeIDs.CIDPinnumber);
+                string queryDeleteString = String.Format("DELETE FROM TypeProperties WHERE (((TypeCounter)={0}) AND ((TypePropertyID)={1}));", counterId, SeeTypeIDs.pinNumbersNumberOfId);
                 ExecuteOleDbCommand(queryDeleteString, connection);
             }
             else if (pinCounterValue != "" && IsIntegerDigitsOnly(pinCounterValue))
@@ -1836,11 +1836,11 @@ namespace SeeTypeDbUtilities
                         string queryInsertString = String.Format("INSERT INTO ConnectorPins (TypeCounter, PinId, PinName) VALUES ('{0}', '{1}', '{2}');", counterId, pinIdList[counter], pinNameIdList[counter]);
                         ExecuteOleDbCommand(queryInsertString, connection);
                     }
-                    string queryDeleteString = String.Format("DELETE FROM TypeProperties WHERE (((TypeCounter)={0}) AND ((TypePropertyID)={1}));", counterId, SeeTypeIDs.CIDPinnumber);
+                    string queryDeleteString = String.Format("DELETE FROM TypeProperties WHERE (((TypeCounter)={0}) AND ((TypePropertyID)={1}));", counterId, SeeTypeIDs.pinNumbersNumberOfId);
                     ExecuteOleDbCommand(queryDeleteString, connection);
                     if (pinCounter > 0)
                     {
-                        string queryInsertPropertyString = String.Format("INSERT INTO TypeProperties (TypeCounter, TypePropertyID, TypeProperty) VALUES ('{0}', '{1}', '{2}');", counterId, SeeTypeIDs.CIDPinnumber, pinCounter.ToString());
+                        string queryInsertPropertyString = String.Format("INSERT INTO TypeProperties (TypeCounter, TypePropertyID, TypeProperty) VALUES ('{0}', '{1}', '{2}');", counterId, SeeTypeIDs.pinNumbersNumberOfId, pinCounter.ToString());
                         ExecuteOleDbCommand(queryInsertPropertyString, connection);
                     }
                 }
@@ -2278,21 +2278,21 @@ namespace SeeTypeDbUtilities
                     mapOfProperties.Add(row["TypePropertyID"].ToString(), "");
                 }
             }
-            if (!mapOfProperties.ContainsKey(SeeTypeIDs.CIIDPartnumber))
+            if (!mapOfProperties.ContainsKey(SeeTypeIDs.typeId))
             {
-                mapOfProperties.Add(SeeTypeIDs.CIIDPartnumber, "");
+                mapOfProperties.Add(SeeTypeIDs.typeId, "");
             }
-            if (!mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberDescription))
+            if (!mapOfProperties.ContainsKey(SeeTypeIDs.descriptionId))
             {
-                mapOfProperties.Add(SeeTypeIDs.CIDPartnumberDescription, "");
+                mapOfProperties.Add(SeeTypeIDs.descriptionId, "");
             }
-            if (!mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberSupplier))
+            if (!mapOfProperties.ContainsKey(SeeTypeIDs.supplierId))
             {
-                mapOfProperties.Add(SeeTypeIDs.CIDPartnumberSupplier, "");
+                mapOfProperties.Add(SeeTypeIDs.supplierId, "");
             }
-            if (!mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberGoodsgroup))
+            if (!mapOfProperties.ContainsKey(SeeTypeIDs.goodsgroupId))
             {
-                mapOfProperties.Add(SeeTypeIDs.CIDPartnumberGoodsgroup, "");
+                mapOfProperties.Add(SeeTypeIDs.goodsgroupId, "");
             }
             CloseConnection(connection);
 
@@ -2306,13 +2306,13 @@ namespace SeeTypeDbUtilities
 
             if (dates == false)
             {
-                if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberUsageDate))
+                if (mapOfProperties.ContainsKey(SeeTypeIDs.dateCreatedId))
                 {
-                    mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberUsageDate);
+                    mapOfProperties.Remove(SeeTypeIDs.dateCreatedId);
                 }
-                if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberModifiedDate))
+                if (mapOfProperties.ContainsKey(SeeTypeIDs.dateModifiedId))
                 {
-                    mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberModifiedDate);
+                    mapOfProperties.Remove(SeeTypeIDs.dateModifiedId);
                 }
             }
 
@@ -2325,13 +2325,13 @@ namespace SeeTypeDbUtilities
 
             if (dates == false)
             {
-                if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberUsageDate))
+                if (mapOfProperties.ContainsKey(SeeTypeIDs.dateCreatedId))
                 {
-                    mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberUsageDate);
+                    mapOfProperties.Remove(SeeTypeIDs.dateCreatedId);
                 }
-                if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberModifiedDate))
+                if (mapOfProperties.ContainsKey(SeeTypeIDs.dateModifiedId))
                 {
-                    mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberModifiedDate);
+                    mapOfProperties.Remove(SeeTypeIDs.dateModifiedId);
                 }
             }
 
@@ -2367,18 +2367,18 @@ namespace SeeTypeDbUtilities
                 }
             }
 
-            string queryString = "SELECT Types.Type AS " + SeeTypeIDs.CIIDPartnumber;
-            if (typePropertyList.Contains(SeeTypeIDs.CIDPartnumberDescription))
+            string queryString = "SELECT Types.Type AS " + SeeTypeIDs.typeId;
+            if (typePropertyList.Contains(SeeTypeIDs.descriptionId))
             {
-                queryString += ", Types.Description AS " + SeeTypeIDs.CIDPartnumberDescription;
+                queryString += ", Types.Description AS " + SeeTypeIDs.descriptionId;
             }
-            if (typePropertyList.Contains(SeeTypeIDs.CIDPartnumberSupplier))
+            if (typePropertyList.Contains(SeeTypeIDs.supplierId))
             {
-                queryString += ", Supplier.Name AS " + SeeTypeIDs.CIDPartnumberSupplier;
+                queryString += ", Supplier.Name AS " + SeeTypeIDs.supplierId;
             }
-            if (typePropertyList.Contains(SeeTypeIDs.CIDPartnumberGoodsgroup))
+            if (typePropertyList.Contains(SeeTypeIDs.goodsgroupId))
             {
-                queryString += ", GoodsGroup.Group AS " + SeeTypeIDs.CIDPartnumberGoodsgroup;
+                queryString += ", GoodsGroup.Group AS " + SeeTypeIDs.goodsgroupId;
             }
 
             bool containTypePropertys = false;
@@ -2407,18 +2407,18 @@ namespace SeeTypeDbUtilities
                 {
                     DataSet temp = new DataSet();
                     DataTable tempTable = new DataTable();
-                    tempTable.Columns.Add(SeeTypeIDs.CIIDPartnumber);
-                    if (typePropertyList.Contains(SeeTypeIDs.CIDPartnumberDescription))
+                    tempTable.Columns.Add(SeeTypeIDs.typeId);
+                    if (typePropertyList.Contains(SeeTypeIDs.descriptionId))
                     {
-                        tempTable.Columns.Add(SeeTypeIDs.CIDPartnumberDescription);
+                        tempTable.Columns.Add(SeeTypeIDs.descriptionId);
                     }
-                    if (typePropertyList.Contains(SeeTypeIDs.CIDPartnumberSupplier))
+                    if (typePropertyList.Contains(SeeTypeIDs.supplierId))
                     {
-                        tempTable.Columns.Add(SeeTypeIDs.CIDPartnumberSupplier);
+                        tempTable.Columns.Add(SeeTypeIDs.supplierId);
                     }
-                    if (typePropertyList.Contains(SeeTypeIDs.CIDPartnumberGoodsgroup))
+                    if (typePropertyList.Contains(SeeTypeIDs.goodsgroupId))
                     {
-                        tempTable.Columns.Add(SeeTypeIDs.CIDPartnumberGoodsgroup);
+                        tempTable.Columns.Add(SeeTypeIDs.goodsgroupId);
                     }
                     foreach (string item in typePropertyList)
                     {
@@ -2475,15 +2475,15 @@ namespace SeeTypeDbUtilities
                         if (item.Contains('%'))
                         {
                             queryString += " (((Types.Type) LIKE '" + item + "'))";
-                            if (typePropertyList.Contains(SeeTypeIDs.CIDPartnumberDescription))
+                            if (typePropertyList.Contains(SeeTypeIDs.descriptionId))
                             {
                                 queryString += " OR (((Types.Description) LIKE '" + item + "'))";
                             }
-                            if (dbManufacturer == "" && typePropertyList.Contains(SeeTypeIDs.CIDPartnumberSupplier))
+                            if (dbManufacturer == "" && typePropertyList.Contains(SeeTypeIDs.supplierId))
                             {
                                 queryString += " OR (((Supplier.Name) LIKE '" + item + "'))";
                             }
-                            if (dbGoodsgroup == "" && typePropertyList.Contains(SeeTypeIDs.CIDPartnumberGoodsgroup))
+                            if (dbGoodsgroup == "" && typePropertyList.Contains(SeeTypeIDs.goodsgroupId))
                             {
                                 queryString += " OR (((GoodsGroup.Group) LIKE '" + item + "'))";
                             }
@@ -2502,15 +2502,15 @@ namespace SeeTypeDbUtilities
                         else
                         {
                             queryString += " (((Types.Type)='" + item + "'))";
-                            if (typePropertyList.Contains(SeeTypeIDs.CIDPartnumberDescription))
+                            if (typePropertyList.Contains(SeeTypeIDs.descriptionId))
                             {
                                 queryString += " OR (((Types.Description)='" + item + "'))";
                             }
-                            if (dbManufacturer == "" && typePropertyList.Contains(SeeTypeIDs.CIDPartnumberSupplier))
+                            if (dbManufacturer == "" && typePropertyList.Contains(SeeTypeIDs.supplierId))
                             {
                                 queryString += " OR (((Supplier.Name)='" + item + "'))";
                             }
-                            if (dbGoodsgroup == "" && typePropertyList.Contains(SeeTypeIDs.CIDPartnumberGoodsgroup))
+                            if (dbGoodsgroup == "" && typePropertyList.Contains(SeeTypeIDs.goodsgroupId))
                             {
                                 queryString += " OR (((GoodsGroup.Group)='" + item + "'))";
                             }
@@ -2549,10 +2549,10 @@ namespace SeeTypeDbUtilities
             OleDbConnection connection = this.OpenConnection(true);
             List<string> idList = new List<string>();
 
-            idList.Add(SeeTypeIDs.CIIDPartnumber);
-            idList.Add(SeeTypeIDs.CIDPartnumberDescription);
-            idList.Add(SeeTypeIDs.CIDPartnumberGoodsgroup);
-            idList.Add(SeeTypeIDs.CIDPartnumberSupplier);
+            idList.Add(SeeTypeIDs.typeId);
+            idList.Add(SeeTypeIDs.descriptionId);
+            idList.Add(SeeTypeIDs.goodsgroupId);
+            idList.Add(SeeTypeIDs.supplierId);
 
             string queryString = "SELECT DISTINCT TypePropertyID FROM TypeProperties WHERE ((TypeProperties.TypePropertyID)<>12100000)";
             DataSet dataSet = GetDataSetByQuery(queryString, connection);
@@ -2576,22 +2576,22 @@ namespace SeeTypeDbUtilities
                 if (!dataTable.Columns.Contains(id))
                 {
                     dataTable.Columns.Add(id);
-                    if (id == SeeTypeIDs.CIDCableCore)
+                    if (id == SeeTypeIDs.cableCoresNumberOfId)
                     {
                         //add the three core columns after the cable core column
                         DataColumn[] lstCores = new DataColumn[3];
-                        lstCores[0] = new DataColumn(SeeTypeIDs.CIDCableCoreCoreCounter, typeof(string));
-                        lstCores[1] = new DataColumn(SeeTypeIDs.CIDCableCoreCoreColor, typeof(string));
-                        lstCores[2] = new DataColumn(SeeTypeIDs.CIDCableCoreCoreCrossSection, typeof(string));
+                        lstCores[0] = new DataColumn(SeeTypeIDs.cableCoresIndexesId, typeof(string));
+                        lstCores[1] = new DataColumn(SeeTypeIDs.cableCoresColorsId, typeof(string));
+                        lstCores[2] = new DataColumn(SeeTypeIDs.cableCoresCrossSectionsId, typeof(string));
 
                         dataTable.Columns.AddRange(lstCores);
                     }
-                    if (id == SeeTypeIDs.CIDPinnumber)
+                    if (id == SeeTypeIDs.pinNumbersNumberOfId)
                     {
                         //add the two pin columns after the pin number column
                         DataColumn[] lstCores = new DataColumn[2];
-                        lstCores[0] = new DataColumn(SeeTypeIDs.CIDConnectorPins, typeof(string));
-                        lstCores[1] = new DataColumn(SeeTypeIDs.CIDConnectorPinNames, typeof(string));
+                        lstCores[0] = new DataColumn(SeeTypeIDs.pinNumbersIndexesId, typeof(string));
+                        lstCores[1] = new DataColumn(SeeTypeIDs.pinNumbersNamesId, typeof(string));
 
                         dataTable.Columns.AddRange(lstCores);
                     }
@@ -2762,13 +2762,13 @@ namespace SeeTypeDbUtilities
                     dicCurrentProperties = new Dictionary<string, string>();
                     dicResult[typeName] = dicCurrentProperties;
 
-                    dicCurrentProperties[SeeTypeIDs.CIDPartnumberDescription] = typeDescription;
-                    dicCurrentProperties[SeeTypeIDs.CIDPartnumberGoodsgroup] = goodsGroup;
-                    dicCurrentProperties[SeeTypeIDs.CIDPartnumberSupplier] = manufacturer;
+                    dicCurrentProperties[SeeTypeIDs.descriptionId] = typeDescription;
+                    dicCurrentProperties[SeeTypeIDs.goodsgroupId] = goodsGroup;
+                    dicCurrentProperties[SeeTypeIDs.supplierId] = manufacturer;
 
-                    dicCurrentProperties[SeeTypeIDs.CIDWidth] = channelWidth;
-                    dicCurrentProperties[SeeTypeIDs.CIDHeight] = channelHeight;
-                    dicCurrentProperties[SeeTypeIDs.CIDDepth] = channelDepth;
+                    dicCurrentProperties[SeeTypeIDs.width] = channelWidth;
+                    dicCurrentProperties[SeeTypeIDs.height] = channelHeight;
+                    dicCurrentProperties[SeeTypeIDs.depth] = channelDepth;
 
                     if (lstChannels.Count > 0)
                     {
@@ -3286,13 +3286,13 @@ namespace SeeTypeDbUtilities
                         }
                         analyseTable.Columns.Add(key);
                     }
-                    if (defaultSupplier != "" && analyseTable.Columns.Contains(SeeTypeIDs.CIDPartnumberSupplier) == false)
+                    if (defaultSupplier != "" && analyseTable.Columns.Contains(SeeTypeIDs.supplierId) == false)
                     {
-                        analyseTable.Columns.Add(SeeTypeIDs.CIDPartnumberSupplier);
+                        analyseTable.Columns.Add(SeeTypeIDs.supplierId);
                     }
-                    if (defaultGoodsgroup != "" && analyseTable.Columns.Contains(SeeTypeIDs.CIDPartnumberGoodsgroup) == false)
+                    if (defaultGoodsgroup != "" && analyseTable.Columns.Contains(SeeTypeIDs.goodsgroupId) == false)
                     {
-                        analyseTable.Columns.Add(SeeTypeIDs.CIDPartnumberGoodsgroup);
+                        analyseTable.Columns.Add(SeeTypeIDs.goodsgroupId);
                     }
                     dSet.Tables.Add(analyseTable);
 
@@ -3372,7 +3372,7 @@ namespace SeeTypeDbUtilities
                         intCounter++;
                     }
 
-                    if (mapOfProperties.ContainsKey(SeeTypeIDs.CIIDPartnumber))
+                    if (mapOfProperties.ContainsKey(SeeTypeIDs.typeId))
                     {
                         if (mapOfProperties.ContainsKey("12001026"))
                         {
@@ -3413,39 +3413,39 @@ namespace SeeTypeDbUtilities
                         {
                             if (defaultGoodsgroup != "")
                             {
-                                if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberGoodsgroup))
+                                if (mapOfProperties.ContainsKey(SeeTypeIDs.goodsgroupId))
                                 {
-                                    mapOfProperties[SeeTypeIDs.CIDPartnumberGoodsgroup] = defaultGoodsgroup;
+                                    mapOfProperties[SeeTypeIDs.goodsgroupId] = defaultGoodsgroup;
                                 }
                                 else
                                 {
-                                    mapOfProperties.Add(SeeTypeIDs.CIDPartnumberGoodsgroup, defaultGoodsgroup);
+                                    mapOfProperties.Add(SeeTypeIDs.goodsgroupId, defaultGoodsgroup);
                                 }
                             }
                             if (defaultSupplier != "")
                             {
-                                if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberSupplier))
+                                if (mapOfProperties.ContainsKey(SeeTypeIDs.supplierId))
                                 {
-                                    mapOfProperties[SeeTypeIDs.CIDPartnumberSupplier] = defaultSupplier;
+                                    mapOfProperties[SeeTypeIDs.supplierId] = defaultSupplier;
                                 }
                                 else
                                 {
-                                    mapOfProperties.Add(SeeTypeIDs.CIDPartnumberSupplier, defaultSupplier);
+                                    mapOfProperties.Add(SeeTypeIDs.supplierId, defaultSupplier);
                                 }
                             }
 
-                            if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberUsageDate))
+                            if (mapOfProperties.ContainsKey(SeeTypeIDs.dateCreatedId))
                             {
-                                mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberUsageDate);
+                                mapOfProperties.Remove(SeeTypeIDs.dateCreatedId);
                             }
-                            if (mapOfProperties.ContainsKey(SeeTypeIDs.CIDPartnumberModifiedDate))
+                            if (mapOfProperties.ContainsKey(SeeTypeIDs.dateModifiedId))
                             {
-                                mapOfProperties.Remove(SeeTypeIDs.CIDPartnumberModifiedDate);
+                                mapOfProperties.Remove(SeeTypeIDs.dateModifiedId);
                             }
 
                             ConvertAlternativeChannelIds(mapOfProperties);
 
-                            string typeId = mapOfProperties[SeeTypeIDs.CIIDPartnumber];
+                            string typeId = mapOfProperties[SeeTypeIDs.typeId];
 
                             if (GetTypeCounter(typeId, connection) == "")
                             {
@@ -3469,11 +3469,11 @@ namespace SeeTypeDbUtilities
                                         if (analyseChanges)
                                         {
                                             DataRow dataRow = analyseTable.NewRow();
-                                            dataRow[SeeTypeIDs.CIIDPartnumber] = typeId;
+                                            dataRow[SeeTypeIDs.typeId] = typeId;
 
-                                            if (!analyseProperties.ContainsKey(SeeTypeIDs.CIIDPartnumber))
+                                            if (!analyseProperties.ContainsKey(SeeTypeIDs.typeId))
                                             {
-                                                analyseProperties.Add(SeeTypeIDs.CIIDPartnumber, "");
+                                                analyseProperties.Add(SeeTypeIDs.typeId, "");
                                             }
 
                                             foreach (KeyValuePair<string, string> pair in mapOfProperties)
@@ -3494,10 +3494,10 @@ namespace SeeTypeDbUtilities
                                     else if (analyseChanges)
                                     {
                                         DataRow dataRow = analyseTable.NewRow();
-                                        dataRow[SeeTypeIDs.CIIDPartnumber] = typeId + markRowAsFailedId;
-                                        if (!analyseProperties.ContainsKey(SeeTypeIDs.CIIDPartnumber))
+                                        dataRow[SeeTypeIDs.typeId] = typeId + markRowAsFailedId;
+                                        if (!analyseProperties.ContainsKey(SeeTypeIDs.typeId))
                                         {
-                                            analyseProperties.Add(SeeTypeIDs.CIIDPartnumber, "");
+                                            analyseProperties.Add(SeeTypeIDs.typeId, "");
                                         }
                                         foreach (KeyValuePair<string, string> pair in mapOfProperties)
                                         {
@@ -3552,10 +3552,10 @@ namespace SeeTypeDbUtilities
                                             if (analyseChanges)
                                             {
                                                 DataRow dataRow = analyseTable.NewRow();
-                                                dataRow[SeeTypeIDs.CIIDPartnumber] = typeId;
-                                                if (!analyseProperties.ContainsKey(SeeTypeIDs.CIIDPartnumber))
+                                                dataRow[SeeTypeIDs.typeId] = typeId;
+                                                if (!analyseProperties.ContainsKey(SeeTypeIDs.typeId))
                                                 {
-                                                    analyseProperties.Add(SeeTypeIDs.CIIDPartnumber, "");
+                                                    analyseProperties.Add(SeeTypeIDs.typeId, "");
                                                 }
                                                 foreach (KeyValuePair<string, string> pair in mapOfProperties)
                                                 {
@@ -3630,9 +3630,9 @@ namespace SeeTypeDbUtilities
             //Eclass import
             SeeEclassXmlInterface interfaceEclass = new SeeEclassXmlInterface
             {
-                PartnumberId = SeeTypeIDs.CIIDPartnumber.ToString(),
-                DescriptionId = SeeTypeIDs.CIDPartnumberDescription.ToString(),
-                GoodsGroupId = SeeTypeIDs.CIDPartnumberGoodsgroup.ToString(),
+                PartnumberId = SeeTypeIDs.typeId.ToString(),
+                DescriptionId = SeeTypeIDs.descriptionId.ToString(),
+                GoodsGroupId = SeeTypeIDs.goodsgroupId.ToString(),
             };
             interfaceEclass.ImportMappings(mappingFile);
             interfaceEclass.ImportXmlFile(fileName);
@@ -3641,10 +3641,10 @@ namespace SeeTypeDbUtilities
             Dictionary<string, Dictionary<string, string>> mapOfEquipments = interfaceEclass.MapOfEquipments;
 
             DataTable datatableEquipments = new DataTable(@"Equipments");
-            datatableEquipments.Columns.Add(SeeTypeIDs.CIIDPartnumber.ToString());
-            datatableEquipments.Columns.Add(SeeTypeIDs.CIDPartnumberDescription.ToString());
-            datatableEquipments.Columns.Add(SeeTypeIDs.CIDPartnumberSupplier.ToString());
-            datatableEquipments.Columns.Add(SeeTypeIDs.CIDPartnumberGoodsgroup.ToString());
+            datatableEquipments.Columns.Add(SeeTypeIDs.typeId.ToString());
+            datatableEquipments.Columns.Add(SeeTypeIDs.descriptionId.ToString());
+            datatableEquipments.Columns.Add(SeeTypeIDs.supplierId.ToString());
+            datatableEquipments.Columns.Add(SeeTypeIDs.goodsgroupId.ToString());
             foreach (KeyValuePair<string, string> pair in mapOfPropertyMappings)
             {
                 if (!datatableEquipments.Columns.Contains(pair.Value))
@@ -3678,9 +3678,9 @@ namespace SeeTypeDbUtilities
                 }
                 datatableEquipments.Rows.Add(row);
 
-                if (mapOfProps.ContainsKey(SeeTypeIDs.CIIDPartnumber.ToString()))
+                if (mapOfProps.ContainsKey(SeeTypeIDs.typeId.ToString()))
                 {
-                    string type = mapOfProps[SeeTypeIDs.CIIDPartnumber.ToString()];
+                    string type = mapOfProps[SeeTypeIDs.typeId.ToString()];
 
                     using (XmlWriter writer = XmlWriter.Create(outputPath + type + ".xml"))
                     {

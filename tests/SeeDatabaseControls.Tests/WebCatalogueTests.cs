@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using System.IO;
+using SeeTypeDbUtilities;
+using Xunit;
+
+namespace SeeDatabaseControls.Tests
+{
+    public class WebCatalogueTests
+    {
+        [Fact]
+        public void CsvWithCatalogueColumnsIsConvertedToTheCatalogueXml()
+        {
+            using (var db = new TestDb())
+            {
+                string input = Path.Combine(db.Folder, "Relays.csv");
+                File.WriteAllText(input, "CODE,LIBELLE,FABRICANT,IN\nR-100,Relay 24V,ACME,10\n,no part number,ACME,1\n");
+                var catalogue = new SeeWebCatalogInterface { OutputFormatId = (int)SeeWebCatalogInterface.SeeOutputFormatIds.SeeWebCatalog };
+                catalogue.Import(input);
+                Assert.Equal(1, catalogue.GetNumberOfEquipments());
+
+                string output = Path.Combine(db.Folder, "catalogue.xml");
+                catalogue.Export(output);
+                string xml = File.ReadAllText(output);
+                Assert.Contains("R-100", xml);
+                Assert.Contains("ACME", xml);
+                Assert.DoesNotContain("no part number", xml);
+            }
+        }
+
+        [Fact]
+        public void EclassBmecatWithMappingsGivesTheEquipments()
+        {
+            using (var db = new TestDb())
+            {
+                string mappings = Path.Combine(db.Folder, "mappings.xml");
+                File.WriteAllText(mappings, "<Mappings><Properties language=\"eng\"><Property name=\"AAA123\" value=\"12000040\"/></Properties><GoodsGroup name=\"27-37-10-01\" value=\"Relays\"/></Mappings>");
+                string bmecat = Path.Combine(db.Folder, "catalogue.xml");
+                File.WriteAllText(bmecat, "<BMECAT><T_NEW_CATALOG><PRODUCT><PRODUCT_DETAILS><MANUFACTURER_PID>R-300</MANUFACTURER_PID>"
+                    + "<DESCRIPTION_LONG lang=\"eng\">Relay 48V</DESCRIPTION_LONG><DESCRIPTION_LONG lang=\"deu\">Relais 48V</DESCRIPTION_LONG></PRODUCT_DETAILS>"
+                    + "<PRODUCT_FEATURES><REFERENCE_FEATURE_GROUP_ID>27-37-10-01</REFERENCE_FEATURE_GROUP_ID>"
+                    + "<FEATURE><FTEMPLATE><FT_ID>AAA123</FT_ID></FTEMPLATE><FVALUE>22.5</FVALUE></FEATURE></PRODUCT_FEATURES></PRODUCT></T_NEW_CATALOG></BMECAT>");
+                var eclass = new SeeEclassXmlInterface { PartnumberId = SeeTypeIDs.typeId, DescriptionId = SeeTypeIDs.descriptionId, GoodsGroupId = SeeTypeIDs.goodsgroupId };
+                eclass.ImportMappings(mappings);
+                eclass.ImportXmlFile(bmecat);
+                Dictionary<string, string> equipment = eclass.MapOfEquipments["R-300"];
+                Assert.Equal("Relay 48V", equipment[SeeTypeIDs.descriptionId]);
+                Assert.Equal("Relays", equipment[SeeTypeIDs.goodsgroupId]);
+                Assert.Equal("22.5", equipment["12000040"]);
+            }
+        }
+
+        [Fact]
+        public void ChannelDefinitionReadsAndWritesTheChannelProperties()
+        {
+            var definition = new SeeChannelDefinition();
+            definition.Import(new Dictionary<string, string>
+            {
+                { SeeTypeIDs.channelsId, "1,2," },
+                { "12500000", "5011;1,2;K1;relay;-K;10;20;30;coil" },
+            });
+            Assert.Equal(new List<string> { "1", "2" }, definition.ListOfPinNumbers);
+            Dictionary<string, string> exported = definition.Export();
+            Assert.Equal("1,2,", exported[SeeTypeIDs.channelsId]);
+            Assert.Contains(exported.Values, v => v.Contains("K1") && v.Contains("5011"));
+        }
+    
+        /// <summary>The symbols file of a catalogue download goes into the symbol library of each
+        /// symbol's family (a symbol database made from stubs/OleDb/symboldb.sql).</summary>
+        [Fact]
+        public void DownloadedSymbolsGoIntoTheirLibrary()
+        {
+            using (var db = new TestDb("symboldb"))
+            using (var watch = new MessageBoxWatch())
+            {
+                File.Move(db.Path, Path.Combine(db.Folder, "Relays.ses"));
+                File.WriteAllText(Path.Combine(db.Folder, "symbols.xml"), "<?xml version=\"1.0\"?><Symbols>"
+                    + "<Symbol Name=\"K-coil\" Family=\"Relays\"><Properties/><Data>AQID</Data></Symbol>"
+                    + "<Symbol Name=\"X\" Family=\"Missing\"><Data>AQID</Data></Symbol></Symbols>");
+                new SeeTypeDbQueries(Path.Combine(db.Folder, "unused.mdb"), false).ImportSeeWebXmlSymbols(db.Folder + Path.DirectorySeparatorChar, "symbols.xml");
+                var symbols = new SeeSymbolDbQueries(Path.Combine(db.Folder, "Relays.ses")).GetDbMapOfSymbols();
+                Assert.Equal(new[] { "Relays\\K-coil" }, System.Linq.Enumerable.ToArray(symbols.Keys));
+                Assert.False(File.Exists(Path.Combine(db.Folder, "Missing.ses")));
+                Assert.Empty(watch.Messages);
+            }
+        }
+    }
+}
