@@ -116,7 +116,7 @@ namespace ElvoTor.PanelThermalDissipation.Controls
         {
             // This resolves to an Env folder next to the assembly's folder, e.g. <dir>\bin\x.dll
             // gives <dir>\Env.
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..\\Env"));
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..", "Env"));
         }
 
         private void SetPropertyCardLanguage()

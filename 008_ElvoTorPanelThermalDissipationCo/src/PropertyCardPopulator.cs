@@ -103,7 +103,7 @@ namespace ElvoTor.PanelThermalDissipation.Controls
                 // The cast from double to decimal throws OverflowException for NaN, infinity or
                 // values outside the decimal range.
                 existPartProp.Value = (decimal)pn.PowerDissipation;
-                existPartProp.Unit.UnitType = EUnitType.Power;
+                existPartProp.Unit.UnitType = EUnitType.ePower;
                 existPartProp.Unit.IsEnabled = true;
                 existPartProp.DisplayUnitAsString = "W";
                 existPartProp.MinValue = 0;

@@ -9,6 +9,7 @@ CREATE TABLE Content (
     DrawingObject BLOB);
 CREATE TABLE Export_3001 (
     Counter INTEGER PRIMARY KEY AUTOINCREMENT,
+    [$PageCounter] INT,
     [180010] VARCHAR(255),
     [120040] VARCHAR(255),
     [120020] VARCHAR(255),

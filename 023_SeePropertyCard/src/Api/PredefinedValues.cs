@@ -34,13 +34,13 @@ namespace SeePropertyCard.Api
         /// </summary>
         public bool IsExternal { get; internal set; }
 
-        public MultilanguagePresentation MultilanguagePresentation { get; set; }
+        public MultilanguageValues MultilanguagePresentation { get; set; }
 
         public CultureID CurrentCultureID { get; internal set; }
 
         public bool IsTranslatable
         {
-            get { return !IsExternal && (MultilanguagePresentation == null || MultilanguagePresentation.IsTranslatable); }
+            get { return !IsExternal && (MultilanguagePresentation == null || MultilanguagePresentation.Count == 0); }
         }
 
         /// <summary>
@@ -50,10 +50,8 @@ namespace SeePropertyCard.Api
         {
             get
             {
-                MultilanguagePresentation.Item item;
-                if (MultilanguagePresentation != null && MultilanguagePresentation.TryGetValue(CurrentCultureID, out item))
-                    return item.Name;
-                return Value;
+                MultilanguageValue item = MultilanguagePresentation?.FirstOrDefault(v => v.Language == CurrentCultureID);
+                return item != null ? item.Value : Value;
             }
         }
 
@@ -61,10 +59,8 @@ namespace SeePropertyCard.Api
         {
             get
             {
-                MultilanguagePresentation.Item item;
-                if (MultilanguagePresentation != null && MultilanguagePresentation.TryGetValue(CurrentCultureID, out item))
-                    return item.Description;
-                return Description;
+                MultilanguageValue item = MultilanguagePresentation?.FirstOrDefault(v => v.Language == CurrentCultureID);
+                return item != null ? item.Description : Description;
             }
         }
 
@@ -75,7 +71,7 @@ namespace SeePropertyCard.Api
         {
             if (text == Value || text == LocalizedValue)
                 return true;
-            return MultilanguagePresentation != null && MultilanguagePresentation.Values.Any(i => i.Name == text);
+            return MultilanguagePresentation != null && MultilanguagePresentation.Any(i => i.Value == text);
         }
 
         public override string ToString()
@@ -92,12 +88,12 @@ namespace SeePropertyCard.Api
             if (MultilanguagePresentation != null && MultilanguagePresentation.Count > 0)
             {
                 XmlElement presentation = element.CreateSerialized(PropertyBase.DefinitionXML.Element_MultilanguagePresentation);
-                foreach (KeyValuePair<CultureID, MultilanguagePresentation.Item> kvp in MultilanguagePresentation)
+                foreach (MultilanguageValue item in MultilanguagePresentation)
                 {
                     XmlElement language = presentation.CreateSerialized(PropertyBase.DefinitionXML.Element_MultilanguagePresentation_Language);
-                    language.XSetAttribute(PropertyBase.DefinitionXML.Attribute_MultilanguagePresentation_LanguageId, kvp.Key.SerializableName);
-                    language.XSetAttribute(PropertyBase.DefinitionXML.Attribute_MultilanguagePresentation_Name, kvp.Value.Name);
-                    language.XSetAttribute(PropertyBase.DefinitionXML.Attribute_MultilanguagePresentation_Description, kvp.Value.Description);
+                    language.XSetAttribute(PropertyBase.DefinitionXML.Attribute_MultilanguagePresentation_LanguageId, item.Language.SerializableName);
+                    language.XSetAttribute(PropertyBase.DefinitionXML.Attribute_MultilanguagePresentation_Name, item.Value);
+                    language.XSetAttribute(PropertyBase.DefinitionXML.Attribute_MultilanguagePresentation_Description, item.Description);
                 }
             }
         }
@@ -111,7 +107,7 @@ namespace SeePropertyCard.Api
             XmlElement presentation = element[PropertyBase.DefinitionXML.Element_MultilanguagePresentation];
             if (presentation != null)
             {
-                MultilanguagePresentation = new MultilanguagePresentation();
+                MultilanguagePresentation = new MultilanguageValues();
                 foreach (object o in presentation)
                 {
                     XmlElement language = o as XmlElement;
