@@ -23,7 +23,7 @@ namespace SeeSymbolSelector
         private List<Entity> lstEntityConnections = new List<Entity>();
         private List<devDept.Eyeshot.Entities.Text> lstEntityConnTexts = new List<devDept.Eyeshot.Entities.Text>();
         // 3D format
-        private List<devDept.Eyeshot.AttributeReference> lstEntityConn3DTexts = new List<devDept.Eyeshot.AttributeReference>();
+        private List<devDept.Eyeshot.Entities.AttributeReference> lstEntityConn3DTexts = new List<devDept.Eyeshot.Entities.AttributeReference>();
 
         private Entity lastSelectedConection = null;
         private Color selectColor = Color.Gold;

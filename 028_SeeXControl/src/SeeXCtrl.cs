@@ -421,7 +421,7 @@ namespace SeeXControl
 				seeCADSymbol = seeCADSymbolDb.LoadSymbol(_symbolDbPath, _folder, _symbolName);
 				if (seeCADSymbol != null)
 				{
-					seeSymbol = new SeeSymbol(seeCADSymbol.Name, seeCADSymbol.description, new Point3D(0, 0, 0));
+					seeSymbol = new SeeSymbol(seeCADSymbol.Name, seeCADSymbol.description, new Point3D(0, 0, 0), 0);
 					devDept.Eyeshot.Block currentBlock = null;
 
 					int connIndex = 0;
@@ -568,7 +568,7 @@ namespace SeeXControl
 
 				if (seeCADPage != null)
 				{
-					seeSymbol = new SeeSymbol(seeCADPage.Label, "", new Point3D(0, 0, 0));
+					seeSymbol = new SeeSymbol(seeCADPage.Label, "", new Point3D(0, 0, 0), 0);
 					devDept.Eyeshot.Block currentBlock = null;
 
 					int connIndex = 0;
@@ -598,7 +598,7 @@ namespace SeeXControl
 			this.seeBasePaper.TextStyles.Clear();
 			this.seeBasePaper.OpenFile(_projectPath);
 
-			SeeSymbol result = new SeeSymbol("", "", new Point3D(0, 0, 0));
+			SeeSymbol result = new SeeSymbol("", "", new Point3D(0, 0, 0), 0);
 
 			SolneVik.SeeBaseUtility.CopyTextStyles(this.seeBasePaper.TextStyles, result.TextStyles, false, true);
 			SolneVik.SeeBaseUtility.CopyBlocks(this.seeBasePaper.Blocks, result.Blocks, false, true, false);
@@ -670,7 +670,7 @@ namespace SeeXControl
 
 				if (seeCADPage != null)
 				{
-					seeSymbol = new SeeSymbol(seeCADPage.Label, "", new Point3D(0, 0, 0));
+					seeSymbol = new SeeSymbol(seeCADPage.Label, "", new Point3D(0, 0, 0), 0);
 					devDept.Eyeshot.Block currentBlock = null;
 					int connIndex = 0;
 					for (int counter = 0; counter < seeCADPage.EntitiesCount; ++counter)

@@ -141,7 +141,8 @@ namespace DevExpress.XtraGrid.Columns
     {
         public bool AllowEdit { get; set; } = true;
         public bool ReadOnly { get; set; }
-        public bool AllowSort { get; set; } = true;
+        public DefaultBoolean AllowSort { get; set; } = DefaultBoolean.Default;
+        public bool AllowIncrementalSearch { get; set; } = true;
         public bool AllowMove { get; set; } = true;
         public bool AllowSize { get; set; } = true;
         public bool AllowFocus { get; set; } = true;
@@ -285,7 +286,18 @@ namespace DevExpress.XtraGrid.Views.Base
         public virtual void EndUpdate() { }
         public void BeginInit() { }
         public void EndInit() { }
-        public virtual void RefreshData() => Grid?.Refresh();
+        public virtual void RefreshData()
+        {
+            if (Grid == null) return;
+            object src = Grid.DataSource;
+            if (src is IList && !(src is IBindingList))
+            {
+                Grid.DataSource = null;
+                Grid.DataSource = src;
+                (this as GridView)?.OnDataSourceChanged();
+            }
+            Grid.Refresh();
+        }
         public void Focus() => Grid?.Focus();
         public bool IsFocusedView => true;
     }
@@ -339,7 +351,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         public bool RowAutoHeight { get; set; }
     }
     public class GridOptionsSelection { public bool MultiSelect { get; set; } public bool EnableAppearanceFocusedCell { get; set; } = true; public bool EnableAppearanceFocusedRow { get; set; } = true; }
-    public class GridOptionsMenu { public bool EnableColumnMenu { get; set; } = true; public bool EnableGroupPanelMenu { get; set; } = true; public bool EnableFooterMenu { get; set; } = true; }
+    public class GridOptionsMenu { public bool ShowAutoFilterRowItem { get; set; } = true; public bool ShowGroupSortSummaryItems { get; set; } = true; public bool EnableColumnMenu { get; set; } = true; public bool EnableGroupPanelMenu { get; set; } = true; public bool EnableFooterMenu { get; set; } = true; }
+    public class GridOptionsDetail { public bool EnableMasterViewMode { get; set; } = true; public bool ShowDetailTabs { get; set; } = true; }
+    public class GridOptionsFilter { public bool AllowColumnMRUFilterList { get; set; } = true; public bool AllowFilterEditor { get; set; } = true; public bool AllowFilterIncrementalSearch { get; set; } = true; public bool AllowMRUFilterList { get; set; } = true; }
     public class GridOptionsFind { public bool AlwaysVisible { get; set; } public bool AllowFindPanel { get; set; } = true; public bool ShowCloseButton { get; set; } = true; }
     public class GridOptionsCustomization { public bool AllowSort { get; set; } = true; public bool AllowFilter { get; set; } = true; public bool AllowGroup { get; set; } = true; public bool AllowColumnMoving { get; set; } = true; public bool AllowQuickHideColumns { get; set; } = true; public bool AllowColumnResizing { get; set; } = true; }
     public class GridOptionsBehavior { public bool ReadOnly { get; set; } public bool Editable { get; set; } = true; public bool AutoExpandAllGroups { get; set; } }
@@ -404,6 +418,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         public GridOptionsSelection OptionsSelection { get; } = new GridOptionsSelection();
         public GridOptionsMenu OptionsMenu { get; } = new GridOptionsMenu();
         public GridOptionsFind OptionsFind { get; } = new GridOptionsFind();
+        public GridOptionsDetail OptionsDetail { get; } = new GridOptionsDetail();
+        public GridOptionsFilter OptionsFilter { get; } = new GridOptionsFilter();
         public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();
         public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
         public DrawFocusRectStyle FocusRectStyle { get; set; }
@@ -418,6 +434,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public event GroupLevelStyleEventHandler GroupLevelStyle;
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event CancelEventHandler ShowingEditor;
+        public event CustomColumnDataEventHandler CustomUnboundColumnData;
         public event EventHandler ShownEditor;
         public event EventHandler HiddenEditor;
         public event CustomRowCellEditEventHandler CustomRowCellEditForEditing;
@@ -476,6 +493,15 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var args = new PopupMenuShowingEventArgs(hit.InColumn ? GridMenuType.Column : hit.InRow ? GridMenuType.Row : GridMenuType.User, menu, hit);
                 PopupMenuShowing(this, args);
                 if (args.Allow && args.Menu != null && args.Menu.Items.Count > 0) args.Menu.ToContextMenuStrip().Show(g, e.Location);
+            };
+            g.CellFormatting += (s, e) =>
+            {
+                GridColumn col = ColumnOf(e.ColumnIndex);
+                if (e.RowIndex < 0 || col == null || col.UnboundType == UnboundColumnType.Bound || CustomUnboundColumnData == null) return;
+                var a = new CustomColumnDataEventArgs(col, e.RowIndex, null, true);
+                CustomUnboundColumnData(this, a);
+                e.Value = a.Value;
+                e.FormattingApplied = true;
             };
             g.DataBindingComplete += (s, e) => { if (columns.Count == 0) PopulateColumns(); else ApplyColumns(); };
         }
@@ -553,6 +579,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         internal void ApplyColumns()
         {
             if (Grid == null) return;
+            foreach (GridColumn gc in columns.list.Where(x => x.UnboundType != UnboundColumnType.Bound && x.Column == null && !string.IsNullOrEmpty(x.FieldName)).ToList())
+                Grid.Columns.Add(new DataGridViewTextBoxColumn { Name = gc.FieldName, HeaderText = gc.Caption, ReadOnly = true });
             foreach (DataGridViewColumn c in Grid.Columns)
             {
                 GridColumn gc = columns.list.FirstOrDefault(x => x.FieldName == c.DataPropertyName || x.FieldName == c.Name);

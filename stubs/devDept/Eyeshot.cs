@@ -740,7 +740,8 @@ namespace devDept.Eyeshot
             foreach (var v in Viewports) v.Environment = this;
         }
         public List<Viewport> Viewports { get; set; }
-        public Viewport ActiveViewport => Viewports.FirstOrDefault();
+        // The designer's Viewports.Add gives the model the viewport it works with; a model made in code keeps the default one.
+        public Viewport ActiveViewport => Viewports.LastOrDefault();
         public Camera Camera { get { return ActiveViewport?.Camera; } set { if (ActiveViewport != null) ActiveViewport.Camera = value; } }
         public displayType DisplayMode { get { return ActiveViewport?.DisplayMode ?? displayType.Rendered; } set { if (ActiveViewport != null) ActiveViewport.DisplayMode = value; } }
         public Grid Grid { get { return ActiveViewport?.Grid; } set { if (ActiveViewport != null) ActiveViewport.Grid = value; } }

@@ -217,8 +217,6 @@ namespace SeeCompareProjects
             {
                 return;
             }
-            // compiled in with 025 (see the csproj: -p:With025=true)
-#if WITH_025
             using (SeeSymbolSelector.SeeComparePagesDialog dialog = new SeeSymbolSelector.SeeComparePagesDialog())
             {
                 dialog.ProjectDbPath1 = dbPathFirst;
@@ -229,7 +227,6 @@ namespace SeeCompareProjects
                 dialog.ShowDialog(this);
                 row["Remark"] = dialog.FirstRemark;
             }
-#endif
         }
         #endregion
 

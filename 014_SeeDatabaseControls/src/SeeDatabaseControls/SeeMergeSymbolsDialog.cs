@@ -59,6 +59,27 @@ namespace SeeDatabaseControls
             name = key.Substring(index + 1);
         }
 
+        /// <summary>A symbol found in both databases, side by side.</summary>
+        protected override void ShowPair(DataRow row)
+        {
+            if (State(row) == MergeState.OnlyFirst || State(row) == MergeState.OnlySecond)
+            {
+                return;
+            }
+            string folder, name;
+            SplitKey(row[ColumnKey].ToString(), out folder, out name);
+            using (SeeSymbolSelector.SeeCompareSymbolsDialog dialog = new SeeSymbolSelector.SeeCompareSymbolsDialog())
+            {
+                dialog.SymbolDbPath1 = pathFirst;
+                dialog.SymbolFolder1 = folder;
+                dialog.SymbolName1 = name;
+                dialog.SymbolDbPath2 = pathSecond;
+                dialog.SymbolFolder2 = folder;
+                dialog.SymbolName2 = name;
+                dialog.ShowDialog(this);
+            }
+        }
+
         protected override void ScanItems()
         {
             symbolsFirst = ReadSymbols(pathFirst, 1);
