@@ -146,7 +146,7 @@ namespace HostStandIn
             return 0;
         }
 
-        /// <summary>symbol-db library.ses3d: in a library made from stubs/OleDb/symboldb.sql and SolneVik.sql, creates folders and a symbol, loads, renames, locks read-only, unlocks, deletes.</summary>
+        /// <summary>symbol-db library.ses3d: in a library made from stubs/OleDb/symboldb.sql and SolneVik.sql, creates folders and a symbol, loads, renames, locks read-only, unlocks, deletes; then deletes the folder Control with its subfolder and symbol.</summary>
         public static int symbol_db(string[] args)
         {
             if (args.Length < 1 || !File.Exists(args[0])) { Console.Error.WriteLine("usage: symbol-db <library.ses3d>"); return 2; }
@@ -168,6 +168,9 @@ namespace HostStandIn
             Console.WriteLine("lock read-only: " + symbolDb.LockUnlockSymbolDB(db, 1) + ", K2 editable: " + symbolDb.SymbolExists(Path.GetFileNameWithoutExtension(db) + "\\Control\\Relays\\K2", true, out foundId, out macro));
             Console.WriteLine("unlock: " + symbolDb.LockUnlockSymbolDB(db, 0) + ", K2 editable: " + symbolDb.SymbolExists(Path.GetFileNameWithoutExtension(db) + "\\Control\\Relays\\K2", true, out foundId, out macro));
             Console.WriteLine("delete: " + symbolDb.DeleteSymbol(db, symbolId) + ", folder holds " + (symbolDb.LoadSymbols(db, "Control\\Relays")?.Count ?? 0));
+            Console.WriteLine("symbol K3: " + symbolDb.CreateSymbol(db, "K3", "Relay", relays, symbol.GetBytesData(), SeeSymbolLinkType.Normal, false, out symbolId, out relation, out edit, out file));
+            var deleted = new HashSet<long>();
+            Console.WriteLine("delete folder Control: " + symbolDb.DeleteFolder(db, control, deleted) + ", folders deleted " + string.Join(", ", deleted) + ", K3 found: " + symbolDb.SymbolExists(Path.GetFileNameWithoutExtension(db) + "\\Control\\Relays\\K3", false, out foundId, out macro));
             return 0;
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Access database engine (System.Data.OleDb): adapts the Jet SQL the code sends to
-// SQLite only where the two differ (DELETE * FROM, TOP n, @@IDENTITY, named markers, the word Group
-// as a name, numeric aliases, DROP INDEX ... ON, qualified columns in UPDATE ... SET).
+// SQLite only where the two differ (DELETE * FROM, DELETE t.* FROM t JOIN ..., TOP n, @@IDENTITY, named
+// markers, the word Group as a name, numeric aliases, DROP INDEX ... ON, qualified columns in UPDATE ... SET).
 using System.Text;
 using System.Text.RegularExpressions;
 
@@ -8,6 +8,7 @@ namespace System.Data.OleDb
 {
     internal static class JetSql
     {
+        static readonly Regex JoinedDelete = new Regex(@"^\s*DELETE\s+(\[[^\]]+\]|\w+)\.\*\s+FROM\s+(.*?\bJOIN\b.*?)\s*(;?)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         static readonly Regex DeleteFields = new Regex(@"^\s*DELETE\s+(?!FROM\b)[^;]*?\s+FROM\s", RegexOptions.IgnoreCase | RegexOptions.Singleline);
         static readonly Regex Top = new Regex(@"\bSELECT(\s+DISTINCT)?\s+TOP\s+(\d+)\s", RegexOptions.IgnoreCase);
         static readonly Regex DropIndex = new Regex(@"^\s*DROP\s+INDEX\s+(\S+)\s+ON\s+\S+", RegexOptions.IgnoreCase);
@@ -23,6 +24,9 @@ namespace System.Data.OleDb
         public static string ToSqlite(string sql)
         {
             if (string.IsNullOrEmpty(sql)) return sql;
+            // DELETE t.* FROM t INNER JOIN ... WHERE ...: SQLite deletes from one table only, so the rows
+            // of t the join picks are named by rowid
+            sql = JoinedDelete.Replace(sql, "DELETE FROM $1 WHERE rowid IN (SELECT $1.rowid FROM $2)$3", 1);
             sql = DeleteFields.Replace(sql, "DELETE FROM ", 1);
             sql = DropIndex.Replace(sql, "DROP INDEX $1", 1);
             // UPDATE t SET t.c = ...: SQLite takes the columns of SET unqualified

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using Microsoft.Win32;
@@ -9,9 +10,10 @@ namespace SeeWebCatalogCalviRa.Tests
 {
     /// <summary>
     /// 014's SeeEquipmentGrid.OnCatalog: the bridge is loaded from its install folder by
-    /// reflection, given the config folder, asked for equipments and symbols, and the spreadsheet
-    /// is read back with 014's own importer. (Under Mono the Common Program Files folder is empty,
-    /// so the test lays the install folder out under a temporary folder.)
+    /// reflection, given the config folder, asked for equipments and symbols, the spreadsheet
+    /// is read back with 014's own importer, and the symbols file is imported into the symbol
+    /// library. (Under Mono the Common Program Files folder is empty, so the test lays the install
+    /// folder out under a temporary folder.)
     /// </summary>
     public class OnCatalogTests : IDisposable
     {
@@ -51,6 +53,15 @@ namespace SeeWebCatalogCalviRa.Tests
             Assert.Equal(4, sheet.Rows.Count);
             Assert.Equal("LC1D09", sheet.Rows[1]["1000"]);
             Assert.Equal("12.5", sheet.Rows[1]["1023"]);
+
+            // Then the symbols file goes into the symbol library of each symbol's family (Contacts.ses
+            // made from the OleDb stand-in's symboldb.sql; Contactors has no library and is skipped).
+            string library = Path.Combine(m_dir, "Contacts.ses");
+            var sqlite = Process.Start(new ProcessStartInfo("sqlite3", "\"" + library + "\" \".read '" + Path.Combine(bin, "symboldb.sql") + "'\"") { UseShellExecute = false, RedirectStandardInput = true });
+            sqlite.StandardInput.Close();
+            sqlite.WaitForExit();
+            new SeeTypeDbUtilities.SeeTypeDbQueries(Path.Combine(m_dir, "unused.mdb"), false).ImportSeeWebXmlSymbols(symbolPath, "SeeWebCatalogSymbols.xml");
+            Assert.Equal(new[] { "Contacts\\CONTACT_NO" }, new SeeTypeDbUtilities.SeeSymbolDbQueries(library).GetDbMapOfSymbols().Keys);
         }
     }
 }

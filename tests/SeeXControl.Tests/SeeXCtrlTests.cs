@@ -188,16 +188,10 @@ namespace SeeXControl.Tests
             }
         }
 
-        /// <summary>
-        /// Hands the mouse event to the paper's active tool, as SeeXPaper's mouse handlers do when no
-        /// Eyeshot action runs (the stand-in's model keeps a viewport without toolbar, so the
-        /// handlers' own toolbar test cannot run here).
-        /// </summary>
-        private static void Mouse(SeeXPaper paper, string method, Point at, MouseButtons button)
+        private static void Mouse(Control paper, string method, Point at, MouseButtons button)
         {
-            FunctionTool tool = paper.ActiveFunctionTool;
-            if (tool != null)
-                typeof(FunctionTool).GetMethod(method).Invoke(tool, new object[] { new MouseEventArgs(button, button == MouseButtons.None ? 0 : 1, at.X, at.Y, 0) });
+            MethodInfo m = typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic);
+            m.Invoke(paper, new object[] { new MouseEventArgs(button, button == MouseButtons.None ? 0 : 1, at.X, at.Y, 0) });
         }
     }
 }

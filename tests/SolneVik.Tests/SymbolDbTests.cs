@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using devDept.Geometry;
@@ -71,6 +72,18 @@ namespace SolneVik.Tests
 
             Assert.True(symbolDb.DeleteSymbol(db, symbolId));
             Assert.Null(symbolDb.LoadSymbols(db, "Control\\Relays"));
+
+            // A folder goes with its subfolders and every symbol linked into them, also a symbol linked elsewhere too.
+            long other, k3, k3Other;
+            Assert.True(symbolDb.CreateFolder(db, "Other", 0, false, out other));
+            Assert.True(symbolDb.CreateSymbol(db, "K3", "Relay", relays, RelayData(), SeeSymbolLinkType.Normal, false, out k3, out relation, out edit, out file));
+            Assert.True(symbolDb.CreateSymbolFolderRelation(db, k3, other, 0, out k3Other));
+            Assert.Single(symbolDb.LoadSymbols(db, "Other"));
+            var deleted = new HashSet<long>();
+            Assert.True(symbolDb.DeleteFolder(db, control, deleted));
+            Assert.Equal(new HashSet<long> { control, relays }, deleted);
+            Assert.False(symbolDb.SymbolExists("Lib\\Control\\Relays\\K3", false, out foundId, out macro));
+            Assert.Null(symbolDb.LoadSymbols(db, "Other"));
             Directory.Delete(Path.GetDirectoryName(db), true);
         }
     }
