@@ -309,5 +309,153 @@ namespace HostStandIn
             Console.WriteLine("opened: " + crypto.DecryptString(secret));
             return 0;
         }
+
+        /// <summary>
+        /// seecommon-about &lt;about.xml&gt; [lcid]: the about dialog's data composed from an About XML file
+        /// (checked against its XSD) and the host's paths, as the dialog's view model gets it.
+        /// </summary>
+        public static int seecommon_about(string[] args)
+        {
+            if (args.Length < 1)
+            {
+                Console.Error.WriteLine("usage: seecommon-about <about.xml> [lcid]");
+                return 2;
+            }
+            WpfTypeShim.Install();
+            return SeeCommonWpfShimVerbs.About(args);
+        }
+
+        /// <summary>
+        /// seecommon-format &lt;definition.xml&gt; &lt;text&gt; &lt;counter&gt;...: reads a wire-format definition,
+        /// writes it back and reads that again, then generates one name per counter (text blocks
+        /// get the text, the cable order block the counter).
+        /// </summary>
+        public static int seecommon_format(string[] args)
+        {
+            if (args.Length < 3)
+            {
+                Console.Error.WriteLine("usage: seecommon-format <definition.xml> <text> <counter>...");
+                return 2;
+            }
+            WpfTypeShim.Install();
+            return SeeCommonWpfShimVerbs.Format(args);
+        }
+
+        /// <summary>
+        /// seecommon-protection [settings.xml | -flex server]: 010's protection settings view model over
+        /// the refusing licence server: loads the settings (SetData) or selects a FLEX server, checks
+        /// them and prints the XML (GetData).
+        /// </summary>
+        public static int seecommon_protection(string[] args)
+        {
+            WpfTypeShim.Install();
+            return SeeCommonWpfShimVerbs.Protection(args);
+        }
+    }
+
+    /// <summary>
+    /// The about, format definition and protection settings jobs: their classes name WPF types, so they
+    /// run from here, after the WPF type shim is installed.
+    /// </summary>
+    internal static class SeeCommonWpfShimVerbs
+    {
+        internal static int About(string[] args)
+        {
+            SeeCommon.AboutDialogEx.Builder.AboutDialogComposer composer;
+            try
+            {
+                composer = (SeeCommon.AboutDialogEx.Builder.AboutDialogComposer)new SeeCommon.AboutDialogEx.Builder.Factory.AboutDialogComposerFactory().CreateAboutDialogComposer(args[0]);
+            }
+            catch (System.Xml.Schema.XmlSchemaValidationException e)
+            {
+                Console.WriteLine("refused: " + e.Message);
+                return 1;
+            }
+            if (args.Length > 1)
+                composer.SetLanguage(int.Parse(args[1]));
+            var data = composer.AddLegalRightsFilePath("Legal.rtf").AddEndUserLicenseAgreementFilePath("EULA.rtf")
+                .AddEnclosedLicensesDirectoryPath("Licenses").AddProtectionInformation().GenerateData();
+            Console.WriteLine("language: " + (data.Language != null ? data.Language.Name : "(current)"));
+            Console.WriteLine("EULA: " + data.EndUserLicenseAgreementFilePath);
+            Console.WriteLine("legal rights: " + data.LegalRightsFilePath);
+            Console.WriteLine("enclosed licences: " + data.EnclosedLicensesDirectoryPath);
+            Console.WriteLine("protection information: " + data.IsProtectionInformationAvailable);
+            Console.WriteLine("elements: " + data.Elements.Count);
+            return 0;
+        }
+
+        /// <summary>The host's data for names: text blocks get the text, the cable order block the counter.</summary>
+        private class FormatData : SeeCommon.FormatDefinition.IFormatDataProvider
+        {
+            public string Text;
+            public int Counter;
+            public object GetValue(string blockName, Dictionary<string, object> parameters)
+            {
+                if (parameters.ContainsKey("Free Text")) return Text;
+                if (parameters.ContainsKey("Translate Counter")) return Counter;
+                return null;
+            }
+        }
+
+        internal static int Format(string[] args)
+        {
+            string definition = File.ReadAllText(args[0]);
+            // TXMLBlockReader/Writer are internal (the format window uses them); reached by reflection.
+            Assembly seeCommon = typeof(SeeCommon.FormatDefinition.NameGenerator).Assembly;
+            MethodInfo read = seeCommon.GetType("SeeCommon.FormatDefinition.TXMLBlockReader").GetMethod("ReadBlocksFromFile");
+            MethodInfo write = seeCommon.GetType("SeeCommon.FormatDefinition.TXMLBlockWriter").GetMethod("WriteFileFromBlocks");
+            var blocks = (System.Collections.IList)read.Invoke(null, new object[] { definition, true });
+            Console.WriteLine("blocks: " + blocks.Count);
+            if (blocks.Count == 0)
+            {
+                Console.WriteLine("refused: not a valid format definition");
+                return 1;
+            }
+            var written = ((System.Xml.XmlDocument)write.Invoke(null, new object[] { blocks })).OuterXml;
+            var again = (System.Collections.IList)read.Invoke(null, new object[] { written, true });
+            Console.WriteLine("written and read again: " + again.Count + " blocks");
+            Console.WriteLine(written);
+            var data = new FormatData { Text = args[1] };
+            var generator = new SeeCommon.FormatDefinition.NameGenerator(data, written);
+            for (int i = 2; i < args.Length; i++)
+            {
+                data.Counter = int.Parse(args[i]);
+                string name;
+                Console.WriteLine(args[i] + " -> " + (generator.GenerateName(out name) ? name : "(no name)"));
+            }
+            return 0;
+        }
+
+        /// <summary>The host's protection events: a licence server that refuses every request.</summary>
+        private class RefusingProtectionEvents : SeeCommon.ProtectionSettingsCtrl.IEvents
+        {
+            private static Exception Refusal() { return new InvalidOperationException("The licence server refused the request."); }
+            public void GetSoftwareLicenseInfo(bool A_bLocal, out string xml) { throw Refusal(); }
+            public void GetSoftwareLicensesList(bool A_bLocal, string encripted_starting_param, out string xml) { throw Refusal(); }
+            public void TakeSoftwareLicenses(bool A_bLocal, string encripted_starting_param) { throw Refusal(); }
+            public void ReleaseSoftwareLicenses(bool A_bLocal, string encripted_starting_param) { throw Refusal(); }
+            public void TestConnection() { throw Refusal(); }
+            public void TestPerformance() { throw Refusal(); }
+        }
+
+        internal static int Protection(string[] args)
+        {
+            var vm = new SeeCommon.ProtectionSettingsCtrl.ProtectionSettingsViewModel("HostStandIn", new RefusingProtectionEvents(),
+                true, true, false, true, true, false, false);
+            if (args.Length >= 2 && args[0] == "-flex")
+            {
+                var flex = (SeeCommon.ProtectionSettingsCtrl.FLEXServer)vm.AvailableTargets.Find(t => t is SeeCommon.ProtectionSettingsCtrl.FLEXServer);
+                flex.ServerName = args[1];
+                vm.SelectedItem = flex;
+            }
+            else if (args.Length >= 1)
+                vm.SetData(File.ReadAllText(args[0]));
+            Console.WriteLine("targets: " + string.Join(", ", vm.AvailableTargets.Select(t => t.GetType().Name)));
+            Console.WriteLine("selected: " + (vm.SelectedItem != null ? vm.SelectedItem.GetType().Name : "(none)"));
+            Console.WriteLine("software licence code (refused by the licence server): " + vm.xmlSet.softNet.PCLicID);
+            Console.WriteLine("settings complete: " + vm.CheckSettings());
+            Console.WriteLine(vm.GetData());
+            return 0;
+        }
     }
 }

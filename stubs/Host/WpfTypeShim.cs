@@ -10,7 +10,9 @@ namespace HostStandIn
     /// PresentationFramework cannot be found, this hands the runtime an in-memory assembly of that
     /// name holding only empty classes for the base classes and field types of the grid
     /// (UserControl ... UIElement, Visual, DockPanel, Label, ...) and IStyleConnector, so the
-    /// classes load; no WPF code runs in these tests.
+    /// classes load; no WPF code runs in these tests. SeeCommon's about data, FormatDefinition
+    /// blocks/properties and 010's protection settings view model add the WPF types they name
+    /// (brushes, font structs, Window, the property editors' controls).
     /// </summary>
     internal static class WpfTypeShim
     {
@@ -54,6 +56,12 @@ namespace HostStandIn
                 Type visual = Define(module, "System.Windows.Media.Visual", typeof(System.Windows.DependencyObject));
                 Define(module, "System.Windows.UIElement", visual);
                 Define(module, "System.Windows.ContentElement", typeof(System.Windows.DependencyObject));
+                // SeeCommon's about data (fonts, brushes) and its builders' signatures
+                Define(module, "System.Windows.Media.SolidColorBrush", typeof(System.Windows.DependencyObject));
+                Define(module, "System.Windows.Media.ImageBrush", typeof(System.Windows.DependencyObject));
+                Define(module, "System.Windows.Media.FontFamily", typeof(object));
+                DefineStruct(module, "System.Windows.FontStyle");
+                DefineStruct(module, "System.Windows.FontWeight");
                 _Core = assembly;
             }
             return _Core;
@@ -71,8 +79,16 @@ namespace HostStandIn
                 Type control = Define(module, "System.Windows.Controls.Control", frameworkElement);
                 Type contentControl = Define(module, "System.Windows.Controls.ContentControl", control);
                 Define(module, "System.Windows.Controls.UserControl", contentControl);
+                // field type of SeeCommon's FormatDefinition blocks and 010's protection settings view model
+                Define(module, "System.Windows.Window", contentControl);
+                // field types of SeeCommon's FormatDefinition properties and TSpinEdit
+                Define(module, "System.Windows.Controls.TextBox", control);
+                Define(module, "System.Windows.Controls.Button", contentControl);
+                Define(module, "System.Windows.Controls.CheckBox", contentControl);
+                Define(module, "System.Windows.Controls.RadioButton", contentControl);
                 Define(module, "System.Windows.Controls.Label", contentControl);
-                Define(module, "System.Windows.Controls.ItemsControl", control);
+                Type itemsControl = Define(module, "System.Windows.Controls.ItemsControl", control);
+                Define(module, "System.Windows.Controls.ComboBox", itemsControl);
                 Type panel = Define(module, "System.Windows.Controls.Panel", frameworkElement);
                 Define(module, "System.Windows.Controls.DockPanel", panel);
                 Define(module, "System.Windows.FrameworkContentElement", contentElement);
@@ -83,6 +99,11 @@ namespace HostStandIn
                 _Framework = assembly;
             }
             return _Framework;
+        }
+
+        private static Type DefineStruct(ModuleBuilder module, string name)
+        {
+            return module.DefineType(name, TypeAttributes.Public | TypeAttributes.Sealed | TypeAttributes.SequentialLayout, typeof(ValueType)).CreateType();
         }
 
         private static Type Define(ModuleBuilder module, string name, Type parent)
