@@ -1243,29 +1243,38 @@ namespace devDept.Eyeshot.Entities
         }
         public double Rotation => Math.Atan2(Transformation[1, 0], Transformation[0, 0]);
 
-        /// <summary>The referenced block's entities placed by this reference's transformation.</summary>
+        /// <summary>Places the block's entities: its base point goes to the reference's transformation origin.</summary>
+        private Transformation Placement(Block block)
+        {
+            var bp = block.BasePoint ?? new Point3D(0, 0, 0);
+            return Transformation * new Translation(-bp.X, -bp.Y, -bp.Z);
+        }
+
+        /// <summary>The referenced block's entities placed by this reference (see Placement).</summary>
         public Entity[] GetEntities(BlockKeyedCollection blocks)
         {
             if (blocks == null || BlockName == null || !blocks.Contains(BlockName)) return new Entity[0];
             var result = new List<Entity>();
+            var placement = Placement(blocks[BlockName]);
             foreach (var e in blocks[BlockName].Entities)
             {
-                var c = (Entity)e.Clone(); c.TransformBy(Transformation); result.Add(c);
+                var c = (Entity)e.Clone(); c.TransformBy(placement); result.Add(c);
             }
             return result.ToArray();
         }
         public Entity[] Explode(BlockKeyedCollection blocks) => GetEntities(blocks);
 
-        /// <summary>Box of the referenced block placed by the transformation (blocks of the model handed in).</summary>
+        /// <summary>Box of the referenced block placed by this reference (blocks of the model handed in; see Placement).</summary>
         public void ComputeBoundingBox(BlockKeyedCollection blocks)
         {
             if (blocks == null || BlockName == null || !blocks.Contains(BlockName)) { boxMin = boxMax = null; return; }
             var pts = new List<Point3D>();
+            var placement = Placement(blocks[BlockName]);
             foreach (var e in blocks[BlockName].Entities)
             {
                 if (e is BlockReference br) br.ComputeBoundingBox(blocks); else e.Regen(0.0);
                 if (e.BoxMin == null) continue;
-                foreach (var c in Utility.GetBoundingBoxCorners(e.BoxMin, e.BoxMax)) pts.Add(Transformation * c);
+                foreach (var c in Utility.GetBoundingBoxCorners(e.BoxMin, e.BoxMax)) pts.Add(placement * c);
             }
             if (pts.Count == 0) { boxMin = boxMax = null; return; }
             Utility.BoundingBox(pts, out var mn, out var mx); boxMin = mn; boxMax = mx;

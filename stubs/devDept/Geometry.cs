@@ -505,10 +505,11 @@ namespace devDept.Geometry
             m[0, 3] = origin.X; m[1, 3] = origin.Y; m[2, 3] = origin.Z;
         }
         public double this[int row, int col] { get { return m[row, col]; } set { m[row, col] = value; } }
-        public double[,] Matrix { get { return (double[,])m.Clone(); } set { Array.Copy(value, m, 16); } }
+        /// <summary>The transformation's own array: writes into it change this transformation.</summary>
+        public double[,] Matrix { get { return m; } set { Array.Copy(value, m, 16); } }
         public double[] MatrixAsVectorByColumn { get { var r = new double[16]; for (int c = 0; c < 4; c++) for (int rr = 0; rr < 4; rr++) r[c * 4 + rr] = m[rr, c]; return r; } }
         public double[] MatrixAsVectorByRow { get { var r = new double[16]; for (int i = 0; i < 16; i++) r[i] = m[i / 4, i % 4]; return r; } }
-        public void Identity() { m = new double[4, 4]; for (int i = 0; i < 4; i++) m[i, i] = 1; }
+        public void Identity() { Array.Clear(m, 0, 16); for (int i = 0; i < 4; i++) m[i, i] = 1; }
         public bool IsIdentity() { for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) if (Math.Abs(m[i, j] - (i == j ? 1 : 0)) > 1e-12) return false; return true; }
         public Vector3D ComponentX => new Vector3D(m[0, 0], m[1, 0], m[2, 0]);
         public Vector3D ComponentY => new Vector3D(m[0, 1], m[1, 1], m[2, 1]);
@@ -534,7 +535,7 @@ namespace devDept.Geometry
             for (int i = 0; i < 4; i++) for (int j = 0; j < 4; j++) m[i, j] = a[i, j + 4];
         }
         /// <summary>Sets this to the transform that maps one plane's frame, origin included, onto the other's.</summary>
-        public void Rotation(Plane from, Plane to) { m = new Align3D(from, to).Matrix; }
+        public void Rotation(Plane from, Plane to) { Matrix = new Align3D(from, to).Matrix; }
         public Transformation Inverse() { var t = (Transformation)Clone(); t.Invert(); return t; }
         public void Transpose() { for (int i = 0; i < 4; i++) for (int j = i + 1; j < 4; j++) { var t = m[i, j]; m[i, j] = m[j, i]; m[j, i] = t; } }
 

@@ -88,5 +88,35 @@ namespace SeeXControl.Tests
                 Assert.False(ctrl.ShowPage(Path.Combine(folder, "missing.see3d")));
             }
         }
+
+        /// <summary>
+        /// A .tdw3d template's block reference, placed at (160, 50) and turned 90°, keeps its placement
+        /// when read, and its block is placed by its base point (0, -12).
+        /// </summary>
+        [Fact]
+        public void TemplateShowsPlacedBlockReference()
+        {
+            var drawing = new SeeBasePaper();
+            var block = new devDept.Eyeshot.Block("Box", new Point3D(0, -12, 0));
+            block.Entities.Add(new LinearPath(new Point3D(0, 0, 0), new Point3D(100, 0, 0), new Point3D(100, 40, 0)));
+            drawing.Blocks.Add(block);
+            drawing.Entities.Add(new BlockReference(new Point3D(160, 50, 0), "Box", System.Math.PI / 2));
+            string template = Path.Combine(TestData.NewFolder(), "placed.tdw3d");
+            using (var writer = new BinaryWriter(File.Create(template)))
+                drawing.Write(writer);
+
+            using (var form = new Form())
+            {
+                var ctrl = new SeeXCtrl { Dock = DockStyle.Fill };
+                form.Controls.Add(ctrl);
+                form.Show();
+                Assert.True(ctrl.ShowPageTemplate(template));
+                var shown = Assert.IsType<BlockReference>(Assert.Single(ctrl.DrawingObject.Entities));
+                Assert.Equal(108, shown.BoxMin.X, 6);
+                Assert.Equal(50, shown.BoxMin.Y, 6);
+                Assert.Equal(148, shown.BoxMax.X, 6);
+                Assert.Equal(150, shown.BoxMax.Y, 6);
+            }
+        }
     }
 }

@@ -87,6 +87,19 @@ namespace SolneVik.Tests
         }
 
         [Fact]
+        public void PlacedBlockReferenceKeepsItsTransformation()
+        {
+            var reference = new BlockReference(new Point3D(200, 50, 0), "Box", System.Math.PI / 2);
+            var ms = new MemoryStream();
+            SeeEntityWriter.Write(new BinaryWriter(ms), reference);
+            ms.Position = 0;
+            var back = (BlockReference)SeeEntityWriter.Read(new BinaryReader(ms), 51);
+            var clone = (BlockReference)SeeEntityWriter.Clone(reference);
+            Assert.Equal(reference.Transformation.MatrixAsVectorByRow, back.Transformation.MatrixAsVectorByRow);
+            Assert.Equal(reference.Transformation.MatrixAsVectorByRow, clone.Transformation.MatrixAsVectorByRow);
+        }
+
+        [Fact]
         public void PlainTrianglesOfMeshesAndRegionsAreKept()
         {
             var mesh = new Mesh(new[] { new Point3D(0, 0, 0), new Point3D(1, 0, 0), new Point3D(0, 1, 0) }, new[] { new IndexTriangle(0, 1, 2) });
