@@ -431,7 +431,7 @@ public static class Extensions
                 System.IO.File.WriteAllText(name + ".xml", xmlstr);
 
                 xmlstr = Extensions.SaveAsXsd(name + ".xml");
-                System.IO.File.WriteAllText(name + ".xsd", xmlstr);
+                System.IO.File.WriteAllText(name + ".xsd", xmlstr, Encoding.Unicode);
 
                 xmlstr = metadata.SaveAsXml();
                 System.IO.File.WriteAllText(name + " - Metadata" + ".xml", xmlstr);

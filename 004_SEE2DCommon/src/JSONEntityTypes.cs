@@ -60,6 +60,7 @@ namespace SEE2DCommon
         Ser.XmlArrayItem("Spline", typeof(JsonSpline))]
         [Ser.XmlArrayItem("TextAttribute", typeof(JsonTextAttribute)), Ser.XmlArrayItem("TextFormular", typeof(JsonTextFormular)), Ser.XmlArrayItem("TextTextScript", typeof(JsonTextScript))]
         [Ser.XmlArrayItem("Rectangle", typeof(JsonRectangle)), Ser.XmlArrayItem("Dimension", typeof(JsonDimension))]
+        [Ser.XmlArrayItem("Arrow", typeof(JsonArrow))]
         public List<JsonEntity> entities { get { return _entities; } set { _entities = value; } }
 
         /// <summary>

@@ -30,6 +30,7 @@ namespace SEE2DCommon
 	[XmlInclude(typeof(JsonTextScript))]
 	[XmlInclude(typeof(JsonRectangle))]
 	[XmlInclude(typeof(JsonDimension))]
+	[XmlInclude(typeof(JsonArrow))]
 	public abstract class JsonEntity : IDisposable
 	{
 		/// <summary>

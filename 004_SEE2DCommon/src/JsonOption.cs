@@ -38,6 +38,7 @@ namespace SEE2DCommon {
         [XmlArrayItem("TextTextScript", typeof(JsonTextScript))]
         [XmlArrayItem("Rectangle", typeof(JsonRectangle))]
         [XmlArrayItem("Dimension", typeof(JsonDimension))]
+        [XmlArrayItem("Arrow", typeof(JsonArrow))]
         public List<JsonEntity> entities { get { return _entities; } set { _entities = value; } }
         /// <summary>
         /// The setter can replace this list with null, after which Add throws.

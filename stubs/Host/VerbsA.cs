@@ -84,6 +84,7 @@ namespace HostStandIn
             JsonBlock block = data.AddBlock("Coil");
             block.Add(new JsonCircle(0, 0, 5));
             block.Add(new JsonLine(-5, 0, 5, 0));
+            block.Add(new JsonArrow(0, 5, 10, 2, ArrowDirection.Horizontal, ArrowHead.Single));
             JsonPage page = data.AddPage("Page 1");
             JsonLine wire = new JsonLine(0, 0, 100, 0);
             wire.layer = data.GetlayerIndex("Wires");

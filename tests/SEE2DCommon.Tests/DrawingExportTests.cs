@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
+using System.Xml.Schema;
 using SEE2DCommon;
 using Xunit;
 
@@ -29,6 +30,7 @@ namespace SEE2DCommon.Tests
             JsonBlock block = data.AddBlock("Coil");
             block.Add(new JsonCircle(0, 0, 5));
             block.Add(new JsonLine(-5, 0, 5, 0));
+            block.Add(new JsonArrow(0, 5, 10, 2, ArrowDirection.Horizontal, ArrowHead.Single));
 
             JsonPage page = data.AddPage("Page 1");
             JsonLine wire = new JsonLine(0, 0, 100, 0);
@@ -64,7 +66,7 @@ namespace SEE2DCommon.Tests
             }
 
             Assert.Equal("SUCCESS", data.SaveToXMLFile(name, meta));
-            Assert.Contains("<xs:schema", File.ReadAllText(name + ".xsd"));
+            Assert.Equal("Drawing", new XmlSchemaSet().Add(null, name + ".xsd").Items.OfType<XmlSchemaElement>().Single().Name);
             Assert.Contains("Author", File.ReadAllText(name + " - Metadata.xml"));
 
             SEE2DData back = (name + ".xml").LoadFromXml<SEE2DData>();
@@ -75,7 +77,7 @@ namespace SEE2DCommon.Tests
             Assert.IsType<JsonRectangle>(page.entities[1]);
             Assert.IsType<JsonDimension>(page.entities[3]);
             Assert.Equal("PN-100", back.components.Single().partnumber);
-            Assert.Equal(2, back.blocks.Single().entities.Count);
+            Assert.IsType<JsonArrow>(back.blocks.Single().entities[2]);
         }
 
         [Fact]

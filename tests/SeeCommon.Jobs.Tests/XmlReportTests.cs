@@ -56,7 +56,7 @@ namespace SeeCommon.Jobs.Tests
                     Assert.Equal("Child", root.Element("Message").Element("Message").Attribute("Text").Value);
                     Assert.Equal("W1", root.Descendants("Row").Single().Elements("Cell").First().Value);
                     Assert.Equal("debug text", root.Descendants("Message").Single(m => (string)m.Attribute("Text") == "Nested error").Attribute("Debug").Value);
-                    Assert.NotNull(root.Element("Summary"));
+                    Assert.StartsWith("Report contains 2 information message(s), 2 warning message(s), 1 error", root.Element("Summary").Attribute("Text").Value);
 
                     Assert.Equal(3, XmlReportHelper.GetMessageCount(text, XmlReportMessageType.Warning | XmlReportMessageType.Error));
                     Assert.Equal(new[] { "PN" }, report.GetMetadataNames());

@@ -44,6 +44,14 @@ namespace SeeFV_PropertyCardDefinition.Tests
         }
 
         [Fact]
+        public void Validate_ChecksPropertiesInsideACategory()
+        {
+            string report;
+            Assert.False(new XmlValidator().Validate(Valid.Replace("Mandatory=\"true\"", "Mandatory=\"maybe\""), out report));
+            Assert.False(new XmlValidator().Validate(Valid.Replace("</Category>", "<BoolenProperty Id=\"2\" /></Category>"), out report));
+        }
+
+        [Fact]
         public void CollectionUtilities_DifferenceAndUnion()
         {
             var sets = new List<HashSet<int>> { new HashSet<int> { 1, 2, 3 }, null, new HashSet<int> { 3, 4 } };

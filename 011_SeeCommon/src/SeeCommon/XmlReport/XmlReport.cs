@@ -804,9 +804,8 @@ namespace SeeCommon.XmlReport
 
             try
             {
-                // Passes the error and warning counts and the local time; the information count is
-                // not passed.
-                var message = String.Format(Resources.XmlReport_SummaryMessage, _stats.Errors, _stats.Warnings, DateTime.Now);
+                // Passes the information, warning and error counts, in the order the text names them.
+                var message = String.Format(Resources.XmlReport_SummaryMessage, _stats.Informations, _stats.Warnings, _stats.Errors);
 
                 _writer.WriteStartElement(Definition.Xml.Element_Summary);
                 _writer.WriteAttributeString(Definition.Xml.Attribute_Message_Text, message);
