@@ -228,15 +228,16 @@ namespace HostStandIn
         }
 
         /// <summary>
-        /// seecommon-workorder &lt;eql-query&gt; [work-order]: wraps the query as the selection dialog
-        /// does, connects the 4800 client to the SPM/PLM server stand-in, runs the query and checks
-        /// whether the work order is in use.
+        /// seecommon-workorder &lt;eql-query&gt; [work-order [promote|demote|activate]]: wraps the query as
+        /// the selection dialog does, connects the 4800 client to the SPM/PLM server stand-in (the store
+        /// SEE_SPMPLM_STORE names), runs the query, checks whether the work order is in use, and gives it
+        /// the lifecycle command; after a command the query runs again and the server's report log is printed.
         /// </summary>
         public static int seecommon_workorder(string[] args)
         {
-            if (args.Length < 1)
+            if (args.Length < 1 || (args.Length > 2 && !new[] { "promote", "demote", "activate" }.Contains(args[2])))
             {
-                Console.Error.WriteLine("usage: seecommon-workorder <eql-query> [work-order]");
+                Console.Error.WriteLine("usage: seecommon-workorder <eql-query> [work-order [promote|demote|activate]]");
                 return 2;
             }
             string query = SeeCommon.TEQLHelper.WrapEQLQuery(args[0]);
@@ -248,13 +249,41 @@ namespace HostStandIn
                 Console.WriteLine("connection failed, registered: " + registered);
                 return 1;
             }
-            string data;
-            Console.WriteLine("query " + (client.ExecuteEQLQuery(query, SeeWOSelection.SeeSPMPLMDomain.ePLMDC_LH, out data) ? "answered: " + data : "failed"));
-            bool inUse;
-            if (args.Length > 1 && client.IsWorkOrderInUse(args[1], out inUse))
+            try
+            {
+                string data;
+                if (!client.ExecuteEQLQuery(query, SeeWOSelection.SeeSPMPLMDomain.ePLMDC_Systems, out data))
+                {
+                    Console.WriteLine("query failed");
+                    return 1;
+                }
+                Console.WriteLine("query answered:" + Environment.NewLine + System.Xml.Linq.XElement.Parse(data));
+                if (args.Length < 2)
+                    return 0;
+                bool inUse;
+                if (!client.IsWorkOrderInUse(args[1], out inUse))
+                {
+                    Console.WriteLine(args[1] + ": in-use check failed");
+                    return 1;
+                }
                 Console.WriteLine(args[1] + (inUse ? " in use" : " free"));
-            client.Disconnect();
-            return 0;
+                if (args.Length < 3)
+                    return 0;
+                bool done = args[2] == "promote" ? client.PromoteWorkOrder(args[1]) : args[2] == "demote" ? client.DemoteWorkOrder(args[1]) : client.ActivateWO(args[1]);
+                Console.WriteLine(args[2] + " " + args[1] + (done ? ": done" : ": refused"));
+                string log;
+                if (client.GetReportLog(0, out log))
+                    Console.WriteLine("report log:" + Environment.NewLine + log);
+                if (!done)
+                    return 1;
+                if (client.ExecuteEQLQuery(query, SeeWOSelection.SeeSPMPLMDomain.ePLMDC_Systems, out data))
+                    Console.WriteLine("query answered:" + Environment.NewLine + System.Xml.Linq.XElement.Parse(data));
+                return 0;
+            }
+            finally
+            {
+                client.Disconnect();
+            }
         }
 
         // The application's script builder: its own CREATE DATABASE and table text, the rest from SeeCommon.

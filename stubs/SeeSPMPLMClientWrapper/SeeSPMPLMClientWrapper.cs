@@ -1,10 +1,25 @@
 // Stand-in for SeeSPMPLMClientWrapper_4000 ... _4800, the interop assemblies of the host's SPM/PLM
 // client, one per version, all of the same shape: each project compiles this file with its version's
-// symbol (V4000 ... V4800), which picks the namespace and the names of the error enum. A plain server
-// the code commands: a session logs in (client id 1), its managers accept every command (promote,
-// demote, activate, imports) and answer the enum's success value (0); a work order is never
-// in use; an EQL query finds no object (an empty EQL_RESULT); exports and report logs are empty.
+// symbol (V4000 ... V4800), which picks the namespace and the names of the error enum (0 success, -1
+// failure). The access server's data is a store, one XML file named by the environment variable
+// SEE_SPMPLM_STORE (sample: SampleStore.xml beside this file), read on every call and written back
+// after every change:
+//   <PLMStore StateAttribute="97" States="Created;Active;Released;Closed" ActiveState="Active">
+//     <Account Name="..." Password="..." />                 accounts a login with user name and password needs
+//     <AttributeName ID="1" Name="Name" />                  column names of the EQL answers
+//     <Object Class="workorder" Identifier="..." InUse="n"> <Attribute ID="1" Value="..." /> ... </Object>
+//     <Log> <Entry>...</Entry> ... </Log>                   what the server did or refused (the report log)
+//   </PLMStore>
+// EQL queries `select [id],... from <class> [where [id]='v' and [id]<>'v' ...]`, wrapped in an
+// ELVOTOR_EQLQUERY document, are answered in the EDB objects form (EQL_RESULT). A work order's state is
+// its StateAttribute; promote/demote step along States, activate sets ActiveState; an unknown work
+// order, one in use or a step past either end is refused. Without credentials a login connects (client
+// id 1); with a user name only an account of the store passes. The metacommand export is empty.
 using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
 
 #if V4000
 namespace SeeSPMPLMClientWrapper_4000
@@ -55,6 +70,114 @@ namespace SeeSPMPLMClientWrapper_4800
     internal static class Answer
     {
         internal const ESPMPLMClientError OK = 0;
+        internal const ESPMPLMClientError Failed = (ESPMPLMClientError)(-1);
+    }
+
+    internal static class Store
+    {
+        static readonly Regex Eql = new Regex(@"^\s*select\s+\[(?<col>\d+)\](?:\s*,\s*\[(?<col>\d+)\])*\s+from\s+(?<cls>\w+)" +
+            @"(?:\s+where\s+\[(?<id>\d+)\]\s*(?<op>=|<>)\s*'(?<val>[^']*)'(?:\s+and\s+\[(?<id>\d+)\]\s*(?<op>=|<>)\s*'(?<val>[^']*)')*)?\s*$", RegexOptions.IgnoreCase);
+
+        static string FileName { get { return Environment.GetEnvironmentVariable("SEE_SPMPLM_STORE"); } }
+
+        internal static XDocument Load() { return string.IsNullOrEmpty(FileName) || !File.Exists(FileName) ? null : XDocument.Load(FileName); }
+
+        static ESPMPLMClientError Log(XDocument store, string entry, ESPMPLMClientError answer)
+        {
+            if (store.Root.Element("Log") == null)
+                store.Root.Add(new XElement("Log"));
+            store.Root.Element("Log").Add(new XElement("Entry", entry));
+            store.Save(FileName);
+            return answer;
+        }
+
+        static string Value(XElement obj, string id)
+        {
+            return (string)obj.Elements("Attribute").FirstOrDefault(a => (string)a.Attribute("ID") == id)?.Attribute("Value");
+        }
+
+        static XElement WorkOrder(XDocument store, string identifier)
+        {
+            return store.Root.Elements("Object").FirstOrDefault(o => (string)o.Attribute("Class") == "workorder" && (string)o.Attribute("Identifier") == identifier);
+        }
+
+        internal static ESPMPLMClientError Query(string eqlQuery, out string eqlData)
+        {
+            eqlData = string.Empty;
+            XDocument store = Load();
+            Match m;
+            try { m = Eql.Match((string)XElement.Parse(eqlQuery).Descendants("Query").Single().Attribute("Query")); }
+            catch (Exception) { return Answer.Failed; }
+            if (store == null || !m.Success)
+                return Answer.Failed;
+            var ids = m.Groups["col"].Captures.Cast<Capture>().Select(c => c.Value).Distinct().ToList();
+            var conds = Enumerable.Range(0, m.Groups["id"].Captures.Count).ToList();
+            var objects = store.Root.Elements("Object").Where(o => string.Equals((string)o.Attribute("Class"), m.Groups["cls"].Value, StringComparison.OrdinalIgnoreCase)
+                && conds.All(i => (Value(o, m.Groups["id"].Captures[i].Value) == m.Groups["val"].Captures[i].Value) == (m.Groups["op"].Captures[i].Value == "=")));
+            eqlData = new XElement("EQL_RESULT", new XAttribute("XSDversion", "1.01"),
+                new XElement("AttributeNames", ids.Select(id => new XElement("AttributeName", new XAttribute("ID", id),
+                    store.Root.Elements("AttributeName").FirstOrDefault(a => (string)a.Attribute("ID") == id)?.Attribute("Name")))),
+                new XElement("Objects", objects.Select(o => new XElement("Object", o.Attribute("Identifier"),
+                    ids.Where(id => Value(o, id) != null).Select(id => new XElement("Attribute", new XAttribute("ID", id), new XAttribute("Value", Value(o, id)))))))).ToString();
+            return Answer.OK;
+        }
+
+        internal static ESPMPLMClientError InUse(string woIdentifier, out int refCount)
+        {
+            refCount = 0;
+            XElement wo = Load() is XDocument store ? WorkOrder(store, woIdentifier) : null;
+            if (wo == null)
+                return Answer.Failed;
+            refCount = (int?)wo.Attribute("InUse") ?? 0;
+            return Answer.OK;
+        }
+
+        /// <summary>step +1 promotes, -1 demotes, 0 activates.</summary>
+        internal static ESPMPLMClientError ChangeState(string command, string woIdentifier, int step)
+        {
+            XDocument store = Load();
+            if (store == null)
+                return Answer.Failed;
+            XElement wo = WorkOrder(store, woIdentifier);
+            if (wo == null)
+                return Log(store, command + " " + woIdentifier + ": refused, no such work order", Answer.Failed);
+            if (((int?)wo.Attribute("InUse") ?? 0) != 0)
+                return Log(store, command + " " + woIdentifier + ": refused, in use", Answer.Failed);
+            string stateId = (string)store.Root.Attribute("StateAttribute");
+            string state = Value(wo, stateId);
+            string[] states = ((string)store.Root.Attribute("States") ?? "").Split(';');
+            int at = Array.IndexOf(states, state);
+            string next = step == 0 ? (string)store.Root.Attribute("ActiveState") : at < 0 ? null : states.ElementAtOrDefault(at + step);
+            if (next == null)
+                return Log(store, command + " " + woIdentifier + ": refused in state " + state, Answer.Failed);
+            XElement attribute = wo.Elements("Attribute").FirstOrDefault(a => (string)a.Attribute("ID") == stateId);
+            if (attribute == null)
+                wo.Add(attribute = new XElement("Attribute", new XAttribute("ID", stateId)));
+            attribute.SetAttributeValue("Value", next);
+            return Log(store, command + " " + woIdentifier + ": " + state + " -> " + next, Answer.OK);
+        }
+
+        internal static ESPMPLMClientError Import(string kind, string xml)
+        {
+            XDocument store = Load();
+            if (store == null)
+                return Answer.Failed;
+            try { return Log(store, kind + ": " + XElement.Parse(xml).Name.LocalName + " imported", Answer.OK); }
+            catch (Exception e) { return Log(store, kind + ": refused, " + e.Message, Answer.Failed); }
+        }
+
+        internal static ESPMPLMClientError ReportLog(out string reportLog)
+        {
+            XDocument store = Load();
+            reportLog = store == null ? string.Empty : string.Join(Environment.NewLine, store.Root.Elements("Log").Elements("Entry").Select(e => e.Value));
+            return store == null ? Answer.Failed : Answer.OK;
+        }
+
+        internal static bool Accepts(string userName, string userPassword)
+        {
+            XDocument store = Load();
+            return store != null && store.Root.Elements("Account").Any(a => (string)a.Attribute("Name") == userName && (string)a.Attribute("Password") == userPassword);
+        }
     }
 
     public enum EPLMBODomainTypes { Domain0 = 0, Domain1 = 1, Domain2 = 2, Domain3 = 3 }
@@ -70,8 +193,7 @@ namespace SeeSPMPLMClientWrapper_4800
     {
         public ESPMPLMClientError ExecuteEQLQuery(string eqlQuery, object domain, out string eqlData)
         {
-            eqlData = "<EQL_RESULT/>";
-            return Answer.OK;
+            return Store.Query(eqlQuery, out eqlData);
         }
     }
 
@@ -86,11 +208,17 @@ namespace SeeSPMPLMClientWrapper_4800
 
     public class TSeeChangeManager : ISeeChangeManager
     {
-        public ESPMPLMClientError IsWOInUse(string woIdentifier, ref int refCount) { refCount = 0; return Answer.OK; }
-        public ESPMPLMClientError IsWOInUse(string woIdentifier, out bool isInUse) { isInUse = false; return Answer.OK; }
-        public ESPMPLMClientError PromoteWorkOrder(string woIdentifier) { return Answer.OK; }
-        public ESPMPLMClientError DemoteWorkOrder(string woIdentifier) { return Answer.OK; }
-        public ESPMPLMClientError ActivateWO(string woIdentifier) { return Answer.OK; }
+        public ESPMPLMClientError IsWOInUse(string woIdentifier, ref int refCount) { return Store.InUse(woIdentifier, out refCount); }
+        public ESPMPLMClientError IsWOInUse(string woIdentifier, out bool isInUse)
+        {
+            int refCount;
+            ESPMPLMClientError answer = Store.InUse(woIdentifier, out refCount);
+            isInUse = refCount != 0;
+            return answer;
+        }
+        public ESPMPLMClientError PromoteWorkOrder(string woIdentifier) { return Store.ChangeState("promote", woIdentifier, 1); }
+        public ESPMPLMClientError DemoteWorkOrder(string woIdentifier) { return Store.ChangeState("demote", woIdentifier, -1); }
+        public ESPMPLMClientError ActivateWO(string woIdentifier) { return Store.ChangeState("activate", woIdentifier, 0); }
     }
 
     public interface IPLM_XMLManager
@@ -105,12 +233,12 @@ namespace SeeSPMPLMClientWrapper_4800
 
     public class TPLM_XMLManager : IPLM_XMLManager
     {
-        public ESPMPLMClientError ImportChangeManagement(string cmXmlData) { return Answer.OK; }
-        public ESPMPLMClientError ImportChangeManagement(string cmXmlData, bool withPublish) { return Answer.OK; }
-        public ESPMPLMClientError ImportDL(string dlXmlData) { return Answer.OK; }
-        public ESPMPLMClientError ImportDL(string dlXmlData, bool withPublish) { return Answer.OK; }
-        public ESPMPLMClientError ImportDLWithoutPublish(string dlXmlData) { return Answer.OK; }
-        public ESPMPLMClientError ImportPNConnectiveDevices(string cdXmlData) { return Answer.OK; }
+        public ESPMPLMClientError ImportChangeManagement(string cmXmlData) { return Store.Import("ImportChangeManagement", cmXmlData); }
+        public ESPMPLMClientError ImportChangeManagement(string cmXmlData, bool withPublish) { return Store.Import("ImportChangeManagement", cmXmlData); }
+        public ESPMPLMClientError ImportDL(string dlXmlData) { return Store.Import("ImportDL", dlXmlData); }
+        public ESPMPLMClientError ImportDL(string dlXmlData, bool withPublish) { return Store.Import("ImportDL", dlXmlData); }
+        public ESPMPLMClientError ImportDLWithoutPublish(string dlXmlData) { return Store.Import("ImportDLWithoutPublish", dlXmlData); }
+        public ESPMPLMClientError ImportPNConnectiveDevices(string cdXmlData) { return Store.Import("ImportPNConnectiveDevices", cdXmlData); }
     }
 
     public interface IPLMErrorManager
@@ -122,8 +250,7 @@ namespace SeeSPMPLMClientWrapper_4800
     {
         public ESPMPLMClientError GetReportLog(out string reportLog, object reportType, bool arg1, bool arg2 = false)
         {
-            reportLog = string.Empty;
-            return Answer.OK;
+            return Store.ReportLog(out reportLog);
         }
     }
 
@@ -175,14 +302,20 @@ namespace SeeSPMPLMClientWrapper_4800
 
         public ESPMPLMClientError Login(out int clientAppID, int appType, string appName, string userName, string userPassword, out string userID)
         {
+            userID = string.Empty;
+            clientAppID = 0;
+            if (!string.IsNullOrEmpty(userName) && !Store.Accepts(userName, userPassword))
+                return Answer.Failed;
             userID = userName ?? string.Empty;
             return Login(out clientAppID);
         }
 
         public ESPMPLMClientError LoginEx(out int clientAppID, int appType, string appName, string userName, string userPassword, out string errorMessage)
         {
-            errorMessage = string.Empty;
-            return Login(out clientAppID);
+            string userID;
+            ESPMPLMClientError answer = Login(out clientAppID, appType, appName, userName, userPassword, out userID);
+            errorMessage = answer == Answer.OK ? string.Empty : "unknown user name or wrong password";
+            return answer;
         }
 
         public ESPMPLMClientError Logout() { ClientAppID = 0; return Answer.OK; }

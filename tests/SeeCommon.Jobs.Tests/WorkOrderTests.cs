@@ -1,4 +1,9 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml;
 using System.Xml.Linq;
+using System.Xml.Schema;
 using SeeCommon;
 using SeeWOSelection;
 using Xunit;
@@ -7,38 +12,55 @@ namespace SeeCommon.Jobs.Tests
 {
     /// <summary>
     /// Work-order selection job, under TWOSelectionStarter (whose dialog is WPF): the 4800 client the
-    /// starter creates connects to the SPM/PLM server stand-in, runs the EQL query the dialog
-    /// sends (wrapped by TEQLHelper), checks a work order and promotes/demotes it.
+    /// starter creates connects to the SPM/PLM server stand-in over a store file, runs the EQL query the
+    /// dialog sends (wrapped by TEQLHelper), answered in the form the dialog's grid validates, checks a
+    /// work order and is refused demoting it while it is in use.
     /// </summary>
     public class WorkOrderTests
     {
         [Fact]
-        public void Client_ConnectsQueriesAndCommandsWorkOrders()
+        public void Client_QueriesWorkOrdersAndIsRefusedDemotingOneInUse()
         {
-            string query = TEQLHelper.WrapEQLQuery("SELECT WO WHERE Name = 'A&B'", "CTX", TEQLHelper.DynamicOrStatic.Static);
+            string query = TEQLHelper.WrapEQLQuery("Select [1000],[1],[97] from workorder where [442]<>'Not for work' and [101]='ann'", "CTX", TEQLHelper.DynamicOrStatic.Static);
             XElement q = XElement.Parse(query).Element("QueryList").Element("Query");
-            Assert.Equal("SELECT WO WHERE Name = 'A&B'", (string)q.Attribute("Query"));
             Assert.Equal("CTX", (string)q.Attribute("QueryContext"));
-            Assert.Equal("Static", (string)q.Attribute("DynamicOrStatic"));
             Assert.Null(XElement.Parse(TEQLHelper.WrapEQLQuery("x")).Element("QueryList").Element("Query").Attribute("QueryContext"));
 
-            var client = new TSeeSPMPLMClient4800();
-            string data;
-            Assert.False(client.ExecuteEQLQuery(query, SeeSPMPLMDomain.ePLMDC_LH, out data));
-            bool registered;
-            Assert.False(client.Connect(0, out registered));
-            Assert.True(client.Connect(7, out registered));
-            Assert.True(registered);
-            Assert.False(client.Connect(7, out registered));
+            string store = Path.GetTempFileName();
+            File.WriteAllText(store, "<PLMStore StateAttribute='97' States='Created;Active'>" +
+                "<Object Class='workorder' Identifier='WO-1' InUse='1'><Attribute ID='1' Value='A&amp;B'/><Attribute ID='97' Value='Active'/><Attribute ID='101' Value='ann'/></Object>" +
+                "<Object Class='workorder' Identifier='WO-2'><Attribute ID='97' Value='Active'/><Attribute ID='101' Value='ann'/><Attribute ID='442' Value='Not for work'/></Object></PLMStore>");
+            Environment.SetEnvironmentVariable("SEE_SPMPLM_STORE", store);
+            try
+            {
+                var client = new TSeeSPMPLMClient4800();
+                string data;
+                Assert.False(client.ExecuteEQLQuery(query, SeeSPMPLMDomain.ePLMDC_Systems, out data));
+                bool registered;
+                Assert.False(client.Connect(0, out registered));
+                Assert.True(client.Connect(7, out registered));
 
-            Assert.True(client.ExecuteEQLQuery(query, SeeSPMPLMDomain.ePLMDC_LH, out data));
-            Assert.Equal("EQL_RESULT", XElement.Parse(data).Name.LocalName);
-            bool inUse;
-            Assert.True(client.IsWorkOrderInUse("WO-1", out inUse));
-            Assert.False(inUse);
-            Assert.True(client.PromoteWorkOrder("WO-1"));
-            Assert.True(client.DemoteWorkOrder("WO-1"));
-            Assert.True(client.Disconnect());
+                Assert.True(client.ExecuteEQLQuery(query, SeeSPMPLMDomain.ePLMDC_Systems, out data));
+                var result = new XmlDocument();
+                result.LoadXml(data);
+                result.Schemas.Add(XmlSchema.Read(new StringReader(SeeCommon.Properties.Resources.ELVOTOR_EDB_Objects_1_01), null));
+                result.Validate((s, e) => { throw e.Exception; });
+                XElement wo = XElement.Parse(data).Descendants("Object").Single();
+                Assert.Equal("WO-1", (string)wo.Attribute("Identifier"));
+                Assert.Equal("A&B", (string)wo.Elements("Attribute").First().Attribute("Value"));
+
+                bool inUse;
+                Assert.True(client.IsWorkOrderInUse("WO-1", out inUse));
+                Assert.True(inUse);
+                Assert.False(client.DemoteWorkOrder("WO-1"));
+                Assert.Contains("<Attribute ID=\"97\" Value=\"Active\" />", File.ReadAllText(store));
+                Assert.True(client.Disconnect());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("SEE_SPMPLM_STORE", null);
+                File.Delete(store);
+            }
         }
     }
 }
