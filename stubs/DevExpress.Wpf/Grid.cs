@@ -179,14 +179,14 @@ namespace DevExpress.Xpf.Grid
         public static readonly DependencyProperty SelectionModeProperty =
             DependencyProperty.Register("SelectionMode", typeof(MultiSelectMode), typeof(DataControlBase), new PropertyMetadata(MultiSelectMode.None));
 
-        readonly ObservableCollection<object> selectedItems = new ObservableCollection<object>();
+        IList selectedItems = new ObservableCollection<object>();
         DataViewBase view;
 
         public object ItemsSource { get { return GetValue(ItemsSourceProperty); } set { SetValue(ItemsSourceProperty, value); } }
         public object SelectedItem { get { return GetValue(SelectedItemProperty); } set { SetValue(SelectedItemProperty, value); } }
         public object CurrentItem { get { return GetValue(CurrentItemProperty); } set { SetValue(CurrentItemProperty, value); } }
         public MultiSelectMode SelectionMode { get { return (MultiSelectMode)GetValue(SelectionModeProperty); } set { SetValue(SelectionModeProperty, value); } }
-        public IList SelectedItems { get { return selectedItems; } }
+        public IList SelectedItems { get { return selectedItems; } set { selectedItems = value; } }
         public bool AutoGenerateColumns { get; set; }
 
         public DataViewBase View

@@ -338,6 +338,8 @@ namespace DevExpress.Xpf.Editors
     public class DateEdit : ButtonEdit
     {
         public System.DateTime? DateTime { get; set; }
+        public System.DateTime? MinValue { get; set; }
+        public System.DateTime? MaxValue { get; set; }
     }
 
     public class PopupColorEdit : ButtonEdit

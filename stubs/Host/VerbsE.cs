@@ -329,12 +329,20 @@ namespace HostStandIn
         /// seecommon-format &lt;definition.xml&gt; &lt;text&gt; &lt;counter&gt;...: reads a wire-format definition,
         /// writes it back and reads that again, then generates one name per counter (text blocks
         /// get the text, the cable order block the counter).
+        /// seecommon-format -edit &lt;definitions.xml&gt; [format.xml]: opens the format editor with the
+        /// block definitions and the format (none: a new one) and prints the format it gives back.
         /// </summary>
         public static int seecommon_format(string[] args)
         {
+            if (args.Length >= 2 && args[0] == "-edit")
+            {
+                WpfTypeShim.Install();
+                return SeeCommonWpfShimVerbs.FormatEdit(args);
+            }
             if (args.Length < 3)
             {
                 Console.Error.WriteLine("usage: seecommon-format <definition.xml> <text> <counter>...");
+                Console.Error.WriteLine("       seecommon-format -edit <definitions.xml> [format.xml]");
                 return 2;
             }
             WpfTypeShim.Install();
@@ -423,6 +431,27 @@ namespace HostStandIn
                 string name;
                 Console.WriteLine(args[i] + " -> " + (generator.GenerateName(out name) ? name : "(no name)"));
             }
+            return 0;
+        }
+
+        internal static int FormatEdit(string[] args)
+        {
+            var editor = new SeeCommon.FormatDefinition.FormatDefinitionEditor(File.ReadAllText(args[1]), args.Length > 2 ? File.ReadAllText(args[2]) : "");
+            Console.WriteLine("block definitions: " + editor.BlockCount);
+            if (editor.BlockCount == 0)
+            {
+                Console.WriteLine("refused: not a valid block definition file");
+                return 1;
+            }
+            try
+            {
+                Console.WriteLine("confirmed: " + editor.ShowDialog(new SeeCommon.FormatDefinition.FormatWindowSetting()));
+            }
+            catch (Exception e) when (e is MissingMemberException || e is TypeLoadException)
+            {
+                Console.WriteLine("editor window not shown (WPF can't run under Mono): " + e.GetType().Name);
+            }
+            Console.WriteLine("format given back: " + (editor.Format ?? "(no block)"));
             return 0;
         }
 

@@ -11,8 +11,8 @@ namespace HostStandIn
     /// name holding only empty classes for the base classes and field types of the grid
     /// (UserControl ... UIElement, Visual, DockPanel, Label, ...) and IStyleConnector, so the
     /// classes load; no WPF code runs in these tests. SeeCommon's about data, FormatDefinition
-    /// blocks/properties and 010's protection settings view model add the WPF types they name
-    /// (brushes, font structs, Window, the property editors' controls).
+    /// blocks/properties/window setting and 010's protection settings view model add the WPF types they
+    /// name (brushes, font structs, Window, WindowState, the property editors' controls).
     /// </summary>
     internal static class WpfTypeShim
     {
@@ -96,6 +96,12 @@ namespace HostStandIn
                 styleConnector.DefineMethod("Connect", MethodAttributes.Public | MethodAttributes.Abstract | MethodAttributes.Virtual | MethodAttributes.HideBySig | MethodAttributes.NewSlot,
                     typeof(void), new[] { typeof(int), typeof(object) });
                 styleConnector.CreateType();
+                // field type of SeeCommon's FormatWindowSetting
+                EnumBuilder windowState = module.DefineEnum("System.Windows.WindowState", TypeAttributes.Public, typeof(int));
+                windowState.DefineLiteral("Normal", 0);
+                windowState.DefineLiteral("Minimized", 1);
+                windowState.DefineLiteral("Maximized", 2);
+                windowState.CreateType();
                 _Framework = assembly;
             }
             return _Framework;

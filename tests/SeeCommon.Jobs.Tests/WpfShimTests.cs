@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Xml.Linq;
 using System.Xml.Schema;
 using HostStandIn;
@@ -122,6 +123,27 @@ namespace SeeCommon.Jobs.Tests
             string twice = Format.Replace("Name=\"Cable Order\"", "Name=\"Prefix\"");
             Assert.Empty(SeeCommon.FormatDefinition.TXMLBlockReader.ReadBlocksFromFile(twice, true));
             Assert.Equal(2, SeeCommon.FormatDefinition.TXMLBlockReader.ReadBlocksFromFile(twice, false).Count);
+        }
+
+        [Fact]
+        public void FormatEditor_ReadsTheDefinitionsAndGivesTheFormatBack()
+        {
+            FormatEditorJob();
+        }
+
+        private static void FormatEditorJob()
+        {
+            // The editor's window is WPF; the host's start reads the definitions and the format and
+            // gives the format back.
+            var editor = new SeeCommon.FormatDefinition.FormatDefinitionEditor(Format, Format);
+            Assert.Equal(2, editor.BlockCount);
+            string name;
+            Assert.True(new SeeCommon.FormatDefinition.NameGenerator(new DataProvider { Counter = 27 }, editor.Format).GenerateName(out name));
+            Assert.Equal("W-AA", name);
+
+            // A format may use a block twice: it is not read as definitions.
+            string twice = Format.Replace("Name=\"Cable Order\"", "Name=\"Prefix\"");
+            Assert.Equal(2, XDocument.Parse(new SeeCommon.FormatDefinition.FormatDefinitionEditor(Format, twice).Format).Root.Elements().Count());
         }
 
         // ---- 010 protection settings ----
