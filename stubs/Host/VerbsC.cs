@@ -59,8 +59,9 @@ namespace HostStandIn
                     result = rep.AddToRepositoryFile(a[1], a[2], a[3], a.Length > 4 ? a[4] : null, a.Length > 5 ? a[5] : null, a.Length > 6 && bool.Parse(a[6]));
                     break;
                 case "check" when a.Length == 4:
-                    rep.SetRepositoryFilePathAndPassword(a[1], a[2]);
-                    result = rep.CheckExistence(a[3]);
+                    result = rep.SetRepositoryFilePathAndPassword(a[1], a[2]);
+                    if (result == ESeeVRepErrors.eOK)
+                        result = rep.CheckExistence(a[3]);
                     break;
                 case "read" when a.Length == 4:
                     string text;
@@ -77,7 +78,9 @@ namespace HostStandIn
                 case "list" when a.Length >= 3:
                     var files = new List<string>();
                     var folders = new List<string>();
-                    rep.SetRepositoryFilePathAndPassword(a[1], a[2]);
+                    result = rep.SetRepositoryFilePathAndPassword(a[1], a[2]);
+                    if (result != ESeeVRepErrors.eOK)
+                        break;
                     result = rep.GetFilesAndFoldersFromDir(a.Length > 3 ? a[3] : "", ref files, ref folders);
                     folders.ForEach(f => Console.WriteLine(f + "/"));
                     files.ForEach(Console.WriteLine);

@@ -132,7 +132,7 @@ namespace HostStandIn
         /// <summary>
         /// seecommon-log-settings &lt;config.xml&gt; [application-version]: loads a log configuration into
         /// the log settings view model, sets the version if given, checks it, prints the configuration
-        /// it gives back and hands that to SeeLog (a local logger).
+        /// it gives back and hands that to SeeLog (a local logger), printing the levels it logs at.
         /// </summary>
         public static int seecommon_log_settings(string[] args)
         {
@@ -152,8 +152,11 @@ namespace HostStandIn
             Console.WriteLine("settings " + (vm.CheckSettings() ? "complete" : "incomplete"));
             string xml = vm.GetData();
             Console.WriteLine(xml);
-            Console.WriteLine("SeeLog " + (SeeLog.SeeLogger.SeeLoggerInitLocalXML(xml).IsInitialized ? "accepts it" : "refuses it"));
-            return 0;
+            // A local logger made from the configuration logs only at the levels its targets take.
+            var logger = SeeLog.SeeLogger.SeeLoggerInitLocalXML(xml);
+            var levels = Enum.GetValues(typeof(SeeLog.SeeLogger.ELogLevel)).Cast<SeeLog.SeeLogger.ELogLevel>().Where(logger.IsLevelEnabled).ToList();
+            Console.WriteLine(levels.Count > 0 ? "SeeLog logs at: " + string.Join(", ", levels) : "SeeLog logs nothing with it");
+            return levels.Count > 0 ? 0 : 1;
         }
 
         /// <summary>
@@ -204,12 +207,22 @@ namespace HostStandIn
             // The root folder dialog hands in a full path.
             string root = Path.GetFullPath(args[0]);
             var repository = new SeeCommon.IISTools.Service.ServiceRepository(new SeeCommon.IISTools.Files.FilesManager(root), new SeeCommon.IISTools.Service.ServiceItemFactory());
-            string folder = repository.CreateService(new SeeCommon.IISTools.Service.ServiceCreationData
+            // What the user enters in the create-service dialog, which takes it only when CanOK agrees.
+            var dialog = SeeCommon.IISTools.CreateServiceDlg.CreateServiceViewModel.Create(true, repository.RootFolderPath, null);
+            dialog.ApplicationName = args[1];
+            dialog.CreateIISApplication = true;
+            dialog.CreationData.CreationMode = SeeCommon.IISTools.Service.ServiceCreationMode.CreateNewWebSite;
+            dialog.CreationData.WebsiteName = args[1] + " Site";
+            dialog.CreationData.WebsitePhysicalPath = root;
+            dialog.CreationData.IPAddress = "*";
+            dialog.CreationData.PortNumber = args.Length > 2 ? int.Parse(args[2]) : 8443;
+            if (!dialog.CanOK())
             {
-                ServiceName = args[1], CreateServiceFolder = true, CreateIISApplication = true,
-                CreationMode = SeeCommon.IISTools.Service.ServiceCreationMode.CreateNewWebSite, WebsiteName = args[1] + " Site",
-                WebsitePhysicalPath = root, IPAddress = "*", PortNumber = args.Length > 2 ? int.Parse(args[2]) : 8443
-            });
+                Console.WriteLine("the create-service dialog refuses it");
+                return 1;
+            }
+            dialog.OK();
+            string folder = repository.CreateService(dialog.CreationData);
             Console.WriteLine("created: " + folder);
             foreach (var item in repository.GetServicesList())
                 Console.WriteLine("listed: {0} {1} {2} {3}", item.FolderName, item.Status, item.AppState, item.Address);

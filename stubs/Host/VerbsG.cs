@@ -155,7 +155,10 @@ namespace HostStandIn
             long control, relays, symbolId, relation;
             bool edit;
             string file;
-            Console.WriteLine("folder Control: " + symbolDb.CreateFolder(db, "Control", 0, false, out control));
+            bool created = symbolDb.CreateFolder(db, "Control", 0, false, out control);
+            Console.WriteLine("folder Control: " + created);
+            if (!created)
+                return 1;
             Console.WriteLine("folder Control\\Relays: " + symbolDb.CreateFolder(db, "Relays", control, false, out relays));
             var symbol = new SeeSymbol("K1", "Relay", new Point3D(0, 0, 0), 0);
             symbol.Blocks.Add(G_BoxBlock("RelayBox"));
@@ -212,15 +215,21 @@ namespace HostStandIn
             return 0;
         }
 
-        /// <summary>settings-lists file.xml: writes the manufacturer list to the file, reads it back, and prints the default wire colours and line weights.</summary>
+        /// <summary>settings-lists file.xml: reads the manufacturer list from the file (a sample list is written there first when there is none), and prints the default wire colours and line weights.</summary>
         public static int settings_lists(string[] args)
         {
             string path = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "host-manufacturers.xml");
-            var manufacturers = new SeeManufacturerInfoList();
-            manufacturers.Add(new SeeManufacturerInfo("Acme", "AcmeLib"));
-            manufacturers.WriteToXML(path);
+            if (!File.Exists(path))
+            {
+                var manufacturers = new SeeManufacturerInfoList();
+                manufacturers.Add(new SeeManufacturerInfo("Acme", "AcmeLib"));
+                Console.WriteLine("sample manufacturers written: " + manufacturers.WriteToXML(path));
+            }
             var back = new SeeManufacturerInfoList();
-            Console.WriteLine("manufacturers read: " + back.ReadFromXML(path) + " " + string.Join(", ", back.Select(m => m.Manufacturer + "=" + m.SymbolLibrary)));
+            bool read = back.ReadFromXML(path);
+            Console.WriteLine("manufacturers read: " + read + " " + string.Join(", ", back.Select(m => m.Manufacturer + "=" + m.SymbolLibrary)));
+            if (!read)
+                return 1;
             var colours = new SeeWireColorList();
             colours.InitializeWithDefaultColors();
             Console.WriteLine("wire colours: " + colours.Count);

@@ -80,10 +80,18 @@ namespace HostStandIn
             if (args.Length < 2) { Console.Error.WriteLine("usage: type-import db file"); return 2; }
             var queries = new SeeTypeDbUtilities.SeeTypeDbQueries(Path.GetFullPath(args[0]));
             string ext = Path.GetExtension(args[1]).ToLowerInvariant();
-            System.Data.DataSet set = ext == ".xml" ? queries.ImportXmlSpreadsheetFile(args[1])
-                : ext == ".csv" ? SeeTypeDbUtilities.CsvFileReader.ImportCsvSpreadsheetFile(args[1])
-                : queries.ImportXlsSpreadsheetFile(args[1]);
-            queries.ImportTypesByDataSet(set);
+            try
+            {
+                System.Data.DataSet set = ext == ".xml" ? queries.ImportXmlSpreadsheetFile(args[1])
+                    : ext == ".csv" ? SeeTypeDbUtilities.CsvFileReader.ImportCsvSpreadsheetFile(args[1])
+                    : queries.ImportXlsSpreadsheetFile(args[1]);
+                queries.ImportTypesByDataSet(set);
+            }
+            catch (Exception ex)
+            {
+                Console.Error.WriteLine("import failed: " + ex.Message);
+                return 1;
+            }
             foreach (string type in queries.GetDbMapOfAllTypes().Keys.OrderBy(t => t)) Console.WriteLine(type);
             return 0;
         }

@@ -46,17 +46,24 @@ namespace HostStandIn
                     dialog.ShowDialog();
                     return 0;
                 }
+                // Taken before the dialog loads: a dialog whose load fails is disposed with its controls.
+                var grid = (DevExpress.XtraGrid.GridControl)dialog.Controls.Find("gridControlItems", true).Single();
+                Control output = dialog.Controls.Find("memoEditOutput", true).Single();
                 dialog.Show();
                 Application.DoEvents();
                 string[] states = { "identical", "only first", "only second", "different" };
-                DataTable table = (DataTable)((DevExpress.XtraGrid.GridControl)dialog.Controls.Find("gridControlItems", true).Single()).DataSource;
-                foreach (DataRow row in table.Rows)
+                if (grid.DataSource is DataTable table)
                 {
-                    Console.WriteLine(states[(int)row[SeeMergeDialogBase.ColumnState]] + "\t" + row[SeeMergeDialogBase.ColumnKey] + "\t" + row[SeeMergeDialogBase.ColumnWarning]);
+                    foreach (DataRow row in table.Rows)
+                    {
+                        Console.WriteLine(states[(int)row[SeeMergeDialogBase.ColumnState]] + "\t" + row[SeeMergeDialogBase.ColumnKey] + "\t" + row[SeeMergeDialogBase.ColumnWarning]);
+                    }
                 }
-                Console.Write(dialog.Controls.Find("memoEditOutput", true).Single().Text);
+                Console.Write(output.Text);
+                // A scan that ran wrote its summary; a dialog that scanned nothing refused the sources.
+                bool scanned = !dialog.IsDisposed && output.Text != "";
                 dialog.Close();
-                return 0;
+                return scanned ? 0 : 1;
             }
         }
     }

@@ -68,15 +68,33 @@ namespace SeeCompareProjects.Tests
             Assert.StartsWith("Error: Projekt leider falsch", messages[0]);
             Assert.Contains("missing.sep", messages[0]);
 
-            // one argument: the version whose ProjectPath the file choosers start in
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey("SOFTWARE\\WelmeRen\\SEE Electrical\\Version 9\\Folders"))
+            // one argument: the version whose ProjectPath the file choosers start in; what the
+            // test writes is removed at its end (the first key it makes, or its value)
+            const string folders = "SOFTWARE\\WelmeRen\\SEE Electrical\\Version 9\\Folders";
+            string made = Enumerable.Range(2, 4).Select(n => string.Join("\\", folders.Split('\\').Take(n))).FirstOrDefault(k => Registry.CurrentUser.OpenSubKey(k) == null);
+            object before = Registry.GetValue("HKEY_CURRENT_USER\\" + folders, "ProjectPath", null);
+            try
             {
-                key.SetValue("ProjectPath", data.Folder);
+                using (RegistryKey key = Registry.CurrentUser.CreateSubKey(folders))
+                {
+                    key.SetValue("ProjectPath", data.Folder);
+                }
+                string systemPath = null;
+                RunMain(new[] { "9" }, dialog => { systemPath = dialog.SystemPath; rows = States(dialog).Count; });
+                Assert.Equal(data.Folder, systemPath);
+                Assert.Equal(0, rows);
             }
-            string systemPath = null;
-            RunMain(new[] { "9" }, dialog => { systemPath = dialog.SystemPath; rows = States(dialog).Count; });
-            Assert.Equal(data.Folder, systemPath);
-            Assert.Equal(0, rows);
+            finally
+            {
+                if (made != null)
+                    Registry.CurrentUser.DeleteSubKeyTree(made);
+                else
+                    using (RegistryKey key = Registry.CurrentUser.OpenSubKey(folders, true))
+                    {
+                        if (before != null) key.SetValue("ProjectPath", before);
+                        else key.DeleteValue("ProjectPath", false);
+                    }
+            }
 
             // no argument: the empty dialog
             string paths = null;
