@@ -22,7 +22,7 @@ namespace HostStandIn
             if (args.Length < 1) { Console.Error.WriteLine("usage: equipment-editor db [settingsDir] [symbolsDir]"); return 2; }
             string db = Path.GetFullPath(args[0]);
             string settings = args.Length > 1 ? Path.GetFullPath(args[1]) : Path.GetDirectoryName(db);
-            string symbols = args.Length > 2 ? Path.GetFullPath(args[2]) : Path.GetDirectoryName(db);
+            string symbols = (args.Length > 2 ? Path.GetFullPath(args[2]) : Path.GetDirectoryName(db)) + Path.DirectorySeparatorChar;
             bool result = new SeeEquipmentBrowser().ShowEquipmentEditor(null, settings + Path.DirectorySeparatorChar, db, symbols);
             Console.WriteLine("result: " + result);
             return result ? 0 : 1;

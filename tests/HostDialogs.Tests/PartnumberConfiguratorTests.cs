@@ -168,5 +168,24 @@ namespace HostDialogs.Tests
                 Assert.Equal(Configurations(), list);
             }
         }
+
+        /// <summary>Tab past the last cell moves into the grid's new row; left blank, it is not kept.</summary>
+        [Fact]
+        public void SpreadsheetRowNeverFilledIsNotKept()
+        {
+            List<string> list = Configurations();
+            using (SeePartnumberConfiguratorDialog dialog = Open(list, 1))
+            {
+                UiDriver.CloseModals(() => Click(dialog, "spreadsheetCtrl"), form =>
+                {
+                    DataGridView grid = UiDriver.Find<DataGridView>(form, "gridView");
+                    grid.CurrentCell = grid.Rows[1].Cells["Voltage"];
+                    typeof(DataGridView).GetMethod("ProcessTabKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(grid, new object[] { Keys.Tab });
+                    Click(form, "okCtrl");
+                });
+                Click(UiDriver.Find<Control>(dialog, "seeOkCancelCtrl"), "okCtrl");
+                Assert.Equal(Configurations(), list);
+            }
+        }
     }
 }

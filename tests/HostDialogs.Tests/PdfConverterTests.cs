@@ -123,5 +123,23 @@ namespace HostDialogs.Tests
             Assert.Equal(target, result);
             Assert.Equal(new Size(100, 50), PictureSize(target));
         }
+
+        /// <summary>Several pages get numbered files; the host is told of the first page's.</summary>
+        [Fact]
+        public void SeveralPagesThroughTheDialogReturnTheFirstPagesFile()
+        {
+            string result = null;
+            UiDriver.CloseModals(() => result = new SeePdfTools().Export2Picture(pdf, ""), form =>
+            {
+                if (form is SeePdfConverterDialog)
+                {
+                    UiDriver.Find<TextBox>(form, "pagesCtrl").Text = "1-2";
+                    UiDriver.Find<Button>(form, "okCtrl").PerformClick();
+                }
+            });
+
+            Assert.Equal(Path.Combine(folder, "doc_1.png"), result);
+            Assert.True(File.Exists(result));
+        }
     }
 }

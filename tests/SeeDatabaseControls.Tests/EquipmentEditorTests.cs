@@ -55,7 +55,7 @@ namespace SeeDatabaseControls.Tests
             }
         }
     
-        static SeeEquipmentEditorDialog OpenEditor(TestDb db)
+        internal static SeeEquipmentEditorDialog OpenEditor(TestDb db)
         {
             var dialog = new SeeEquipmentEditorDialog("", false);
             dialog.SetDbPath(db.Path);
@@ -105,6 +105,32 @@ namespace SeeDatabaseControls.Tests
                     dialog.Close();
                 }
                 Assert.Empty(watch.Messages);
+            }
+        }
+
+        /// <summary>Import opens its file dialog with the spreadsheet filter (a filter lacking its
+        /// "|pattern" part throws before the dialog opens).</summary>
+        [Fact]
+        public void ImportOpensTheSpreadsheetFileDialog()
+        {
+            using (var db = new TestDb())
+            using (new MessageBoxWatch())
+            using (var dialog = OpenEditor(db))
+            {
+                bool shown = false;
+                var timer = new Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    Form fileDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Datenbank importieren");
+                    if (fileDialog == null) return;
+                    timer.Stop();
+                    shown = true;
+                    fileDialog.Close();
+                };
+                timer.Start();
+                ((Button)dialog.Controls.Find("importCtrl", true)[0]).PerformClick();
+                timer.Dispose();
+                Assert.True(shown);
             }
         }
 

@@ -52,6 +52,20 @@ namespace SeeDatabaseControls.Tests
             }
         }
 
+        /// <summary>The symbol merge dialog given type databases says so at load and scans nothing.</summary>
+        [Fact]
+        public void SymbolMergeRefusesTypeDatabases()
+        {
+            using (var db = new TestDb())
+            using (var watch = new MessageBoxWatch())
+            using (var dialog = new SeeMergeSymbolsDialog { DbPathFirst = db.Path, DbPathSecond = db.Path })
+            {
+                dialog.Show();
+                Assert.Contains(db.Path + "\nWählen Sie eine Symbolbibliothek", Assert.Single(watch.Messages));
+                Assert.Empty(((System.Data.DataTable)((DevExpress.XtraGrid.GridControl)dialog.Controls.Find("gridControlItems", true)[0]).DataSource).Rows);
+            }
+        }
+
         /// <summary>The contact filter keeps only the contact kinds given a number.</summary>
         [Fact]
         public void ContactFilterDropsEmptyKinds()

@@ -1,5 +1,8 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
 using SeeTypeDbUtilities;
 using Xunit;
 
@@ -7,6 +10,52 @@ namespace SeeDatabaseControls.Tests
 {
     public class WebCatalogueTests
     {
+        /// <summary>
+        /// The editor's Web button with the installer's part done as the README says: the bridge
+        /// and the component under Mono's (empty) Common Program Files folder, the catalogue named
+        /// in the registry with the editor's anonymous account, the field map in the system folder.
+        /// The catalogue's equipment with a manufacturer comes into the type database. (Needs root.)
+        /// </summary>
+        [Fact]
+        public void WebButtonImportsTheCatalogueIntoTheTypeDatabase()
+        {
+            string root = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonProgramFiles) + "/ZENSADEX+ELRABEX";
+            bool installed = Directory.Exists(root);
+            string install = Directory.CreateDirectory(root + "/SeeWebCatalog/3").FullName;
+            foreach (string name in new[] { "SeeWebCatalogCalviRa.v3.1.dll", "SeeWebCatalog.dll" })
+                File.Copy(Path.Combine(TestDb.Here, name), Path.Combine(install, name), true);
+            using (var db = new TestDb())
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\SeeWebCatalog"))
+            {
+                object uri = key.GetValue("DatabaseServerURI");
+                string catalogue = Path.Combine(db.Folder, "webcat.xml");
+                File.WriteAllText(catalogue, File.ReadAllText(Path.Combine(TestDb.Here, "SampleCatalogue.xml")).Replace("User=\"demo\" Password=\"demo\"", "User=\"seeanonim\" Password=\"-1\""));
+                key.SetValue("DatabaseServerURI", catalogue);
+                foreach (string name in new[] { "ClassDescriptions.xml", "MapContacts.xml", Path.Combine("Data", "MapFields.xml") })
+                    File.Copy(Path.Combine(TestDb.Here, name), Path.Combine(db.Folder, Path.GetFileName(name)));
+                try
+                {
+                    using (new MessageBoxWatch())
+                    using (var dialog = EquipmentEditorTests.OpenEditor(db))
+                    {
+                        dialog.SetSymbolPath(db.Folder + Path.DirectorySeparatorChar);
+                        // the analysis report opens after the import; it is closed
+                        var timer = new Timer { Interval = 100 };
+                        timer.Tick += (s, e) => Application.OpenForms.OfType<SeeSpreadSheetViewer>().FirstOrDefault()?.Close();
+                        timer.Start();
+                        ((Button)dialog.Controls.Find("catalogCtrl", true)[0]).PerformClick();
+                        timer.Dispose();
+                    }
+                    Assert.Equal("Contactor 9 A", db.Scalar("SELECT Description FROM Types WHERE Type = 'LC1D09'"));
+                }
+                finally
+                {
+                    if (uri == null) key.DeleteValue("DatabaseServerURI"); else key.SetValue("DatabaseServerURI", uri);
+                    if (!installed) Directory.Delete(root, true);
+                }
+            }
+        }
+
         [Fact]
         public void CsvWithCatalogueColumnsIsConvertedToTheCatalogueXml()
         {

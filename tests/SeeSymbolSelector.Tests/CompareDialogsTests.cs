@@ -67,6 +67,9 @@ namespace SeeSymbolSelector.Tests
                 Application.DoEvents();
                 SeeXCtrl page1 = Field<SeeXCtrl>(dialog, "seeXCtrl1");
                 SeeXCtrl page2 = Field<SeeXCtrl>(dialog, "seeXCtrl2");
+                // the remarks grid (and so its Remark column) stays inside the Remarks group
+                Control remarksGrid = Field<Control>(dialog, "gridRemarks");
+                Assert.True(remarksGrid.Right <= Field<Control>(dialog, "groupControlRemark").ClientSize.Width, remarksGrid.Bounds.ToString());
 
                 Line line1 = Leaves(page1).OfType<Line>().Single();
                 Line line2 = Leaves(page2).OfType<Line>().Single();

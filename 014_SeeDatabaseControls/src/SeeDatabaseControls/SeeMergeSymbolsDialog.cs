@@ -48,7 +48,29 @@ namespace SeeDatabaseControls
 
         protected override bool ValidatePaths()
         {
-            return ValidateFile(pathFirst, Properties.Resources.ScanEquipmentDatabaseSelectFirst) && ValidateFile(pathSecond, Properties.Resources.ScanEquipmentDatabaseSelectSecond);
+            return ValidateFile(pathFirst, Properties.Resources.ScanEquipmentDatabaseSelectFirst) && ValidateFile(pathSecond, Properties.Resources.ScanEquipmentDatabaseSelectSecond) && IsSymbolDatabase(pathFirst) && IsSymbolDatabase(pathSecond);
+        }
+
+        /// <summary>A symbol database holds the Folder and Group tables that GetDbMapOfSymbols reads.</summary>
+        private bool IsSymbolDatabase(string dbPath)
+        {
+            SeeSymbolDbQueries queries = new SeeSymbolDbQueries(dbPath);
+            OleDbConnection connection = queries.OpenDbConnection(true);
+            bool result = true;
+            try
+            {
+                new OleDbCommand("SELECT COUNT(*) FROM Folder INNER JOIN [Group] ON Folder.Counter = [Group].FolderCounter", connection).ExecuteScalar();
+            }
+            catch
+            {
+                result = false;
+            }
+            queries.CloseDbConnection(connection);
+            if (!result)
+            {
+                System.Windows.Forms.MessageBox.Show(this, Properties.Resources.ValidateUnsupportedFileFormat + "\n" + dbPath + "\n" + Properties.Resources.DialogSelectSymbolLibraryPath, Properties.Resources.DialogWarning);
+            }
+            return result;
         }
 
         /// <summary>"Folder\Name" split at its last backslash.</summary>

@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 using SeeDatabaseControls;
@@ -18,6 +20,7 @@ namespace SeePartnumberConfigurator
         private string commonPath = "";
 
         private DataTable dataTable = new DataTable("DataTable");
+        private List<DataRow> newRows = new List<DataRow>();
 
         private SeeOkCancel seeOkCancelCtrl;
         private DataGridView gridView;
@@ -80,6 +83,7 @@ namespace SeePartnumberConfigurator
         private void OnLoad(object sender, EventArgs e)
         {
             gridView.DataSource = dataTable;
+            dataTable.TableNewRow += (s, args) => newRows.Add(args.Row);
             foreach (DataGridViewColumn column in gridView.Columns)
             {
                 column.HeaderText = dataTable.Columns[column.DataPropertyName].Caption;
@@ -91,6 +95,11 @@ namespace SeePartnumberConfigurator
         {
             gridView.EndEdit();
             BindingContext[dataTable].EndCurrentEdit();
+            // A row the grid added (as Tab moves past the last cell) that the user never filled is not kept.
+            foreach (DataRow row in newRows.Where(r => r.RowState == DataRowState.Added && r.ItemArray.All(v => Convert.ToString(v) == "")))
+            {
+                dataTable.Rows.Remove(row);
+            }
 
             DialogResult = DialogResult.OK;
             Close();

@@ -53,7 +53,7 @@ namespace SeePdfConverter
 
         /// <summary>
         /// The picture file chosen in the dialog; with several pages each page gets its number
-        /// appended to the file name.
+        /// appended to the file name, and after the conversion this names the first page's file.
         /// </summary>
         public string OutputFile
         {
@@ -126,8 +126,9 @@ namespace SeePdfConverter
         /// Writes the listed pages (one-based; an empty list means every page) as pictures. With
         /// an OutputFile set, a single page is written to exactly that file and several pages to
         /// that name with "_page" appended; otherwise the files are named after the input file
-        /// with "_page" appended, in WorkingDirectory. Returns false when the input is not a
-        /// readable PDF, a page is out of range, the format cannot be written or a page fails.
+        /// with "_page" appended, in WorkingDirectory; an OutputFile set then names the first
+        /// picture written. Returns false when the input is not a readable PDF, a page is out of
+        /// range, the format cannot be written or a page fails.
         /// </summary>
         public bool OnBatch(List<int> listOfPages, bool showProgress)
         {
@@ -178,6 +179,7 @@ namespace SeePdfConverter
                 progress.Show(this.Visible ? this : null);
             }
 
+            string firstPicture = null;
             try
             {
                 foreach (int page in pages)
@@ -185,10 +187,12 @@ namespace SeePdfConverter
                     string name = (pages.Count == 1 && !string.IsNullOrEmpty(outputFile))
                         ? baseName
                         : baseName + "_" + page.ToString(CultureInfo.InvariantCulture);
-                    if (!ConvertPage(page, Path.Combine(directory, name + "." + format), format))
+                    string picture = Path.Combine(directory, name + "." + format);
+                    if (!ConvertPage(page, picture, format))
                     {
                         return false;
                     }
+                    firstPicture = firstPicture ?? picture;
                     if (progress != null)
                     {
                         progress.PerformStep();
@@ -202,6 +206,10 @@ namespace SeePdfConverter
                     progress.Close();
                     progress.Dispose();
                 }
+            }
+            if (!string.IsNullOrEmpty(outputFile))
+            {
+                outputFile = firstPicture;
             }
             return true;
         }
