@@ -147,10 +147,12 @@ internal partial class Module1
 	internal static unsafe ATL.CComBSTR* BstrAssign(ATL.CComBSTR* h, ATL.CComBSTR* src)
 	{
 		char* temp = BstrCopy(src);
+		bool srcSet = src->m_str != null;
+		SysFreeString(h->m_str);
 		h->m_str = temp;
 		// A null source yields a null copy with no error. Only a failed allocation for a non-null
 		// source throws, and h->m_str is already null by then.
-		if (src->m_str != null && temp == null)
+		if (srcSet && temp == null)
 		{
 			AtlThrow(unchecked((int)0x8007000E));
 		}
@@ -182,9 +184,11 @@ internal partial class Module1
 
 	internal static unsafe ATL.CComVariant* VariantAssign(ATL.CComVariant* h, ATL.CComVariant* varSrc)
 	{
-		// The destination is marked empty before VariantCopy, so VariantCopy treats it as holding
-		// nothing before copying.
-		h->_VARIANT.vt = VT_EMPTY;
+		// VariantCopy releases whatever the destination already holds before copying into it.
+		if (h == varSrc)
+		{
+			return h;
+		}
 		int hr = VariantCopy(&h->_VARIANT, &varSrc->_VARIANT);
 		if (hr < 0)
 		{
@@ -325,9 +329,16 @@ internal partial class Module1
 		// Afterwards _Right always holds null.
 		void* tem = _Right->m_h;
 		_Right->m_h = null;
+		if (_Left->m_h != null)
+		{
+			HandleCloseNative(_Left->m_h);
+		}
 		_Left->m_h = tem;
 		return _Left;
 	}
+
+	[System.Runtime.InteropServices.DllImport("kernel32.dll", EntryPoint = "CloseHandle")]
+	private static extern unsafe int HandleCloseNative(void* hObject);
 
 	internal static unsafe void HandleAttach(ATL.CHandle* _Left, void* _Right)
 	{
@@ -362,11 +373,18 @@ internal partial class Module1
 		key->m_hKey = null;
 		key->m_samWOW64 = 0;
 		key->m_pTM = null;
+		if (h->m_hKey != null)
+		{
+			RegKeyCloseNative(h->m_hKey);
+		}
 		h->m_hKey = m_hKey;
 		h->m_samWOW64 = m_samWOW64;
 		h->m_pTM = m_pTM;
 		return h;
 	}
+
+	[System.Runtime.InteropServices.DllImport("advapi32.dll", EntryPoint = "RegCloseKey")]
+	private static extern unsafe int RegKeyCloseNative(void* hKey);
 
 	internal static unsafe HKEY__* RegKeyDetach(ATL.CRegKey* h)
 	{
