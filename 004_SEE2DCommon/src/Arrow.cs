@@ -93,11 +93,11 @@ namespace SEE2DCommon
         protected double _y = 0;
 
         /// <summary>
-        /// DefaultValue(3.5) does not match the field's 0: the XML serializer omits the attribute
-        /// only when the value is 3.5, and a missing attribute then reads back as 0.
+        /// DefaultValue(0.0) matches the field's 0: the XML serializer omits the attribute
+        /// only when the value is 0, and a missing attribute then reads back as 0.
         /// </summary>
         [ XmlAttribute("Height")]
-        [DefaultValue(3.5)]
+        [DefaultValue(0.0)]
         [DisplayName("Height")]
         [Description("Height of arrow")]
         [Category("Dimensions")]
