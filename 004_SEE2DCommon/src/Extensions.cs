@@ -50,10 +50,10 @@ public static class Extensions
             /// </summary>
             public static string JsonNullRegEx = "[\"][a-zA-Z0-9_]*[\"]:null[ ]*[,]?";
             /// <summary>
-            /// Matches properties whose value is exactly -99999999 and drops them the same way as
-            /// null properties.
+            /// Matches properties whose value is exactly -99999999 and drops them with one adjacent
+            /// comma, the following one when present, otherwise the preceding one.
             /// </summary>
-            public static string JsonDefaultDoubleRegEx = "[\"][a-zA-Z0-9_]*[\"]:-99999999[ ]*[,]?";
+            public static string JsonDefaultDoubleRegEx = "[\"][a-zA-Z0-9_]*[\"]:-99999999[ ]*[,]|[,]?[\"][a-zA-Z0-9_]*[\"]:-99999999[ ]*";
             /// <summary>
             /// Matches an array holding only nulls, such as [null, null], which is then replaced by
             /// an empty array.
@@ -153,7 +153,8 @@ public static class Extensions
 
             // Create the XmlSchemaInference object.
             XmlSchemaInference schema = new XmlSchemaInference();
-            schemaSet = schema.InferSchema(reader);
+            using (reader)
+                schemaSet = schema.InferSchema(reader);
 
             // Process each schema in turn
             foreach (XmlSchema s in schemaSet.Schemas())
@@ -461,28 +462,28 @@ public static class Extensions
         #region Attributes
         //Properties are reflected in property grid
         [DisplayName("Show grid"), Description("Display Grid flag")]
-        [XmlAttribute("ShowGrid"), DefaultValue(false)]
+        [XmlAttribute("ShowGrid"), DefaultValue(true)]
         public bool showGrid { set { _showGrid = value; setUpdateFlag(); } get => _showGrid; }
         protected bool _showGrid = true;
 
         [DisplayName("Show ruler"), Description("Display ruler")]
-        [XmlAttribute("ShowRuler"), DefaultValue(false)]
+        [XmlAttribute("ShowRuler"), DefaultValue(true)]
         public bool showRuler { set { _showRuler = value; setUpdateFlag(); } get => _showRuler; }
         protected bool _showRuler = true;
 
         [DisplayName("Show bounds"), Description("Display bounds")]
-        [XmlAttribute("ShowBounds"), DefaultValue(false)]
+        [XmlAttribute("ShowBounds"), DefaultValue(true)]
         public bool showBounds { set { _showBounds = value; setUpdateFlag(); } get => _showBounds; }
         protected bool _showBounds = true;
 
         protected bool _showComponentBox = false;
         [DisplayName("Show Component Box"), Description("Display Component Box")]
-        [XmlAttribute("ShowComponentBox"), DefaultValue(true)]
+        [XmlAttribute("ShowComponentBox"), DefaultValue(false)]
         public bool showComponentBox { set { _showComponentBox = value; setUpdateFlag(); } get => _showComponentBox; }
 
         protected bool _showPropertyGrid = false;
         [DisplayName("Show Property Grid"), Description("Display Property Grid")]
-        [XmlAttribute("ShowPropertyGrid"), DefaultValue(true)]
+        [XmlAttribute("ShowPropertyGrid"), DefaultValue(false)]
         public bool showPropertyGrid { set { _showPropertyGrid = value; setUpdateFlag(); } get => _showPropertyGrid; }
         #endregion Attributes
 
