@@ -413,7 +413,8 @@ namespace SEE2DCommon
 			set { this._brushTexture = SetImageData(value); setUpdateFlag(); }
 		}
 		/// <summary>
-		/// Encodes the image in its own RawFormat but always labels it image/png; a null image
+		/// Encodes the image in its own RawFormat, or as PNG for an in-memory bitmap, but always
+		/// labels it image/png; a null image
 		/// gives an empty string, which clears the texture.
 		/// </summary>
 		private string SetImageData(Image imgData)
@@ -424,7 +425,7 @@ namespace SEE2DCommon
 			{
 				using (System.IO.MemoryStream m = new System.IO.MemoryStream())
 				{
-					 imgData.Save(m, imgData.RawFormat);
+					 imgData.Save(m, imgData.RawFormat.Equals(System.Drawing.Imaging.ImageFormat.MemoryBmp) ? System.Drawing.Imaging.ImageFormat.Png : imgData.RawFormat);
 					 base64String = Convert.ToBase64String(m.ToArray());
 					 linkString = "data:image/png;base64,"+base64String;
 				}
