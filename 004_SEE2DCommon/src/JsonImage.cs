@@ -142,9 +142,8 @@ namespace SEE2DCommon
 
             using (MemoryStream ms = new MemoryStream())
             {
-                // Saves in the image's own raw format, so the bytes match the format the image was
-                // loaded from.
-                image.Save(ms, image.RawFormat);
+                // Saves as PNG, so the bytes match the format stated in the prefix below.
+                image.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
                 string base64data = System.Convert.ToBase64String(ms.ToArray());
                 // The prefix always states PNG, whatever format the bytes above were saved in.
                 _data = "data:image/png;base64," + base64data;
