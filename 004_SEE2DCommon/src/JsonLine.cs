@@ -16,10 +16,9 @@ namespace SEE2DCommon
 	public class JsonLine : JsonPen
     {
         /// <summary>
-        /// This field has no initializer, so type returns the enum's default member rather than a
-        /// line-specific value.
+        /// This field is initialized so that type returns the line-specific value.
         /// </summary>
-        private EntityType _type;
+        private EntityType _type = EntityType.Line;
         [Description("Type of Entity")]
         public override EntityType type { get { return _type; } }
 
