@@ -39,7 +39,17 @@ namespace PelvaVel
             }
 
             // The family is disposed by the using block; only the chosen style leaves it.
-            using (FontFamily f = new FontFamily(fontName))
+            FontFamily f;
+            try
+            {
+                f = new FontFamily(fontName);
+            }
+            catch (ArgumentException)
+            {
+                return defaultFontStyle;
+            }
+
+            using (f)
             {
                 // The checks run in the order Regular, Bold, Italic, Underline, Strikeout, so the
                 // first available style wins. If none is available, the result stays Regular.
