@@ -87,7 +87,15 @@ namespace PelvaVel
                 return;
             }
 
-            writer.Write(this.Count);
+            int count = 0;
+            foreach (SeeDbAssembly item in this.Values)
+            {
+                if (item != null)
+                {
+                    count++;
+                }
+            }
+            writer.Write(count);
             foreach (String key in this.Keys)
             {
                 SeeDbAssembly value = this[key];
