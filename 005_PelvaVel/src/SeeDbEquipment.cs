@@ -996,14 +996,14 @@ namespace PelvaVel
         }
 
         /// <summary>
-        /// Drops table entries that no item refers to. The set of used ids is case-sensitive, so
-        /// table key "a1" is dropped when items refer only to "A1".
+        /// Drops table entries that no item refers to. The set of used ids ignores case, like the
+        /// table keys, so table key "a1" is kept when items refer only to "A1".
         /// </summary>
         private void UpdateSeeDbAssemblies()
         {
             if (seeAssemblyList.Count == 0)
                 return;
-            Dictionary<string, bool> equAssembliesList = new Dictionary<string, bool>();
+            Dictionary<string, bool> equAssembliesList = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase);
             foreach (SeeDbEquipment eq in this)
             {
                 if (!string.IsNullOrEmpty(eq.AssemblyId))
