@@ -1229,7 +1229,7 @@ namespace PelvaVel
             // Files up to version 14 hold no diameter, so it is derived here.
             if (dataVersion <= 14)
             {
-                if (string.IsNullOrEmpty(OuterSize))
+                if (this.outerSize == 0d)
                 {
                     double sizeNum = 0d;
                     SeeStringUtility.StringToDouble(Size, out sizeNum);
