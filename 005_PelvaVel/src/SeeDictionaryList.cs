@@ -110,7 +110,17 @@ namespace PelvaVel
         {
             bool ret = base.Remove(item);
             if (ret)
+            {
                 internalDictionary.Remove(item.Id);
+                for (int i = Count - 1; i >= 0; --i)
+                {
+                    if (this[i] != null && internalDictionary.Comparer.Equals(this[i].Id, item.Id))
+                    {
+                        internalDictionary[item.Id] = this[i];
+                        break;
+                    }
+                }
+            }
             return ret;
         }
 
