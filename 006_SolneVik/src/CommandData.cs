@@ -708,6 +708,10 @@ namespace SolneVik
                     if (this[i].SeePlane == plane)
                     {
                         RemoveAt(i);
+                        if (i < selectedIndex)
+                            selectedIndex--;
+                        else if (i == selectedIndex)
+                            selectedIndex = -1;
                         return;
                     }
                 }
