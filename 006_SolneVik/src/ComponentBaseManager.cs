@@ -833,7 +833,7 @@ namespace SolneVik
 
                         if (recursive)
                         {
-                            GetAllChildren(compChild, _entityList, recursive);
+                            GetAllChildren(compChild, _entityList, recursive, onlySelected);
                         }
                     }
                 }
