@@ -388,15 +388,14 @@ namespace SolneVik
                     if (SeeCoreMathUtility.EqualsRound(dAngle, 90, 1e-6) == true ||
                         SeeCoreMathUtility.EqualsRound(dAngle, 270, 1e-6) == true)
                     {
-                        // loop is half the line count rounded up. Example with three lines of
+                        // loop is half the line count rounded down. Example with three lines of
                         // equal height h and spacing d: the start moves by d + h, which puts the
                         // middle line's centre on the anchor.
-                        loop = item.Values.Count / 2 + item.Values.Count % 2;
-                        tempPosition.X = (tempPosition.X - (loop * (dDistance / 2)));
-                        loop -= 1;
+                        loop = item.Values.Count / 2;
+                        tempPosition.X = (tempPosition.X - ((item.Values.Count - 1) * (dDistance / 2)));
                         for (int j = item.Values.Count - 1; j >= loop && loop >= 0; j--)
                         {
-                            if (j == item.Values.Count - 1 || j == loop)
+                            if (j == item.Values.Count - 1 || (j == loop && item.Values.Count % 2 == 1))
                             {
                                 tempPosition.X = (tempPosition.X - (lstTextsBounds[j].Height / 2));
                             }
@@ -420,14 +419,13 @@ namespace SolneVik
                     else if(item.Justification == SeeTextJustification.MiddleCenter)
                     {
                         // This is the same centring as the rotated case, applied on Y. Example
-                        // with two lines of height h: the start moves by d/2 + h, which places the
+                        // with two lines of height h: the start moves by (h + d)/2, which places the
                         // anchor in the middle of the gap between them.
-                        loop = item.Values.Count / 2 + item.Values.Count % 2;
-                        tempPosition.Y = (tempPosition.Y - (loop * (dDistance / 2)));
-                        loop -= 1;
+                        loop = item.Values.Count / 2;
+                        tempPosition.Y = (tempPosition.Y - ((item.Values.Count - 1) * (dDistance / 2)));
                         for (int j = item.Values.Count - 1; j >= loop && loop >= 0; j--)
                         {
-                            if (j == item.Values.Count - 1 || j == loop)
+                            if (j == item.Values.Count - 1 || (j == loop && item.Values.Count % 2 == 1))
                             {
                                 tempPosition.Y = (tempPosition.Y - (lstTextsBounds[j].Height / 2));
                             }
