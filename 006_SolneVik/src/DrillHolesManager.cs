@@ -540,7 +540,7 @@ namespace SolneVik
 					ptOrigin.X -= stepDistance;
 
 					// check if position is not too close to the other holes
-					if (ptOrigin.X <= currentPosX)
+					if (ptOrigin.X - backXTmp <= currentPosX)
 						return;
 
 					this.AddRailDrillHole(_drillHoleList, _plane, ptOrigin, radius, drillCircleRadius, drillThread, drillSize, _circleCenterLinesSet, _drillThreadHolesSet);
