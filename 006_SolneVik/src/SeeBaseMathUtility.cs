@@ -87,11 +87,15 @@ namespace SolneVik
 
             for (int i = 0; i < _entities.Count; i++)
             {
-                // Each call creates new output points, so the first entity's result can be grown
-                // in place as the running box.
+                // Each call creates new output points, so the first measured entity's result can
+                // be grown in place as the running box.
                 GetMinMaxGraphicsBox(_entities[i], _blocks, _regen, _originalMinMax, out minBox, out maxBox);
+                if (minBox == null || maxBox == null)
+                {
+                    continue;
+                }
 
-                if (i == 0)
+                if (TempMin == null || TempMax == null)
                 {
                     TempMin = minBox;
                     TempMax = maxBox;
@@ -1429,9 +1433,9 @@ namespace SolneVik
                 return false;
             }
 
-            // The plane is built from polygon points 0, 1 and 3, and a point farther than 0.1 from
-            // it by EqualsRound is rejected.
-            devDept.Geometry.Plane plane = new devDept.Geometry.Plane(_polygon[0], _polygon[1], _polygon[3]);
+            // The plane is built from polygon points 0, 1 and 3 (2 for a triangle), and a point
+            // farther than 0.1 from it by EqualsRound is rejected.
+            devDept.Geometry.Plane plane = new devDept.Geometry.Plane(_polygon[0], _polygon[1], _polygon[_polygon.Count > 3 ? 3 : 2]);
             if (!PelvaVel.SeeCoreMathUtility.EqualsRound(_pt.DistanceTo(plane), 0, 0.1))
             {
                 return false;
@@ -1525,10 +1529,10 @@ namespace SolneVik
                 return false;
             }
 
-            // The plane of _polygon2 is built from its points 0, 1 and 3. Every point of _polygon1
+            // The plane of _polygon2 is built from its points 0, 1 and 3 (2 for a triangle). Every point of _polygon1
             // must lie on it within ERROR_VALUE and inside or on the border of _polygon2 in plane
             // coordinates. Only vertices are tested.
-            devDept.Geometry.Plane plane = new devDept.Geometry.Plane(_polygon2[0], _polygon2[1], _polygon2[3]);
+            devDept.Geometry.Plane plane = new devDept.Geometry.Plane(_polygon2[0], _polygon2[1], _polygon2[_polygon2.Count > 3 ? 3 : 2]);
             List<devDept.Geometry.Point2D> polygon2D = new List<devDept.Geometry.Point2D>();
             devDept.Geometry.Point2D ptAux = null;
             for (int i = 0; i < _polygon2.Count; i++)
@@ -3321,14 +3325,15 @@ namespace SolneVik
             double area = 0;
 
             // This is the trapezoid form of the shoelace area. Its sign depends on the point order
-            // and is dropped below. The square (0,0), (2,0), (2,2), (0,2) sums to -4, giving area
-            // 4.
+            // and is kept for the centroid division. The square (0,0), (2,0), (2,2), (0,2) sums to
+            // -4, giving area 4.
             for (int idrPt = 0; idrPt < _pointsList.Count; idrPt++)
             {
                 i = (idrPt + 1) % _pointsList.Count;
                 area += (_pointsList[i].X - _pointsList[idrPt].X) * (_pointsList[i].Y + _pointsList[idrPt].Y) / 2;
             }
 
+            double signedArea = area;
             area = Math.Abs(area);
 
             // Collinear points have no area, so the midpoint of the first and last point is
@@ -3353,8 +3358,8 @@ namespace SolneVik
                 y += (_pointsList[idd].Y + _pointsList[i].Y) * temp;
             }
 
-            x /= (6 * area);
-            y /= (6 * area);
+            x /= (-6 * signedArea);
+            y /= (-6 * signedArea);
 
             devDept.Geometry.Point2D pt = new devDept.Geometry.Point2D(x, y);
             NormalizePoint(pt);
