@@ -1151,7 +1151,7 @@ namespace SolneVik {
             // seek goes back to 604.
             if (entityCount != entityWriteCount) {
                 diffCount = writer.BaseStream.Position - entityStartPos;
-                if (diffCount > 0) {
+                if (diffCount >= 0) {
                     writer.BaseStream.Seek(countPos, SeekOrigin.Begin);
                     writer.Write(entityWriteCount);
                     writer.BaseStream.Seek(entityStartPos + diffCount, SeekOrigin.Begin);
