@@ -23,6 +23,7 @@ namespace SolneVik
         {
             this.Printable = another.Printable;
             this.Selectable = another.Selectable;
+            this._Transparency = another.Transparency;
         }
 
         public SeeLayer(string name)
@@ -433,6 +434,9 @@ namespace SolneVik
                         defLayer.Printable = l.Printable;
                         defLayer.Selectable = l.Selectable;
                         defLayer.Transparency = l.Transparency;
+                        defLayer.Visible = l.Visible;
+                        defLayer.Locked = l.Locked;
+                        defLayer.Exportable = l.Exportable;
 
                         if (!readLineType && layerLineTypeName.TryGetValue(l, out ln))
                         {
