@@ -134,12 +134,15 @@ namespace SolneVik
             _writer.Write(_picture.Tiling);
             using (MemoryStream stream = new MemoryStream())
             {
-                ImageFormat format = _picture.Image.RawFormat;
-                // Save needs an encoder, and in-memory bitmaps have none for their own raw format,
-                // so they are stored as PNG.
-                if (_picture.Image.RawFormat.Guid == ImageFormat.MemoryBmp.Guid)
-                    format = ImageFormat.Png;  // use Png as default when the original image format is ImageFormat.MemoryBmp
-                _picture.Image.Save(stream, format);
+                if (_picture.Image != null)
+                {
+                    ImageFormat format = _picture.Image.RawFormat;
+                    // Save needs an encoder, and in-memory bitmaps have none for their own raw format,
+                    // so they are stored as PNG.
+                    if (_picture.Image.RawFormat.Guid == ImageFormat.MemoryBmp.Guid)
+                        format = ImageFormat.Png;  // use Png as default when the original image format is ImageFormat.MemoryBmp
+                    _picture.Image.Save(stream, format);
+                }
 
                 Byte[] imageBytes = stream.ToArray();
 
