@@ -257,7 +257,7 @@ namespace SolneVik
                         b = false;
                     else if (this.Transparency != sPlane.Transparency)
                         b = false;
-                    else if (this.Color != sPlane.Color)
+                    else if (this.Color.ToArgb() != sPlane.Color.ToArgb())
                         b = false;
                 }
             }
