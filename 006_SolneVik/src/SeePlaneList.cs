@@ -122,6 +122,8 @@ namespace SolneVik
                 if (this[i].Name.Equals(_planeName, StringComparison.OrdinalIgnoreCase))
                 {
                     this.RemoveAt(i);
+                    if (i < selectedIndex)
+                        --selectedIndex;
                     return true;
                 }
             }
