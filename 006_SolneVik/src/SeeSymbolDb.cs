@@ -1322,9 +1322,7 @@ namespace SolneVik
             try
             {
                 connection.Open();
-                UpdateSymbolData(connection, _symbolId, _symbolData, _macro);
-
-                res = true;
+                res = UpdateSymbolData(connection, _symbolId, _symbolData, _macro);
             }
             catch (Exception e)
             {
@@ -1840,7 +1838,7 @@ namespace SolneVik
                             {
                                 // Names are compared case-insensitively with local file names
                                 // without extension.
-                                if (remote.Libraries[i].LibraryName.Equals(local[j].LibraryName, StringComparison.OrdinalIgnoreCase))
+                                if (local[j] != null && remote.Libraries[i].LibraryName.Equals(local[j].LibraryName, StringComparison.OrdinalIgnoreCase))
                                 {
                                     findInLocal = true;
                                     if (remote.Libraries[i].LibraryVersion > local[j].LibraryVersion)
