@@ -48,6 +48,9 @@ namespace SolneVik
         private string parentSnapIndexName = "";
         private int parentSnapIndex = -1;
 
+        [NonSerialized]
+        private HashSet<string> macroNamesInProgress;
+
         /// <summary>
         /// Creates new empty instance of SeeSymbolMacro.
         /// </summary>
@@ -691,6 +694,7 @@ namespace SolneVik
             // Ids start at 1 because ValidateSymbolStructure treats 0 as "no parent" and
             // RecalculateComponentIds treats it as unmapped.
             long componentId = 1;
+            macroNamesInProgress = null;
             // On failure the partial symbol is disposed and null is returned, with the reason in
             // _errorText.
             if (!GenerateMacro(this, seeSymbol, ref componentId, null, null, _symbolsDirectory, parentTransformation, out _errorText))
@@ -868,10 +872,11 @@ namespace SolneVik
             }
             
             // collects names of alredy processed parents (to avoid infinite loop if one of children macro should already be included in macro structure - which is not allowed).
-            HashSet<string> macroParentNames = new HashSet<string>();
+            HashSet<string> macroParentNames = macroNamesInProgress ?? new HashSet<string>();
+            macroNamesInProgress = macroParentNames;
             // The macro itself goes into the set first, so a child that points back to the same
             // source file is rejected.
-            macroParentNames.Add(_macro.SourceDiskPath);
+            bool macroNameAdded = macroParentNames.Add(_macro.SourceDiskPath);
 
             foreach (SeeSymbolMacro mc in _macro.children)
             {
@@ -879,7 +884,8 @@ namespace SolneVik
                     return false;
             }
 
-            macroParentNames.Clear();
+            if (macroNameAdded)
+                macroParentNames.Remove(_macro.SourceDiskPath);
             // Id is above 0 only if at least one symbol below this macro received equipment
             // attributes, and it then equals the number of those parts. Example: three symbols get
             // $PartIndex 1, 2 and 3. Every entity added since entitiesCountBeforeEquipment then
@@ -975,8 +981,10 @@ namespace SolneVik
                 // range is transformed below.
                 int entitiesCountBefore = _seeSymbol.Entities.Count;
 
+                _macroParentNames.Add(_macro.SourceDiskPath);
                 if (!GenerateMacro(macro, _seeSymbol, ref _componentId, _parentData, _macroEquipment, _symbolsDirectory, _parentTransformation, out _errorText))
                     return false;
+                _macroParentNames.Remove(_macro.SourceDiskPath);
 
                 Transformation transformation = CalculateTransformation(_macro, _refPoint, _parentTransformation);
 
