@@ -147,10 +147,10 @@ namespace SolneVik
 				degreeU, knotsU, degreeV, knotsV, controlPoints,
 				generatrix, majorRadius, minorRadius, seamPlane);
 
-			// Anything other than a full torus is rebuilt as a RevolvedSurface from the
-			// generatrix's NURBS form. This needs a stored generatrix, because GetNurbsForm is
-			// called on it.
-			if (((ToroidalSurface)surface).Type != torusType.FullTorus)
+			// Anything other than a full torus with a stored generatrix is rebuilt as a
+			// RevolvedSurface from the generatrix's NURBS form. This needs a stored generatrix,
+			// because GetNurbsForm is called on it.
+			if (generatrix != null && ((ToroidalSurface)surface).Type != torusType.FullTorus)
 				surface = new RevolvedSurface(degreeU, knotsU, degreeV, knotsV, controlPoints, (ICurve)generatrix.GetNurbsForm(), seamPlane);
 
 			// read trimming
