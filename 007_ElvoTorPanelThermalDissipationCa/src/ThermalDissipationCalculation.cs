@@ -18,12 +18,17 @@ namespace ElvoTor.PanelThermalDissipation.Calculation
                 AirConditionerPower(project);
                 FanAirflow(project);
                 HeaterResistorPower(project);
-                project.OutputData.TemperatureMinInside =
-                    GetTemperatureInside(project, project.InputData.Temperature.MinOutside);
-                project.OutputData.TemperatureMaxInside =
-                    GetTemperatureInside(project, project.InputData.Temperature.MaxOutside);
-                CoolingSolutionNeeded(project);
-                HeaterResistorNeeded(project);
+                // Inside temperatures divide by the conduction coefficient, so they are only
+                // computed when it is not zero.
+                if (ConductionCoefficient.GetFromMaterial(project.InputData.Panel.Material) != 0)
+                {
+                    project.OutputData.TemperatureMinInside =
+                        GetTemperatureInside(project, project.InputData.Temperature.MinOutside);
+                    project.OutputData.TemperatureMaxInside =
+                        GetTemperatureInside(project, project.InputData.Temperature.MaxOutside);
+                    CoolingSolutionNeeded(project);
+                    HeaterResistorNeeded(project);
+                }
             }
 
             // A negative heater power means the enclosure stays warm enough by itself, so no value
