@@ -390,6 +390,11 @@ namespace ElvoTor.PanelThermalDissipation.Controls
             if (_allowControlChange)
             {
                 propertyCardElementHost.Hide();
+                if (panelDocument == null)
+                {
+                    panelDocument = PropertyCardPopulator.CreatePanelSurfaceDefinition(project.InputData.Panel, environmentDirectory);
+                    PanelSurfaceEventsSubscription(panelDocument);
+                }
                 StringProperty materialProperty = panelDocument.GetPropertyById<StringProperty>("MaterialProperty", "");
                 // First requires the material's ValueID to match a predefined value. The
                 // display-culture translation is used when present, otherwise the raw value.
@@ -437,7 +442,7 @@ namespace ElvoTor.PanelThermalDissipation.Controls
 
                     // A click on the group caption toggles expansion. A click on the group's own
                     // button is left to the control.
-                    if (hi.InGroup && !hi.InGroupButton)
+                    if (hi.InGroupCaption && !hi.InGroupButton)
                     {
                         hi.Group.Expanded = !hi.Group.Expanded;
                     }

@@ -115,6 +115,7 @@ namespace DevExpress.XtraNavBar
     public class NavBarHitInfo
     {
         public bool InGroup { get; internal set; }
+        public bool InGroupCaption { get; internal set; }
         public bool InGroupButton { get; internal set; }
         public bool InLink { get; internal set; }
         public NavBarGroup Group { get; internal set; }
@@ -165,11 +166,12 @@ namespace DevExpress.XtraNavBar
                 if (!part.Key.Bounds.Contains(point))
                     continue;
                 info.Group = part.Value as NavBarGroup;
-                info.InGroup = info.Group != null;
+                info.InGroupCaption = info.Group != null;
                 info.Link = part.Value as NavBarItemLink;
                 info.InLink = info.Link != null;
                 if (info.Link != null)
                     info.Group = info.Link.Group;
+                info.InGroup = info.Group != null;
             }
             return info;
         }
