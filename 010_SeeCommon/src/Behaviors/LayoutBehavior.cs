@@ -136,14 +136,18 @@ namespace SeeCommon.Behaviors
             // Format is "maximized,left,top,width,height" in invariant culture, for example
             // "0,100.00,50.00,800.00,600.00", so a dot is always the decimal mark.
             var layoutBuilder = new StringBuilder();
+            // A minimized window reports off-screen coordinates, so its normal bounds are used.
+            var bounds = (window.WindowState == WindowState.Minimized && !window.RestoreBounds.IsEmpty)
+                ? window.RestoreBounds
+                : new Rect(window.Left, window.Top, window.Width, window.Height);
             layoutBuilder.Append((window.WindowState == WindowState.Maximized) ? "1," : "0,");
-            layoutBuilder.Append((window.Left).ToString("0.00", CultureInfo.InvariantCulture));
+            layoutBuilder.Append((bounds.Left).ToString("0.00", CultureInfo.InvariantCulture));
             layoutBuilder.Append(",");
-            layoutBuilder.Append((window.Top).ToString("0.00", CultureInfo.InvariantCulture));
+            layoutBuilder.Append((bounds.Top).ToString("0.00", CultureInfo.InvariantCulture));
             layoutBuilder.Append(",");
-            layoutBuilder.Append((window.Width).ToString("0.00", CultureInfo.InvariantCulture));
+            layoutBuilder.Append((bounds.Width).ToString("0.00", CultureInfo.InvariantCulture));
             layoutBuilder.Append(",");
-            layoutBuilder.Append((window.Height).ToString("0.00", CultureInfo.InvariantCulture));
+            layoutBuilder.Append((bounds.Height).ToString("0.00", CultureInfo.InvariantCulture));
 
             return layoutBuilder.ToString();
         }
