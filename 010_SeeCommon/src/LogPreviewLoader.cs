@@ -60,6 +60,7 @@ namespace SeeCommon.Data
         public LogPreviewLoader(string A_strPath)
         {
            m_bLoading = false;
+            Path = A_strPath;
             _data = new ObservableCollection<LogItem>();
         }
 
