@@ -156,15 +156,15 @@ namespace SeeCommon.ProtectionSettingsCtrl
             // mode.
             for (int i = 0; i < Model.AvailableTargets.Count; i++)
             {
-                if (Model.AvailableTargets[i].GetType() == typeof(FLEXServer))
+                if (Model.AvailableTargets[i] != null && Model.AvailableTargets[i].GetType() == typeof(FLEXServer))
                     Model.AvailableTargets[i] = XmlSet.flexServer;
-                if (Model.AvailableTargets[i].GetType() == typeof(FLEXLocal))
+                if (Model.AvailableTargets[i] != null && Model.AvailableTargets[i].GetType() == typeof(FLEXLocal))
                     Model.AvailableTargets[i] = XmlSet.flexLocal;
-                if (Model.AvailableTargets[i].GetType() == typeof(SoftLocal))
+                if (Model.AvailableTargets[i] != null && Model.AvailableTargets[i].GetType() == typeof(SoftLocal))
                     Model.AvailableTargets[i] = XmlSet.softLocal;
-                if (Model.AvailableTargets[i].GetType() == typeof(SoftNet))
+                if (Model.AvailableTargets[i] != null && Model.AvailableTargets[i].GetType() == typeof(SoftNet))
                     Model.AvailableTargets[i] = XmlSet.softNet;
-                if (Model.AvailableTargets[i].GetType() == typeof(Merged))
+                if (Model.AvailableTargets[i] != null && Model.AvailableTargets[i].GetType() == typeof(Merged))
                 {
                     // Only the merged target carries a sub-mode; copy its FLEX server flag onto
                     // the shared instance before swapping it in.
