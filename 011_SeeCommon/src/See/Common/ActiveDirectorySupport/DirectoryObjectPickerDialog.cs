@@ -198,7 +198,7 @@ namespace See.Common.ActiveDirectorySupport
     // This interface allows the creator of the DsObjectPicker object to specify the types of objects from which to choose, 
     // setting it up for modal or modeless operation, as well as to specify a name to assist in identifying the picker. 
     // The user interface can be invoked later with a call to IDsObjectPicker::InvokeDialog.
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C87E64E-3B7A-11D2-B9E0-00C04FD8DBF7")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C87E64C-3B7A-11D2-B9E0-00C04FD8DBF7")]
     internal interface IDsObjectPicker
     {
         // Initializes and appends a scope to the collection of scopes that the enumerator returns.
