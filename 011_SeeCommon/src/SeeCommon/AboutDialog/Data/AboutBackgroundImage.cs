@@ -63,8 +63,8 @@ namespace SeeCommon.AboutDialog.Data {
         /// <summary>
         /// Sizes are in pixels, not device-independent units. A null Image gives 0.
         /// </summary>
-        public double Width => this.Image != null ? ((BitmapImage)this.Image.ImageSource).PixelWidth : 0;
+        public double Width => (this.Image?.ImageSource as BitmapSource)?.PixelWidth ?? 0;
 
-        public double Height => this.Image != null ? ((BitmapImage)this.Image.ImageSource).PixelHeight : 0;
+        public double Height => (this.Image?.ImageSource as BitmapSource)?.PixelHeight ?? 0;
     }
 }
