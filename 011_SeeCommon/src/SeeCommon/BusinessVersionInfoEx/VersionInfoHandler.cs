@@ -125,7 +125,7 @@ namespace SeeCommon.BusinessVersionInfoEx
       {
          string sign = ComputeCheckSum();
 
-         if (sign != Signature && _xml != null)
+         if (!string.IsNullOrEmpty(sign) && sign != Signature && _xml != null)
          {
             _xml.Root.Element("INFO").Attribute("Signature").Value = sign;
             _xml.Save(_path);
