@@ -25,7 +25,7 @@ namespace SeeCommon.ConnectService
             key.ResourceKey = FloatingContainerThemeKeys.Background;
             key.ThemeName = ApplicationThemeHelper.ApplicationThemeName;
 
-            var backgroundBrush = this.FindResource( key ) as System.Windows.Media.Brush;
+            var backgroundBrush = this.TryFindResource( key ) as System.Windows.Media.Brush;
 
             // If the theme has no such resource the brush from XAML stays.
             if ( backgroundBrush != null )
