@@ -30,9 +30,9 @@ namespace SeeCommon.Cryptography
 
          try
          {
-            // ASCII decoding turns every non-ASCII character into '?', so text must round-trip
+            // Text is decoded as UTF-8, so text must round-trip
             // through EncryptString with the same encoding.
-            result = Encoding.ASCII.GetString(ProtectedData.Unprotect(encryptedBytes, null, useMachineKey ? DataProtectionScope.LocalMachine : DataProtectionScope.CurrentUser));
+            result = Encoding.UTF8.GetString(ProtectedData.Unprotect(encryptedBytes, null, useMachineKey ? DataProtectionScope.LocalMachine : DataProtectionScope.CurrentUser));
          }
          catch (Exception ex)
          {
@@ -60,9 +60,9 @@ namespace SeeCommon.Cryptography
 
          try
          {
-            // Non-ASCII characters are lost here before encryption, since ASCII encodes them as
-            // '?'.
-            result = ProtectedData.Protect(Encoding.ASCII.GetBytes(data), null, useMachineKey ? DataProtectionScope.LocalMachine : DataProtectionScope.CurrentUser);
+            // Text is encoded as UTF-8, which gives the same bytes as ASCII for ASCII-only
+            // text.
+            result = ProtectedData.Protect(Encoding.UTF8.GetBytes(data), null, useMachineKey ? DataProtectionScope.LocalMachine : DataProtectionScope.CurrentUser);
          }
          catch (Exception ex)
          {
