@@ -123,7 +123,7 @@ namespace SeeCommon.FormatDefinition
                 int indexFromEnd = Number.Text.Length - Number.CaretIndex;
 
                 Number.Text = Number.Tag.ToString();
-                Number.CaretIndex = Number.Text.Length - indexFromEnd;
+                Number.CaretIndex = Math.Max(0, Number.Text.Length - indexFromEnd);
             }
             else
             {
