@@ -209,7 +209,7 @@ namespace SeeCommon.FormatDefinition
             }
             else if (xmlProperty.Name == XMLNames.FiltrationProperty)
             {
-                bool value = (xmlProperty.GetAttribute(XMLNames.Value) == XMLNames.True) ? false : true;
+                bool value = (xmlProperty.GetAttribute(XMLNames.Value) == XMLNames.False) ? false : true;
                 prop = new FiltrationProperty(((xmlProperty.GetAttribute(XMLNames.Editable) == XMLNames.False) ? false : true), value);
             }
             else if (xmlProperty.Name == XMLNames.FreeTextProperty)
