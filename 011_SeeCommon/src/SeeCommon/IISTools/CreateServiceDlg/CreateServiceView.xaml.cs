@@ -25,7 +25,7 @@ namespace SeeCommon.IISTools.CreateServiceDlg
 				ThemeName = DevExpress.Xpf.Core.ApplicationThemeHelper.ApplicationThemeName
 			};
 
-			var brush = FindResource(backgroundBrushResource) as Brush;
+			var brush = TryFindResource(backgroundBrushResource) as Brush;
 			if (brush != null)
 				Background = brush;
 		}
