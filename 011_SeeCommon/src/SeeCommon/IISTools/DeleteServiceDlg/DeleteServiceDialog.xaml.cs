@@ -26,7 +26,7 @@ namespace SeeCommon.IISTools.DeleteServiceDlg
 				ThemeName = ApplicationThemeHelper.ApplicationThemeName
 			};
 
-			var brush = FindResource(backgroundBrushResource) as Brush;
+			var brush = TryFindResource(backgroundBrushResource) as Brush;
 			if (brush != null)
 				Background = brush;
 		}
