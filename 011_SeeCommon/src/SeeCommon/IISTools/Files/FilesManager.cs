@@ -312,7 +312,7 @@ namespace SeeCommon.IISTools.Files
 			var sourceFiles = source.GetFileSystemInfos();
 			var targetFiles = target.GetFileSystemInfos();
 
-			var currentMap = new Dictionary<string, FileSystemInfo>();
+			var currentMap = new Dictionary<string, FileSystemInfo>(StringComparer.OrdinalIgnoreCase);
 
 			foreach (var item in targetFiles)
 				currentMap[item.Name] = item;
