@@ -358,9 +358,9 @@ namespace SeeCommon.IISTools.IIS
                 Site site = GetWebsiteByID(mngr, websiteID);
 
                 // The application name is the last folder of the physical path. C:\Sites\Docs
-                // becomes "/Docs". A trailing separator gives an empty name and therefore the path
-                // "/".
-                string applicationName = IO.Path.GetFileName(applicationPhysicalPath);
+                // becomes "/Docs". Trailing separators are ignored, so C:\Sites\Docs\ also gives
+                // "/Docs".
+                string applicationName = IO.Path.GetFileName(applicationPhysicalPath.TrimEnd(IO.Path.DirectorySeparatorChar, IO.Path.AltDirectorySeparatorChar));
 
                 string applicationPath = "/" + applicationName;
 
@@ -485,6 +485,10 @@ namespace SeeCommon.IISTools.IIS
                 Site site = GetWebsiteByID(mngr, websiteID);
 
                 Microsoft.Web.Administration.Application application = GetApplication(mngr, applicationPhysicalPath);
+                if (application == null)
+                {
+                    throw new IISConfigurationException(Resources.Exception_ApplicationNotFound);
+                }
 
                 // The configuration location is the site name followed by the application path,
                 // for example "Default Web Site/Docs".
