@@ -28,7 +28,7 @@ namespace SeeCommon.IISTools.SelectRootFolderDlg
                 };
             // The brush is looked up for the current application theme; when none is found the
             // default window background is kept.
-            Brush windowBackground = this.FindResource(floatingThemeKey) as Brush;
+            Brush windowBackground = this.TryFindResource(floatingThemeKey) as Brush;
             if (windowBackground != null)
                 this.Background = windowBackground;
         }
