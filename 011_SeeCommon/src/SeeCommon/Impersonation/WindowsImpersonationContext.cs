@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
 
@@ -51,6 +52,10 @@ namespace SeeCommon.Impersonation
             {
                 newWinIdentity = new WindowsIdentity(tokenHandle);
                 impersonatedUser = newWinIdentity.Impersonate();
+            }
+            else
+            {
+                throw new Win32Exception(Marshal.GetLastWin32Error());
             }
         }
 
