@@ -549,7 +549,7 @@ namespace SeeCommon.ReportLogsViewer
 				if ((items[i] as DataRowView) == null)
 				{
 					// Any failing item stops the export of the remaining items; RunWorkerCompleted
-					// still shows the success message.
+					// then shows an error message.
 					return;
 				}
 				DataRowView row = items[i] as DataRowView;
@@ -584,6 +584,7 @@ namespace SeeCommon.ReportLogsViewer
 				int prog = (int)(Math.Ceiling((double)(i + 1) / (double)items.Count * 100));
 				_exportBackgroundWorker.ReportProgress(prog);
 			}
+			e.Result = true;
 		}
 
 		private void _exportBackgroundWorker_ProgressChanged(object sender, ProgressChangedEventArgs e)
@@ -594,6 +595,12 @@ namespace SeeCommon.ReportLogsViewer
 		private void _exportBackgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
 			_progressDlg.CloseDialog();
+			if (e.Error != null || !(e.Result is bool && (bool)e.Result))
+			{
+				string message = (e.Error != null) ? e.Error.Message : "Some reports could not be exported.";
+				SeeMessageBoxHelper.Show(this, message, this.Title, MessageBoxButton.OK, EIconType.eIconHand);
+				return;
+			}
 			SeeMessageBoxHelper.Show(this, Properties.Resources.ReportLogsViewerDlg_OkExportingReport, this.Title, MessageBoxButton.OK, EIconType.eIconInformation);
 		}
 
