@@ -44,10 +44,10 @@ namespace SeeCommon
                 if (dynamicOrStatic != DynamicOrStatic.Undefined)
                 {
                     // XText.ToString escapes ampersands and angle brackets but not double quotes,
-                    // so a quote in the query would end the attribute early.
+                    // so double quotes are replaced separately to keep the query inside the attribute.
                     tqelQuery = string.Format(
                         "<ELVOTOR_EQLQUERY XSDversion=\"1.00\"><QueryList><Query Query=\"{0}\" DynamicOrStatic=\"{1}\" /></QueryList></ELVOTOR_EQLQUERY>",
-                        new XText(query).ToString(),
+                        new XText(query).ToString().Replace("\"", "&quot;"),
                         dynamicOrStatic.ToString()
                     );
                 }
@@ -55,7 +55,7 @@ namespace SeeCommon
                 {
                     tqelQuery = string.Format(
                         "<ELVOTOR_EQLQUERY XSDversion=\"1.00\"><QueryList><Query Query=\"{0}\" /></QueryList></ELVOTOR_EQLQUERY>",
-                        new XText(query).ToString()
+                        new XText(query).ToString().Replace("\"", "&quot;")
                     );
                 }
 			}
@@ -66,7 +66,7 @@ namespace SeeCommon
                     // Unlike the query, productContext is inserted without any escaping.
                     tqelQuery = string.Format(
                         "<ELVOTOR_EQLQUERY XSDversion=\"1.00\"><QueryList><Query Query=\"{0}\" QueryContext=\"{1}\" DynamicOrStatic=\"{2}\" /></QueryList></ELVOTOR_EQLQUERY>",
-                        new XText(query).ToString(),
+                        new XText(query).ToString().Replace("\"", "&quot;"),
                         productContext,
                         dynamicOrStatic.ToString()
                     );
@@ -75,7 +75,7 @@ namespace SeeCommon
                 {
                     tqelQuery = string.Format(
                         "<ELVOTOR_EQLQUERY XSDversion=\"1.00\"><QueryList><Query Query=\"{0}\" QueryContext=\"{1}\" /></QueryList></ELVOTOR_EQLQUERY>",
-                        new XText(query).ToString(),
+                        new XText(query).ToString().Replace("\"", "&quot;"),
                         productContext
                     );
                 }
