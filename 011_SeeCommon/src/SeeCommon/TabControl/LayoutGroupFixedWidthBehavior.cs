@@ -38,7 +38,7 @@ namespace SeeCommon.TabControl
         /// </summary>
         void AssociatedObject_Loaded(object sender, RoutedEventArgs e)
         {
-            if (SplitterPosition == 0)
+            if (SplitterPosition == 0 || double.IsNaN(SplitterPosition))
             {
                 AssociatedObject.Width = AssociatedObject.ActualWidth;
             } 
