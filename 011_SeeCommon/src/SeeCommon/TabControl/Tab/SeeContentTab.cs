@@ -51,8 +51,8 @@ namespace SeeCommon.TabControl.Tab
             // Associate more view model for navigation received
             if (Content.DataContext is SeeViewModelBase)
             {
-                (Content.DataContext as ITabNavigationService).OnInitialized();
                 (Content.DataContext as SeeViewModelBase).TabItem = this;
+                (Content.DataContext as SeeViewModelBase).Initialize();
             }
         }
 
