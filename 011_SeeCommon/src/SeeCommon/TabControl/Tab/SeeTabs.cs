@@ -404,10 +404,13 @@ namespace SeeCommon.TabControl.Tab
             SeeViewModelBase viewModelBase = this.ActiveTab == null ? null : (this.ActiveTab as IContent)?.GetViewModelBase();
             if (viewModelBase == null)
             {
-                // Without a view model only validation is cleared. Unsaved is set to true, and
-                // notifying stays disabled because this path returns before it is turned back on.
+                // Without a view model only validation is cleared, and the unsaved state is reset
+                // with notifying turned back on.
                 ValidationStorage.Clear();
-                this.Unsaved = true;
+                this.HasValidationErrors = false;
+                IsSaveNotifyingEnabled = true;
+                UnsavedTabs.Clear();
+                this.Unsaved = false;
 
                 return;
             }
@@ -418,6 +421,7 @@ namespace SeeCommon.TabControl.Tab
             {
                 this.ValidationStorage.Clear();
             }
+            this.HasValidationErrors = false;
 
             // Notifying is turned back on before the list is cleared, and Unsaved switches to
             // false only after that.
