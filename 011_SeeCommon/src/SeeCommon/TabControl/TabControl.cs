@@ -139,11 +139,9 @@ namespace SeeCommon.TabControl
             CommandBinding searchCommandBinding = new CommandBinding(ApplicationCommands.Find, Search, CanSearch);
             this.CommandBindings.Add(searchCommandBinding);
 
-            // This is a class binding for type object, so a Save routed from any element reaches
-            // these handlers, not only one raised inside this control. It is registered again each
-            // time a TabControl is constructed.
-            CommandManager.RegisterClassCommandBinding(
-    typeof(object),
+            // This binding belongs to this instance, so a Save routed through this control reaches
+            // these handlers for its own tabs.
+            this.CommandBindings.Add(
     new CommandBinding(ApplicationCommands.Save, Save, CanSave));
 
             // The same Save and CanSave logic is also offered as a plain command for MVVM
