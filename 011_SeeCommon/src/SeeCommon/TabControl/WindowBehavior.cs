@@ -74,11 +74,20 @@ namespace SeeCommon.TabControl
 
 
 
+        private CommandBinding closeCommandBinding;
+
         protected override void OnAttached()
         {
             base.OnAttached();
 
             this.AssociatedObject.Closing += this.AssociatedObject_Closing;
+            this.AssociatedObject.Closed += this.AssociatedObject_Closed;
+
+            if (this.SeeTabInstance != null)
+            {
+                this.SeeTabInstance.UnsavedStateChanged -= this.WindowTitleBehavior_UnsavedStateChanged;
+                this.SeeTabInstance.UnsavedStateChanged += this.WindowTitleBehavior_UnsavedStateChanged;
+            }
 
             var invokeCommandAction = new InvokeCommandAction
             {
@@ -93,9 +102,10 @@ namespace SeeCommon.TabControl
 
             keyTrigger.Actions.Add(invokeCommandAction);
 
-            // Registered for typeof(object), so the binding applies to every element. It is
-            // registered again on each attach.
-            CommandManager.RegisterClassCommandBinding(typeof(object), new CommandBinding(ApplicationCommands.Close, Close, CanClose));
+            // Registered on this window only, so the binding closes the window that received the
+            // command. It is removed again on detach.
+            this.closeCommandBinding = new CommandBinding(ApplicationCommands.Close, Close, CanClose);
+            this.AssociatedObject.CommandBindings.Add(this.closeCommandBinding);
 
            NotificationManager.NotificationShown+=NotificationManager_NotificationShown;
 
@@ -150,8 +160,20 @@ namespace SeeCommon.TabControl
         protected override void OnDetaching()
         {
             this.AssociatedObject.Closing -= this.AssociatedObject_Closing;
+            this.AssociatedObject.Closed -= this.AssociatedObject_Closed;
             this.AssociatedObject.Triggers.Clear();
+            this.AssociatedObject.CommandBindings.Remove(this.closeCommandBinding);
 
+            if (this.SeeTabInstance != null)
+            {
+                this.SeeTabInstance.UnsavedStateChanged -= this.WindowTitleBehavior_UnsavedStateChanged;
+            }
+
+            NotificationManager.NotificationShown -= NotificationManager_NotificationShown;
+        }
+
+        private void AssociatedObject_Closed(object sender, EventArgs e)
+        {
             NotificationManager.NotificationShown -= NotificationManager_NotificationShown;
         }
 
