@@ -108,7 +108,14 @@ namespace SeeCommon.XmlReport
         {
             // The report.html copy is only a location; reportPath is set after it but is not read
             // anywhere here.
-            SaveHtmlWithFiles(Path.Combine(reportDialogPath, "report.html"));
+            try
+            {
+                SaveHtmlWithFiles(Path.Combine(reportDialogPath, "report.html"));
+            }
+            catch (Exception)
+            {
+                // Already logged by SaveHtmlWithFiles.
+            }
             reportPath = Path.Combine(reportDialogFilesPath, "report.xml");
         }
 
@@ -145,9 +152,10 @@ namespace SeeCommon.XmlReport
             }
             catch (Exception ex)
             {
-                // Any failure here is only logged. This includes the HTML branch of Save on its
-                // worker thread, so that save never reports an error to the user.
+                // Any failure here is logged and passed on to the caller, so the HTML branch of
+                // Save on its worker thread can report the error to the user.
                 SeeLogWrapper.Log(ex);
+                throw;
             }
         }
         
