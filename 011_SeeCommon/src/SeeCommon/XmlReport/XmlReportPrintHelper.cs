@@ -26,10 +26,10 @@ namespace SeeCommon.XmlReport
                 File.Delete(filePath);
             }
 
-            // The WebBrowser prints from its Navigated handler, so the print happens
+            // The WebBrowser prints from its LoadCompleted handler, so the print happens
             // asynchronously after Print returns.
             WebBrowser webBrowser = new WebBrowser();
-            webBrowser.Navigated += new System.Windows.Navigation.NavigatedEventHandler(PrintDocument);
+            webBrowser.LoadCompleted += new System.Windows.Navigation.LoadCompletedEventHandler(PrintDocument);
 
             // The MHT file must be complete before navigation starts, or the browser would load a
             // partial file.
