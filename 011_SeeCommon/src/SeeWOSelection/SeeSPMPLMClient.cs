@@ -198,9 +198,17 @@ namespace SeeWOSelection
             if (_Session == null)
                 return false;
 
-            // Logout is not inside a try, so a COM exception here reaches the caller, unlike in
-            // the other methods.
-            ESPMPLMClientError res = _Session.Logout();
+            // Logout is inside a try, so an exception here becomes a false result, as in the
+            // other methods.
+            ESPMPLMClientError res;
+            try
+            {
+                res = _Session.Logout();
+            }
+            catch (Exception)
+            {
+                res = ESPMPLMClientError.SPMPLMClientError_ObjectNotFound3;
+            }
 
             if (res == ESPMPLMClientError.SPMPLMClientError_OK)
             {
