@@ -165,13 +165,15 @@ namespace SeeWOSelection
 	                
 	                int result;
 	
-	                // Numeric chunks compare by value, so "item9" sorts before "item10". A digit
-	                // run longer than int range makes int.Parse throw here.
+	                // Numeric chunks compare by value, so "item9" sorts before "item10". Digit runs
+	                // of any length are compared without conversion to a number type.
 	                if (Char.IsDigit(space1[0]) && Char.IsDigit(space2[0]))
 	                {
-	                    int thisNumericChunk = int.Parse(str1);
-	                    int thatNumericChunk = int.Parse(str2);
-	                    result = thisNumericChunk.CompareTo(thatNumericChunk);
+	                    string thisNumericChunk = new String(space1, 0, loc1).TrimStart('0');
+	                    string thatNumericChunk = new String(space2, 0, loc2).TrimStart('0');
+	                    result = thisNumericChunk.Length != thatNumericChunk.Length
+	                        ? thisNumericChunk.Length.CompareTo(thatNumericChunk.Length)
+	                        : String.CompareOrdinal(thisNumericChunk, thatNumericChunk);
 	                }
 	                else
 	                {
@@ -510,6 +512,9 @@ namespace SeeWOSelection
                     return false;
                 dataToInsert.Add(newElement.Identifier, newElement);
             }
+
+            if (currentData.Any(element => element.Identifier == ""))
+                return false;
 
             foreach (DisplayElement currentElement in currentData)
             {
