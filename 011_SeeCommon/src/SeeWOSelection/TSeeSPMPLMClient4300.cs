@@ -376,7 +376,7 @@ namespace SeeWOSelection
         public bool ImportChangeManagement(string cmXmldata)
         {
             SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
             {
                 error = _Session.GetPLM_XMLManager(out _plmXmlManager);
             }
@@ -407,7 +407,7 @@ namespace SeeWOSelection
         public bool ImportDeviceList(string dlXmldata, bool withPublish = true)
         {
             SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
             {
                 error = _Session.GetPLM_XMLManager(out _plmXmlManager);
             }
@@ -446,7 +446,7 @@ namespace SeeWOSelection
         public bool ImportPNConnectiveDevices(string cdXmlData)
         {
             SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError;
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
             {
                 error = _Session.GetPLM_XMLManager(out _plmXmlManager);
             }
