@@ -228,12 +228,13 @@ namespace SeeWOSelection
                 // Logout is not wrapped in a try, so a COM exception here reaches the caller.
                 retVal = this._Session.Logout();
                 // References are cleared only on a successful logout; after a failed one the
-                // session stays usable. _ClientAppID is not reset, so Connect keeps refusing after
+                // session stays usable. _ClientAppID is reset too, so Connect can run again after
                 // this.
                 if (retVal == ESPMPLMClientError.erSPMPLM_CLIENT_NO_ERROR)
                 {
                     // 接続情報のみクリア
                     _Session = null;
+                    _ClientAppID = 0;
                     _ChangeManager = null;
                     _PLMObjectManager = null;
                     _plmXmlManager = null;
