@@ -387,7 +387,7 @@ namespace SeeWOSelection
         public bool ImportChangeManagement(string cmXmldata)
         {
             SeeSPMPLMClientWrapper_4500.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4500.ESPMPLMClientError.errNoError;
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
             {
                 error = _Session.GetPLM_XMLManager(out _plmXmlManager);
             }
@@ -418,7 +418,7 @@ namespace SeeWOSelection
         public bool ImportDeviceList(string dlXmldata, bool withPublish = true)
         {
             SeeSPMPLMClientWrapper_4500.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4500.ESPMPLMClientError.errNoError;
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
             {
                 error = _Session.GetPLM_XMLManager(out _plmXmlManager);
             }
@@ -457,7 +457,7 @@ namespace SeeWOSelection
         public bool ImportPNConnectiveDevices(string cdXmlData)
         {
             SeeSPMPLMClientWrapper_4500.ESPMPLMClientError error = SeeSPMPLMClientWrapper_4500.ESPMPLMClientError.errNoError;
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
             {
                 error = _Session.GetPLM_XMLManager(out _plmXmlManager);
             }
