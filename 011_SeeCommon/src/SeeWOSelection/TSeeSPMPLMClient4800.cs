@@ -232,6 +232,7 @@ namespace SeeWOSelection
       if (_retValue == ESPMPLMClientError.OK)
       {
         _Session = null;
+        _ClientAppID = 0;
         _ChangeManager = null;
         _PLMObjectManager = null;
         _plmXmlManager = null;
