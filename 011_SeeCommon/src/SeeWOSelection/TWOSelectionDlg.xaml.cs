@@ -203,10 +203,10 @@ namespace SeeWOSelection
                     woCond = woCond + @" and [442]<>'" + _WOTypeNames[type] + "'";
             }
             query = query + woCond;
-            // User is inserted between quotes as given, so a quote in the name changes the query
-            // text.
+            // User is inserted between quotes with each quote doubled, so a quote in the name stays
+            // part of the value.
             if ((User != string.Empty))
-                query = query + @" and [101]='" + User + "'";
+                query = query + @" and [101]='" + User.Replace("'", "''") + "'";
 
             return query;
         }
