@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 using System.Reflection;
 using System.Xml.Linq;
 using Xml.Schema.Linq; // XTypedElement
@@ -100,9 +101,9 @@ namespace ElvoTor.CommonTools
             {
                 Double tmpD;
 
-                // Parsing the ToString text uses the current culture, so a decimal written with
-                // "," or "." depends on the machine.
-                if (Double.TryParse(attribute.Value.ToString(), out tmpD))
+                // The text is produced and parsed with the invariant culture, so a decimal uses
+                // "." on every machine.
+                if (Double.TryParse(Convert.ToString(attribute.Value, CultureInfo.InvariantCulture), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tmpD))
                 {
                     attributes[attribute.Key] = tmpD;
                     return true;
@@ -112,7 +113,7 @@ namespace ElvoTor.CommonTools
             {
                 Single tmpS;
 
-                if (Single.TryParse(attribute.Value.ToString(), out tmpS))
+                if (Single.TryParse(Convert.ToString(attribute.Value, CultureInfo.InvariantCulture), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out tmpS))
                 {
                     attributes[attribute.Key] = tmpS;
                     return true;
@@ -132,7 +133,7 @@ namespace ElvoTor.CommonTools
             {
                 Decimal tmpDe;
 
-                if (Decimal.TryParse(attribute.Value.ToString(), out tmpDe))
+                if (Decimal.TryParse(Convert.ToString(attribute.Value, CultureInfo.InvariantCulture), NumberStyles.Number, CultureInfo.InvariantCulture, out tmpDe))
                 {
                     attributes[attribute.Key] = tmpDe;
                     return true;
