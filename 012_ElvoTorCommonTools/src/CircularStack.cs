@@ -59,9 +59,9 @@ namespace ElvoTor.CommonTools
         /// <returns></returns>
         public T Peek()
         {
-            // The first element is the oldest one, not the last pushed; on an empty stack First
+            // The last element is the one pushed most recently; on an empty stack Last
             // throws.
-            return collection.First();
+            return collection.Last();
         }
 
         /// <summary>
