@@ -594,7 +594,7 @@ namespace ElvoTor.CommonTools
                     new Tuple<double, double>(-3, 11.68),
                     new Tuple<double, double>(-4, 13.12),
                     new Tuple<double, double>(-5, 14.73),
-                    new Tuple<double, double>(-6, 15.63),
+                    new Tuple<double, double>(-6, 16.54),
                 };
         
         /// <summary>
