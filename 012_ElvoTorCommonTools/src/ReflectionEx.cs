@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace ElvoTor.CommonTools
@@ -143,9 +144,8 @@ namespace ElvoTor.CommonTools
                 {
                     throw;
                 }
-                // With a handler, the handler is called and the exception is still rethrown, so
-                // this overload never returns false on exceptions.
-                throw;
+                // With a handler, the handler is called and false is returned.
+                return false;
             }
 
             return false;
@@ -459,9 +459,9 @@ namespace ElvoTor.CommonTools
                 {
                     throw;
                 }
-                // With a handler, this rethrows after notifying, as in the assembly-path invoke
+                // With a handler, false is returned after notifying, as in the assembly-path invoke
                 // overload.
-                throw;
+                return false;
             }
 
             return false;
@@ -530,9 +530,8 @@ namespace ElvoTor.CommonTools
                     if (property != null && property.CanRead)
                     {
                         var objClassType = property.PropertyType;
-                        // This calls the property type's static constructor directly, and throws
-                        // NullReferenceException when the type has none.
-                        objClassType.TypeInitializer.Invoke(null, null);
+                        // This ensures the property type's static constructor has run, if it has one.
+                        RuntimeHelpers.RunClassConstructor(objClassType.TypeHandle);
                         ParameterType = objClassType as Type;
 
                         // The value returned is a new default-constructed instance of the property
