@@ -14,8 +14,7 @@ namespace ElvoTor.CommonTools
 {
     
     /// <summary>
-    /// Errors and warnings accumulate across calls and are never cleared by this class, so a later
-    /// validation also fails on an earlier call's messages.
+    /// Errors and warnings are cleared at the start of each XML string validation.
     /// </summary>
     public class SchemaValidator
     {
@@ -52,8 +51,7 @@ namespace ElvoTor.CommonTools
         #endregion
 
         /// <summary>
-        /// Starts as true and is never reset, so after StopValidation every later validation
-        /// returns as Canceled.
+        /// Set to true at the start of each XML string validation; StopValidation sets it to false.
         /// </summary>
         bool isValidating;
 
@@ -103,6 +101,10 @@ namespace ElvoTor.CommonTools
         {
             // Unknown stays as the status when the argument checks or schema compilation throw.
             Status = ValidationStatus.Unknown;
+
+            isValidating = true;
+            errors.Clear();
+            warnings.Clear();
 
             if (string.IsNullOrEmpty(xmlDataString))
             {
@@ -297,14 +299,14 @@ namespace ElvoTor.CommonTools
         {
             var schemaSet = new XmlSchemaSet();
 
-            // Each item is schema text, not a path. Every schema is added with an empty target
-            // namespace, so each must be in no namespace or the Add throws.
+            // Each item is schema text, not a path. Every schema is added with the target
+            // namespace declared in the schema itself.
             foreach (var path in schemaDataStrings)
             {
                 using (var sr = new StringReader(path))
                 using (var xr = XmlReader.Create(sr))
                 {
-                    schemaSet.Add("", xr);
+                    schemaSet.Add(null, xr);
                 }
             }
 
