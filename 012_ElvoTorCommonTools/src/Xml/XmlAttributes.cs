@@ -78,6 +78,12 @@ namespace ElvoTor.CommonTools.Xml
                 catch (InvalidCastException)
                 {
                 }
+                catch (FormatException)
+                {
+                }
+                catch (OverflowException)
+                {
+                }
             }
 
             return or != null ? or() : default(T);
