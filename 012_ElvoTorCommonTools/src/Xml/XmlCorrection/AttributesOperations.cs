@@ -15,7 +15,7 @@ namespace ElvoTor.CommonTools.Xml.XmlCorrection
       {
         // Matches the full expanded name, so a namespaced attribute must appear in the list with
         // its namespace.
-        if (!elementAttributes.Contains(att.Name.ToString()))
+        if (!elementAttributes.Contains(att.Name.ToString()) && !elementAttributes.Contains(att.Name.ToString().Replace("-", string.Empty)))
         {
           att.Remove();
         }
