@@ -45,12 +45,12 @@ namespace ElvoTor.CommonTools.Xml.XmlCorrection
     }
 
     /// <summary>
-    /// Hyphens are removed because the generated property names cannot contain them; the prefix and
-    /// namespace remain part of the name.
+    /// Hyphens are removed because the generated property names cannot contain them; only the
+    /// local name is used, without prefix or namespace.
     /// </summary>
     internal static string GetName(this XElement element)
     {
-      return element.Name.ToString().Replace("-", string.Empty);
+      return element.Name.LocalName.Replace("-", string.Empty);
     }
 
     internal static ElementInfo GetElementInfo(this XElement xElement)
@@ -126,8 +126,8 @@ namespace ElvoTor.CommonTools.Xml.XmlCorrection
       if(element.ElementType.IsGenericList())
       {
         // For collection types the properties of the item type are used, read through the Item
-        // indexer's return type.
-        properties = element.ElementType.GetProperty("Item").PropertyType.GetProperties();
+        // indexer's return type, or the element type for arrays.
+        properties = (element.ElementType.IsArray ? element.ElementType.GetElementType() : element.ElementType.GetProperty("Item").PropertyType).GetProperties();
       }
       else
       {
