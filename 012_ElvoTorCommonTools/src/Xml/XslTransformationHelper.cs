@@ -157,9 +157,8 @@ namespace ElvoTor.CommonTools.Xml
         LastError = string.Format(mesagge, ex.Message);
       }   
       
-      // Reached only after an exception, yet the first value is true; callers must also check the
-      // third value.
-      return Tuple.Create(true, newElement, LastError);
+      // Reached only after an exception; the first value is false and the third holds the error.
+      return Tuple.Create(false, newElement, LastError);
     }
 
     /// <summary>
@@ -188,9 +187,9 @@ namespace ElvoTor.CommonTools.Xml
         LastError = string.Format(mesagge, ex.Message);
       }
 
-      // As in the file variant, a parse error returns true together with a non-empty error
+      // As in the file variant, a parse error returns false together with a non-empty error
       // message.
-      return Tuple.Create(true, newElement, LastError);
+      return Tuple.Create(false, newElement, LastError);
     }
 
     /// <summary>
@@ -206,9 +205,8 @@ namespace ElvoTor.CommonTools.Xml
         {
           // The string argument is treated as a stylesheet file name, not stylesheet text.
           var transformedDoc = ApplyXSLTransformationFromXsltFileName(new XslCompiledTransform(), xsltConsistencyCheckString, xmlData);
-          // A transform failure inside the call leaves LastError set but still returns true with a
-          // null element.
-          return Tuple.Create(true, transformedDoc, LastError); ;
+          // A transform failure inside the call leaves LastError set, so the first value is false.
+          return Tuple.Create(string.IsNullOrEmpty(LastError), transformedDoc, LastError); ;
         }
         return Tuple.Create(false, (XElement)null, Properties.Resources.EmptyData);
       }
