@@ -671,7 +671,7 @@ namespace SeeDatabaseControls
 				{
 					if (e.KeyData == Keys.Delete)
 					{
-						OnInPlaceEditorDialog(focusedColumn.FieldName, 0); // Remove cell value
+						OnInPlaceEditorDialog?.Invoke(focusedColumn.FieldName, 0); // Remove cell value
 					}
 
 					gridView.CloseEditor();
@@ -690,7 +690,7 @@ namespace SeeDatabaseControls
 					{
 						if (e.KeyData == Keys.Delete)
 						{
-							OnInPlaceEditorDialog(focusedColumn.FieldName, 0); // Remove cell value
+							OnInPlaceEditorDialog?.Invoke(focusedColumn.FieldName, 0); // Remove cell value
 						}
 
 						gridView.CloseEditor();
@@ -702,7 +702,7 @@ namespace SeeDatabaseControls
 				GridColumn focusedColumn = gridView.FocusedColumn;
 				if (mapOfColumnEditor.ContainsKey(focusedColumn.FieldName) && mapOfColumnEditor[focusedColumn.FieldName])
 				{
-					OnInPlaceEditorDialog(focusedColumn.FieldName, 0); // Remove cell value
+					OnInPlaceEditorDialog?.Invoke(focusedColumn.FieldName, 0); // Remove cell value
 
 					gridView.CloseEditor();
 					AutoAppendRow(); // Add new empty row
@@ -747,9 +747,9 @@ namespace SeeDatabaseControls
 			if (enableReadOnlyColor && !e.Column.ReadOnly)
 			{
 				GridColumn indexCol = gridView.Columns[readOnlyColumnIndexId];
-				// This is a direct cast of the flag column, so readOnlyColumnIndexId must name a
-				// bool column that holds no DBNull whenever the read-only colour is enabled.
-				if ((bool)gridView.GetRowCellValue(e.RowHandle, indexCol)) // We are read only
+				// readOnlyColumnIndexId must name a bool column; cells that hold no bool value
+				// (such as DBNull) are not marked.
+				if (gridView.GetRowCellValue(e.RowHandle, indexCol) as bool? == true) // We are read only
 				{
 					e.Appearance.ForeColor = readOnlyColumnTextColor;
 				}
