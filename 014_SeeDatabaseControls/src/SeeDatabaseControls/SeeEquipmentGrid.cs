@@ -229,10 +229,11 @@ namespace SeeDatabaseControls
 
     private Image LoadPicture(String fileName)
     {
-      FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-      Image image = Image.FromStream(fileStream);
-      fileStream.Close();
-      return image;
+      using (FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
+      using (Image image = Image.FromStream(fileStream))
+      {
+        return new Bitmap(image);
+      }
     }
 
     /// <summary>
