@@ -324,7 +324,19 @@ namespace SeeTypeDbUtilities
                                     // Header cells are counted 1-based here, so the first header
                                     // cell is recorded as 1; the data rows compare against this
                                     // same numbering in hashStringColumns.
+                                    indexValueStr = reader.GetAttribute("ss:Index");
+                                    if (!string.IsNullOrEmpty(indexValueStr) && int.TryParse(indexValueStr, out parseValue))
+                                    {
+                                        colStart = parseValue - 1;
+                                    }
                                     colStart++;
+                                    if (currentTable != null)
+                                    {
+                                        for (int colIndex = currentTable.Columns.Count; colIndex < colStart - 1; colIndex++)
+                                        {
+                                            currentTable.Columns.Add("Column" + colIndex.ToString(), typeof(string));
+                                        }
+                                    }
                                 }
                                 else if (nRowIdx > 0)
                                 {
@@ -576,7 +588,7 @@ namespace SeeTypeDbUtilities
                 // is placed in the ss:Name attribute.
                 sheetname = RemoveInvalidFileCharectors(sheetname);
 
-                result.Append("<Worksheet ss:Name=\"" + sheetname + "\">");
+                result.Append("<Worksheet ss:Name=\"" + ReplaceInvalidXmlCharactors(sheetname) + "\">");
 
                 result.Append("<Table>");
 
