@@ -72,6 +72,7 @@ namespace SeeTypeDbUtilities {
         /// </summary>
         public void ImportMappings(string filename) {
             mapOfPropertyMappings.Clear();
+            mapOfPropertyGroupsMappings.Clear();
             mapOfGoodsGroupMappings.Clear();
             // Reset before reading so a mapping file without a language attribute falls back to
             // "eng" rather than keeping the previous file's language.
