@@ -113,11 +113,11 @@ namespace SeeTypeDbUtilities {
             return null;
         }
         /// <summary>
-        /// Replaces a symbol: deletes any old one, ensures the folder exists, then inserts. The
-        /// delete runs outside the transaction, so a failed insert leaves the symbol removed.
+        /// Replaces a symbol: ensures the folder exists, then deletes any old one and inserts. The
+        /// delete runs in the same transaction as the insert, so a failed insert keeps the old symbol.
         /// </summary>
         public void SetSymbolBinary(OleDbConnection connection, string _folder, string _name, string _description, byte[] blob) {
-            DeleteSymbol(connection, _folder, _name);
+            string oldCounter = GetSymbolCounter(connection, _folder, _name);
             AddFolder(connection, _folder);
             string folderCounter = GetFolderCounter(connection, _folder);
             if (folderCounter != "") {
@@ -126,6 +126,12 @@ namespace SeeTypeDbUtilities {
                 try {
                     OleDbCommand command = new OleDbCommand();
                     tran = connection.BeginTransaction();
+                    if (oldCounter != "") {
+                        using (OleDbCommand deleteCommand = new OleDbCommand("DELETE FROM [Group] WHERE ((Counter)=?)", connection, tran)) {
+                            deleteCommand.Parameters.AddWithValue("?", Convert.ToInt32(oldCounter));
+                            deleteCommand.ExecuteNonQuery();
+                        }
+                    }
                     command.Connection = connection;
                     command.Transaction = tran;
                     command.CommandText = sql;
