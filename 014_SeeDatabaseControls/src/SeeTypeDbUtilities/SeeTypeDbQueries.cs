@@ -3041,7 +3041,7 @@ namespace SeeTypeDbUtilities
                 string viewValue = mapOfProperties["12600000"].Trim();
                 if (viewValue == "")
                 {
-                    if (mapOfProperties["12600007"].Trim() == "")
+                    if (!mapOfProperties.ContainsKey("12600007") || mapOfProperties["12600007"].Trim() == "")
                     {
                         remove = true;
                     }
