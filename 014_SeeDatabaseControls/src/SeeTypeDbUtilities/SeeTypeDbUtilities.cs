@@ -13,8 +13,8 @@ namespace SeeTypeDbUtilities
     }
 
     /// <summary>
-    /// Writes one CSV line per row; only commas and double quotes trigger quoting, so a value with
-    /// a line break is written unquoted and splits the line.
+    /// Writes one CSV record per row; commas, double quotes and line breaks trigger quoting, so a
+    /// value with a line break stays inside one quoted field.
     /// </summary>
     public class CsvFileWriter : StreamWriter
     {
@@ -35,9 +35,10 @@ namespace SeeTypeDbUtilities
                 // Add separator if this isn't the first value
                 if (!firstColumn)
                     builder.Append(',');
-                // Implement special handling for values that contain comma or quote
+                // Implement special handling for values that contain comma, quote or line break,
+                // and for the empty value of a single-column row, which would give a blank line
                 // Enclose in quotes and double up any double quotes
-                if (value.IndexOfAny(new char[] { '"', ',' }) != -1)
+                if (value.IndexOfAny(new char[] { '"', ',', '\r', '\n' }) != -1 || (value.Length == 0 && row.Count == 1))
                     builder.AppendFormat("\"{0}\"", value.Replace("\"", "\"\""));
                 else
                     builder.Append(value);
@@ -90,7 +91,7 @@ namespace SeeTypeDbUtilities
 
                     // Parse quoted value
                     int start = pos;
-                    while (pos < row.LineText.Length)
+                    while (pos < row.LineText.Length || AppendNextLine(row))
                     {
                         // Test for quote character
                         if (row.LineText[pos] == '"')
@@ -110,7 +111,7 @@ namespace SeeTypeDbUtilities
                         }
                         pos++;
                     }
-                    // An unclosed quote runs the value to the end of the line instead of failing.
+                    // An unclosed quote runs the value to the end of the file instead of failing.
                     value = row.LineText.Substring(start, pos - start);
                     value = value.Replace("\"\"", "\"");
                 }
@@ -142,6 +143,15 @@ namespace SeeTypeDbUtilities
 
             // Return true if any columns read
             return (row.Count > 0);
+        }
+
+        private bool AppendNextLine(CsvRow row)
+        {
+            string next = ReadLine();
+            if (next == null)
+                return false;
+            row.LineText += Environment.NewLine + next;
+            return true;
         }
 
         /// <summary>
