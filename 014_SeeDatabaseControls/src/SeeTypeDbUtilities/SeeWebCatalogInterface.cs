@@ -2,6 +2,7 @@ using DevExpress.Spreadsheet;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -1292,13 +1293,12 @@ namespace SeeTypeDbUtilities
 										if (!mapOfEclassPropertyMappings.ContainsKey(name))
 										{
 											mapOfEclassPropertyMappings.Add(name, value);
-											if (seperator != null)
+											if (seperator != null && !mapatedPropertyMappings.ContainsKey(value))
 											{
 												// The separator is keyed by the target property, not
 												// the feature id. Two features mapped to one
-												// property share it, and a second separator for the
-												// same target makes Add throw, which ends loading
-												// quietly.
+												// property share it, and the first separator for the
+												// same target wins.
 												mapatedPropertyMappings.Add(value, seperator);
 											}
 										}
@@ -1634,9 +1634,7 @@ namespace SeeTypeDbUtilities
 				string className = class_.Value.GetProperty(SeeDbEquipment.DevicePropertyIds.Class.ToString());
 				if (className == "")
 				{
-					// Equipments without a class are grouped under "Unknown". Their own class
-					// stays "", which maps to "", so they never match a table named "Unknown" and
-					// that table gets no data rows.
+					// Equipments without a class are grouped under "Unknown".
 					className = "Unknown";
 				}
 				if (!dicClasses.ContainsKey(className))
@@ -1644,13 +1642,17 @@ namespace SeeTypeDbUtilities
 					dicClasses.Add(className, "");
 				}
 			}
+			Dictionary<string, string> dicTables = new Dictionary<string, string>();
 			foreach (string key in dicClasses.Keys.ToList())
 			{
-				// Several source classes can map to the same table name. Each key then builds a
-				// separate table with that same name. Each table holds all matching equipments, so
-				// rows appear repeatedly, and adding a second equal name to the DataSet throws
-				// unless tables are cleared per file.
+				// Several source classes can map to the same table name. Only the first key
+				// builds that table, and it holds all matching equipments.
 				string tableName = GetClassMappingId(key);
+				if (dicTables.ContainsKey(tableName))
+				{
+					continue;
+				}
+				dicTables.Add(tableName, "");
 
 				DataTable dataTable = new DataTable();
 				dataTable.TableName = tableName;
@@ -1754,16 +1756,21 @@ namespace SeeTypeDbUtilities
 				{
 					SeeDbEquipment seeDbEquipment = entry.Value;
 
-					string classMappingId = GetClassMappingId(seeDbEquipment.GetProperty(SeeDbEquipment.DevicePropertyIds.Class.ToString()));
+					string equipmentClass = seeDbEquipment.GetProperty(SeeDbEquipment.DevicePropertyIds.Class.ToString());
+					if (equipmentClass == "")
+					{
+						equipmentClass = "Unknown";
+					}
+					string classMappingId = GetClassMappingId(equipmentClass);
 
 					// Add only the equipments in this table
 					if (classMappingId == tableName)
 					{
-						// The table name equals the key only when no class mapping exists, so such
-						// classes are recorded as unknown with one sample part number.
-						if (tableName == key && !mapOfUnknownClasses.ContainsKey(key))
+						// The table name equals the equipment's class only when no class mapping exists,
+						// so such classes are recorded as unknown with one sample part number.
+						if (equipmentClass == tableName && !mapOfUnknownClasses.ContainsKey(tableName))
 						{
-							mapOfUnknownClasses.Add(key, entry.Key);
+							mapOfUnknownClasses.Add(tableName, entry.Key);
 						}
 
 						DataRow dataRow = dataTable.NewRow();
@@ -1820,10 +1827,10 @@ namespace SeeTypeDbUtilities
 									// basic conversions for some specific values for the output for SeeElectricalBuilding
 									if (propertyId == SeeDbEquipment.DevicePropertyIds.ResidualCurrentProtectionSensitivity.ToString())
 									{
-										// The value must be a whole number, because int.Parse
-										// throws on "30.5". For example, 30 becomes "0.03", with a
-										// 0.001 factor. Zero is treated as missing.
-										float fValue = int.Parse(value);
+										// The value is read as a decimal number. For example, 30
+										// becomes "0.03", with a 0.001 factor. Zero is treated as
+										// missing.
+										float fValue = float.Parse(value.Replace(",", "."), CultureInfo.InvariantCulture);
 										if (fValue == 0)
 										{
 											value = ""; // value not valid
@@ -1836,7 +1843,7 @@ namespace SeeTypeDbUtilities
 									}
 									else if (propertyId == SeeDbEquipment.DevicePropertyIds.BreakingCapacity.ToString())
 									{
-										float fValue = int.Parse(value);
+										float fValue = float.Parse(value.Replace(",", "."), CultureInfo.InvariantCulture);
 										if (fValue == 0)
 										{
 											value = ""; // value not valid
@@ -1844,7 +1851,7 @@ namespace SeeTypeDbUtilities
 										else
 										{
 											// For example, 6 becomes "6000", with a 1000 factor.
-											// Non-integer text throws.
+											// Non-numeric text throws.
 											fValue = fValue * 1000;
 											value = fValue.ToString();
 										}
