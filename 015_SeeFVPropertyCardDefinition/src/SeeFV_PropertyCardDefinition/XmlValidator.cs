@@ -36,7 +36,7 @@ namespace SeeFV_PropertyCardDefinition
         /// <summary>
         /// The xml report.
         /// </summary>
-        private readonly XmlReport xmlReport = new XmlReport();
+        private XmlReport xmlReport = new XmlReport();
 
         /// <summary>
         /// If during validation any error will be triggered - the value must turn to false (look at ValidationEventHandler method).
@@ -56,6 +56,7 @@ namespace SeeFV_PropertyCardDefinition
         public bool Validate(string strXmlDocument, out string validationReport)
         {
             var validationResult = false;
+            xmlReport = new XmlReport();
 
             try
             {
@@ -93,8 +94,7 @@ namespace SeeFV_PropertyCardDefinition
             finally
             {
                 // Runs on every exit path, so the report holds all messages written so far; the
-                // report object lives on the instance, so repeat calls on one instance keep adding
-                // to it.
+                // report object is replaced at the start of each call, so it covers this document only.
                 validationReport = xmlReport.SaveAsString();
             }
 
@@ -217,8 +217,8 @@ namespace SeeFV_PropertyCardDefinition
             {
                 case XmlSeverityType.Error:
 
-                    // Any schema error makes the result false for good; warnings are only reported
-                    // and do not change it.
+                    // Any schema error makes the result false for the current validation; warnings
+                    // are only reported and do not change it.
                     validationByXsdResult = false;
 
                     xmlReport.WriteMessage(XmlReportMessageType.Error,
@@ -285,6 +285,7 @@ namespace SeeFV_PropertyCardDefinition
                 return false;
             }
             var schema = new XmlSchema();
+            validationByXsdResult = true;
 
             // The schema is read with the same handler, so problems in the schema are reported
             // alongside document errors and also set the result to false.
