@@ -67,7 +67,8 @@ namespace SeeLog.Targets
 					Guid.NewGuid().ToString());
 
 			// Yields null when LogDirectory does not resolve.
-			target.Path = Path.Combine(ResolvePath.Resolve(LogDirectory), LogFileName);
+			string logDirectory = ResolvePath.Resolve(LogDirectory);
+			target.Path = logDirectory == null ? null : Path.Combine(logDirectory, LogFileName);
 			target.ApplicationName = A_AppInfo.ApplicationName;
 			target.ApplicationVersion = A_AppInfo.ApplicationVersion;
 			target.Layout = SeeLogConstants.LogSimpleMessagePattern;
