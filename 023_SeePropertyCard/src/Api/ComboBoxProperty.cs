@@ -60,7 +60,10 @@ namespace SeePropertyCard.Api
             {
                 IsLocked = true;
                 base.RemoveItem(index);
-                Other.RemoveAt(index);
+                if (!Other.IsLocked)
+                {
+                    Other.RemoveAt(index);
+                }
             }
             IsLocked = false;
         }
