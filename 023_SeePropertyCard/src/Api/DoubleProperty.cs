@@ -140,7 +140,7 @@ namespace SeePropertyCard.Api
                 // The assignment is skipped when nothing changed, which avoids a loop with the
                 // Value setter, since that setter rewrites _ValueInSelectedUnits through
                 // UpdateValue.
-                if (_ValueInSelectedUnits != valueInSelectedUnit)
+                if (_ValueInSelectedUnits != valueInSelectedUnit || base.Value == null)
                 {
                     _ValueInSelectedUnits = (Decimal)valueInSelectedUnit;
                     this.Value = (_Unit.TryConvertToBase(valueInSelectedUnit));
@@ -229,8 +229,16 @@ namespace SeePropertyCard.Api
         }
         private void UpdateValue()
         {
-            // With no value, the display value and text keep their previous state.
-            if (_Value == null) return;
+            // With no value, the display value is reset to zero and the text is cleared.
+            if (_Value == null)
+            {
+                _ValueInSelectedUnits = Decimal.Zero;
+                _ValueAsString = ConvertDisplayValueToString(null);
+                RaisePropertyChanged(() => ValueInSelectedUnit);
+                RaisePropertyChanged(() => ValueAsString);
+                RaisePropertyChanged(() => ToolTip);
+                return;
+            }
             if (_Unit.IsConvertible)
             {
                 _ValueInSelectedUnits = _Unit.ConvertFromBase((decimal)base.Value);
