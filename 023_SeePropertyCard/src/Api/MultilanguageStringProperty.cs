@@ -89,7 +89,7 @@ namespace SeePropertyCard.Api
 			var status = EValidationStatus.eSucceeded;
 			foreach (var value in Values.Items)
 			{
-				status = CheckValue(value.Value, true);
+				status = CheckValue(value.Value.Value, true);
 				if (status != EValidationStatus.eSucceeded)
 					break;
 			}
@@ -1488,8 +1488,13 @@ namespace SeePropertyCard.Api
             {
                 if (!IsMandatory || !String.IsNullOrEmpty(value))
                 {
-                    PredefinedValues.SetExternalValue(ValuesCultureID, value);
+                    String key = PredefinedValues.SetExternalValue(ValuesCultureID, value);
+                    CurrentValue.Value = value;
+                    CurrentValue.ValueID = key;
                     OnPredefinedValuesUpdated();
+                    this.RaisePropertyChanged(() => Value);
+                    this.RaisePropertyChanged(() => ValueID);
+                    OnValueChanged(true, true, true, true);
                 }
             }
 		}
