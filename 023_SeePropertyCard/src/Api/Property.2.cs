@@ -147,6 +147,8 @@ namespace SeePropertyCard.Api
             // values, so a user's runtime show and order choices never carry into the next mode.
             this.UserCustomizationOrder = this._Loaded_UserCustomizationOrder;
             this.UserCustomizationShow = this._Loaded_UserCustomizationShow;
+            this._UserCustomizationOrder = this._Loaded_UserCustomizationOrder;
+            this._UserCustomizationShow = this._Loaded_UserCustomizationShow;
             base.OnDocumentModeChanging(currentMode, newMode);
         }   
         
