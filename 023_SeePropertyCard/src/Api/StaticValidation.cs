@@ -22,6 +22,10 @@ namespace SeePropertyCard.Api
         /// <param name="allowEmpty">Permits empty strings</param>
         public static void ValidateID( string value, bool allowEmpty )
         {
+            if ( allowEmpty && String.IsNullOrEmpty( value ) )
+            {
+                return;
+            }
             ValidateID( value, allowEmpty, false );
         }
         /// <summary>
