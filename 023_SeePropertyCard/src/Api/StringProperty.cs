@@ -24,8 +24,17 @@ namespace SeePropertyCard.Api
                 _PredefinedValues.CultureID = DisplayCultureID;
                 RaisePropertyChanged(() => PredefinedValues);
 
+                // A single ID stays the same across the reassignment below, so its text is taken
+                // again from the item in the new display culture.
+                if (BindingProxyValue is string && !string.IsNullOrEmpty(_ValueID))
+                {
+                    PredefinedValue currentItem = PredefinedValues.GetByIndex(_ValueID);
+                    if (currentItem != null)
+                        _Value = currentItem.LocalizedValue;
+                }
+
                 // Assigning the current value to itself runs the setter again, so the display text
-                // of predefined items is rebuilt in the new display culture.
+                // of selected item lists is rebuilt in the new display culture.
                 BindingProxyValue = BindingProxyValue;
             }
         }
@@ -502,10 +511,10 @@ namespace SeePropertyCard.Api
             {
                 if (PredefinedValues.IsEnabled)
                 {
-                    // The ID has to be copied first, because the PreviousValue setter overwrites
+                    // The ID has to be copied last, because the PreviousValue setter overwrites
                     // _PreviousValueID with the ID it matches from the text.
-                    PreviousValueID = ValueID;
                     PreviousValue = Value;
+                    PreviousValueID = ValueID;
                     UpdateValueChanged();
                 }
                 else
