@@ -222,9 +222,9 @@ namespace SeePropertyCard.PropertyGrid.Models
         internal static void OnSerializeWrapperData(XmlElement element, PropertyLayoutWrapper wrapper)
         {
             wrapper.AsProperty.OnSerializePropertyId(ref element);
-            // Saves the property's current IsVisible, not the wrapper's pending value, so
-            // visibility changes not yet applied are not saved.
-            element.XSetAttribute(PropertyBase.DefinitionXML.Attribute_IsVisible, wrapper.AsProperty.IsVisible);
+            // Saves the wrapper's pending IsVisible, so visibility changes not yet applied are
+            // saved too.
+            element.XSetAttribute(PropertyBase.DefinitionXML.Attribute_IsVisible, wrapper.IsVisible);
         }
 
         /// <summary>
