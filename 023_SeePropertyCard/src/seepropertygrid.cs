@@ -286,6 +286,7 @@ namespace SeePropertyCard
         {
             try
             {
+                this.treeListProperties.BeginDataUpdate();
                 var oldDocument = this._DataContext.Document;
 
                 if (oldDocument == document)
@@ -293,7 +294,6 @@ namespace SeePropertyCard
                     return;
                 }
 
-                this.treeListProperties.BeginDataUpdate();
                 // Detach old document
                 if (oldDocument != null)
                 {
@@ -1089,7 +1089,7 @@ namespace SeePropertyCard
                 foreach (TreeListNode childNode in nodes)
                 {
                     var property = childNode.Content as PropertyBase;
-                    if (property != null && string.Equals(property.GetFullPathNonCached(true), path, StringComparison.InvariantCultureIgnoreCase) && property.ActualIsVisible)
+                    if (property != null && string.Equals(property.GetFullPathNonCached(localized), path, StringComparison.InvariantCultureIgnoreCase) && property.ActualIsVisible)
                     {
                         this.treeListViewProperties.FocusedRowHandle = childNode.RowHandle;
                         this.treeListProperties.SelectedItem = property;
