@@ -493,7 +493,7 @@ namespace SeeSymbolSelector
           double height = 0;
 
           // A row that cannot be resolved shows a zero region.
-          SeeRemarkInfo r = (SeeRemarkInfo)gridViewRemarks.GetRow(e.ListSourceRowIndex);
+          SeeRemarkInfo r = e.Row as SeeRemarkInfo;
           if (r != null)
           {
             minX = r.RegionX;

@@ -498,7 +498,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 GridColumn col = ColumnOf(e.ColumnIndex);
                 if (e.RowIndex < 0 || col == null || col.UnboundType == UnboundColumnType.Bound || CustomUnboundColumnData == null) return;
-                var a = new CustomColumnDataEventArgs(col, e.RowIndex, null, true);
+                var a = new CustomColumnDataEventArgs(col, e.RowIndex, null, true) { Row = g.Rows[e.RowIndex].DataBoundItem };
                 CustomUnboundColumnData(this, a);
                 e.Value = a.Value;
                 e.FormattingApplied = true;
