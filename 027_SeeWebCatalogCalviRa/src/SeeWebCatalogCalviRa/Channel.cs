@@ -678,6 +678,10 @@ namespace SeeWebCatalogCalviRa
             var isConsistentCType = false;
             valuePinsCType = valueSymbolsCType = valueMirrors = valueIDs = string.Empty;
 
+            // Pins of an incomplete last group follow the last ';' and are dropped.
+            if (pinsCType.Length > 0 && pinsCType[pinsCType.Length - 1] == ',')
+                pinsCType.Length = pinsCType.ToString().LastIndexOf(';') + 1;
+
             // Without pins, the symbols, IDs and mirrors are ignored and the outputs stay empty.
             if (pinsCType.Length > 0)
             {
