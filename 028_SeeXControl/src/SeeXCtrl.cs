@@ -307,10 +307,11 @@ namespace SeeXControl
 		}
 
 		/// <summary>
-		/// Leaves the cache and curSelected untouched.
+		/// Leaves the cache untouched; the selection is reset.
 		/// </summary>
 		public void ClearContent()
 		{
+			curSelected = null;
 			this.seeBasePaper.Blocks.Clear();
 			this.seeBasePaper.Entities.Clear();
 			this.seeBasePaper.TextStyles.Clear();
@@ -361,7 +362,7 @@ namespace SeeXControl
 		/// <summary>
 		/// Showing the instance already shown returns at once, without zooming again. Text styles
 		/// and blocks are copied before the entities, because text and block references name them.
-		/// The symbol's own entity objects are moved onto the paper and translated in place by
+		/// Copies of the symbol's entity objects are put onto the paper and translated by
 		/// minus the reference point. Null clears blocks and entities but keeps text styles.
 		/// </summary>
 		private void SelectSymbol(SolneVik.SeeSymbol _seeSymbol)
@@ -379,8 +380,9 @@ namespace SeeXControl
 				SolneVik.SeeBaseUtility.CopyBlocks(_seeSymbol.Blocks, this.seeBasePaper.Blocks, false, true, false);
 				foreach (Entity entity in _seeSymbol.Entities)
 				{
-					entity.Translate(-_seeSymbol.ReferencePoint.X, -_seeSymbol.ReferencePoint.Y, -_seeSymbol.ReferencePoint.Z);
-					this.seeBasePaper.Entities.Add(entity);
+					Entity shownEntity = (Entity) entity.Clone();
+					shownEntity.Translate(-_seeSymbol.ReferencePoint.X, -_seeSymbol.ReferencePoint.Y, -_seeSymbol.ReferencePoint.Z);
+					this.seeBasePaper.Entities.Add(shownEntity);
 				}
 				this.seeBasePaper.SetView(viewType.Top);
 				this.seeBasePaper.ZoomFit();
@@ -1061,7 +1063,7 @@ namespace SeeXControl
 			if (_seeSymbol == null || _seeEntity == null)
 				return null;
 
-			if (_seeEntity.Points.Count < 2)
+			if (_seeEntity.Points.Count < 4)
 				return null;
 			List<Point3D> crvPoints = new List<Point3D>();
 			// Keeps the first 4 points plus whole groups of 3 and drops the rest: 9 points give 7,
@@ -1136,7 +1138,8 @@ namespace SeeXControl
 			using (MemoryStream ms = new MemoryStream(imageBuffArray))
 			{
 				ms.Seek(0, SeekOrigin.Begin);
-				image = Image.FromStream(ms);
+				using (Image streamImage = Image.FromStream(ms))
+					image = new Bitmap(streamImage);
 				ms.Close();
 			}
 			SeePicture result = new SeePicture(new Plane(new Point3D(_seeEntity.X1, _seeEntity.Y1, 0),
@@ -1162,9 +1165,9 @@ namespace SeeXControl
 		{
 			if (_entity == null || _seeEntity == null)
 				return;
-			_entity.ColorMethod = colorMethodType.byLayer;
-			_entity.LineWeightMethod = colorMethodType.byLayer;
-			_entity.LineTypeMethod = colorMethodType.byLayer;
+			_entity.ColorMethod = colorMethodType.byEntity;
+			_entity.LineWeightMethod = colorMethodType.byEntity;
+			_entity.LineTypeMethod = colorMethodType.byEntity;
 			_entity.LayerName = "Default";
 			if (_seeEntity.Layer >= 1000)
 				_entity.Visible = false;
