@@ -247,11 +247,11 @@ internal partial class Module1
 		int num;
 		if (GetLength((ATL.CSimpleStringData*)str1) == 1)
 		{
-			num = ((GetAt((ATL.CSimpleStringData*)str1, 0) != ch2) ? 1 : 0);
+			num = ((GetAt((ATL.CSimpleStringData*)str1, 0) == ch2) ? 1 : 0);
 		}
 		else
 		{
-			num = 1;
+			num = 0;
 		}
 		return (byte)num != 0;
 	}
