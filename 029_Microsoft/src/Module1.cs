@@ -184,10 +184,12 @@ internal partial class Module1
         char* bstrTmpSrc;
 
         bstrTmpSrc = bya(src);
+        bool srcSet = *(char**)src != null;
+        SysFreeString(*(char**)this_value);
         *(char**)this_value = bstrTmpSrc;
         // A null source gives a null copy with no error. Only a non-null source that yields a null
         // copy is treated as out of memory.
-        if (*(char**)src != null && bstrTmpSrc == null)
+        if (srcSet && bstrTmpSrc == null)
         {
             bxi(-2147024882); // E_OUTOFMEMORY
         }
@@ -226,7 +228,11 @@ internal partial class Module1
     {
         int hr;
 
-        *(short*)this_value = 0; // VT_EMPTY
+        // VariantCopy releases whatever the destination already holds before copying into it.
+        if (this_value == varSrc)
+        {
+            return this_value;
+        }
         hr = VariantCopy((tagVARIANT*)this_value, (tagVARIANT*)varSrc);
         if (hr < 0)
         {
@@ -249,7 +255,7 @@ internal partial class Module1
     {
         int hr;
 
-        // Unlike bzj, this copies over whatever the variant already holds, so the destination must
+        // Like bzj, this copies over whatever the variant already holds, so the destination must
         // already be a valid variant.
         hr = VariantCopy((tagVARIANT*)this_value, pSrc);
         if (hr < 0)
@@ -389,6 +395,10 @@ internal partial class Module1
 
         hOld = *(void**)h;
         *(void**)h = null;
+        if (*(void**)this_value != null)
+        {
+            CloseHandle(*(void**)this_value);
+        }
         *(void**)this_value = hOld;
         return this_value;
     }
@@ -434,6 +444,10 @@ internal partial class Module1
         *(HKEY__**)key = null;
         *(uint*)((byte*)key + 4) = 0;
         *(CAtlTransactionManager**)((byte*)key + 8) = null;
+        if (*(HKEY__**)this_value != null)
+        {
+            RegCloseKey(*(HKEY__**)this_value);
+        }
         *(HKEY__**)this_value = hOld;
         *(uint*)((byte*)this_value + 4) = _m_dwRef;
         *(CAtlTransactionManager**)((byte*)this_value + 8) = _m_pTM;
