@@ -112,5 +112,19 @@ namespace SEE2DCommon.Tests
             Assert.NotEqual("SUCCESS", result);
             Assert.False(string.IsNullOrEmpty(result));
         }
+
+        [Fact]
+        public void ArrowHeightAndHiddenGridSurviveTheXmlFile()
+        {
+            SEE2DData data = new SEE2DData();
+            data.showGrid = false;
+            data.AddBlock("Coil").Add(new JsonArrow(0, 5, 10, 3.5, ArrowDirection.Horizontal, ArrowHead.Single));
+            string name = Path.Combine(dir, "arrow");
+            Assert.Equal("SUCCESS", data.SaveToXMLFile(name));
+
+            SEE2DData back = (name + ".xml").LoadFromXml<SEE2DData>();
+            Assert.False(back.showGrid);
+            Assert.Equal(3.5, ((JsonArrow)back.blocks.Single().entities.Single()).h);
+        }
     }
 }
