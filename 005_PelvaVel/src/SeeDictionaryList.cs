@@ -110,17 +110,7 @@ namespace PelvaVel
         {
             bool ret = base.Remove(item);
             if (ret)
-            {
-                internalDictionary.Remove(item.Id);
-                for (int i = Count - 1; i >= 0; --i)
-                {
-                    if (this[i] != null && internalDictionary.Comparer.Equals(this[i].Id, item.Id))
-                    {
-                        internalDictionary[item.Id] = this[i];
-                        break;
-                    }
-                }
-            }
+                RemoveKey(item.Id);
             return ret;
         }
 
@@ -144,20 +134,39 @@ namespace PelvaVel
         {
             // The key is removed only for a valid index. An invalid index still reaches the base
             // call, which throws.
+            TValue item = default(TValue);
             if( (index >= 0) && (index < Count))
-                internalDictionary.Remove(this[index].Id);
+                item = this[index];
     
             base.RemoveAt(index);
+            RemoveKey(item.Id);
         }
 
         public new void RemoveRange(int index, int count)
         {
-            // The keys are removed before the base call while the items are still in place. An
-            // out-of-range span throws partway through, after some keys are already gone.
-            for (int i = 0; i < count; i++)
-                internalDictionary.Remove(this[index + i].Id);
+            // The items are read before the base call while they are still in place. An
+            // out-of-range span throws there, before anything is removed.
+            List<TValue> items = GetRange(index, count);
 
             base.RemoveRange(index, count);
+            foreach (TValue item in items)
+                RemoveKey(item.Id);
+        }
+
+        /// <summary>
+        /// Drops the key of a removed item, or maps it to the last remaining item with that Id.
+        /// </summary>
+        private void RemoveKey(TKey id)
+        {
+            internalDictionary.Remove(id);
+            for (int i = Count - 1; i >= 0; --i)
+            {
+                if (this[i] != null && internalDictionary.Comparer.Equals(this[i].Id, id))
+                {
+                    internalDictionary[id] = this[i];
+                    break;
+                }
+            }
         }
 
         public TValue Find(TKey _key)
