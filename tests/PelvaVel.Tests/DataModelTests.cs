@@ -101,6 +101,37 @@ namespace PelvaVel.Tests
         }
 
         [Fact]
+        public void RemovingOneOfTwoItemsWithTheSameIdKeepsTheOtherFindable()
+        {
+            SeeDbConnections connections = new SeeDbConnections();
+            SeeDbConnection first = new SeeDbConnection(11, "A1");
+            SeeDbConnection second = new SeeDbConnection(11, "A2");
+            connections.Add(first);
+            connections.Add(second);
+
+            Assert.True(connections.Remove(second));
+            Assert.Same(first, connections.FindConnection(11));
+
+            connections.Add(second);
+            connections.RemoveAt(1);
+            Assert.Same(first, connections.FindConnection(11));
+        }
+
+        [Fact]
+        public void AssemblyReferencedInOtherCaseIsKeptOnSave()
+        {
+            SeeDbEquipments equipments = new SeeDbEquipments();
+            SeeDbEquipment k1 = Equipment(1, "=A1", "+S1", "-K1", "EXT-1");
+            k1.AssemblyId = "ASM-1";
+            equipments.Add(k1);
+            equipments.SeeAssemblyList.Add("asm-1", new SeeDbAssembly("asm-1", "=A1", "+S1", "-K"));
+
+            SeeDbEquipments back = RoundTrip(equipments.Write, r => { SeeDbEquipments l = new SeeDbEquipments(); l.Read(r, GlobalDataConstants.DataVersion); return l; });
+
+            Assert.Equal("-K", back.SeeAssemblyList["ASM-1"].ProductLabelText);
+        }
+
+        [Fact]
         public void SerialNumberComesFromLicenseSettings()
         {
             string dir = Path.Combine(Path.GetTempPath(), "pelvavel-" + Guid.NewGuid().ToString("N"));
