@@ -52,6 +52,17 @@ namespace SeeFV_PropertyCardDefinition.Tests
         }
 
         [Fact]
+        public void Validate_SameValidatorAcceptsAValidDefinitionAfterAnInvalidOne()
+        {
+            XmlValidator validator = new XmlValidator();
+            string report;
+            Assert.False(validator.Validate(Valid.Replace("Mandatory=\"true\"", "Mandatory=\"maybe\""), out report));
+
+            Assert.True(validator.Validate(Valid, out report), report);
+            Assert.DoesNotContain("maybe", report);
+        }
+
+        [Fact]
         public void CollectionUtilities_DifferenceAndUnion()
         {
             var sets = new List<HashSet<int>> { new HashSet<int> { 1, 2, 3 }, null, new HashSet<int> { 3, 4 } };
