@@ -108,6 +108,17 @@ namespace SeeLog.Tests
             Directory.Delete(dir, true);
         }
 
+        [Fact]
+        public void LocalInit_XmlTargetFolderWithUnsetVariable_StillStarts()
+        {
+            string xml = "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\n<ZENSADEX-ELRABEX_SEE_LOG_CONFIG XSDversion=\"1.00\">" +
+                "<APPLICATION Name=\"A\" Version=\"2\" /><TARGETS><XMLTARGET Folder=\"&lt;*SEELOG_TEST_UNSET_FOLDER*&gt;\\Logs\" ConcurrentWrites=\"false\" MinLevel=\"Trace\" /></TARGETS>" +
+                "</ZENSADEX-ELRABEX_SEE_LOG_CONFIG>";
+            SeeLocalLogger local = SeeLogger.SeeLoggerInitLocalXML(xml);
+            Assert.True(local.IsFatalEnabled);
+            SeeLogger.RemoveLoggingRule(local.ConfExchangeID);
+        }
+
         static IPEndPoint _any = new IPEndPoint(IPAddress.Any, 0);
 
         // The schema accepts what SeeCommon's settings control writes (XSDversion, extra attributes
