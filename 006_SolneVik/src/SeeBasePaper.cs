@@ -447,7 +447,10 @@ namespace SolneVik {
             if (plane == null) {
                 return;
             }
-            seePlanes.Remove(plane);
+            int index = seePlanes.IndexOf(plane);
+            if (index >= 0) {
+                seePlanes.DeletePlane(seePlanes[index].Name);
+            }
         }
 
         public bool DeletePlane(string _planeName) {
