@@ -46,6 +46,35 @@ namespace SolneVik.Tests
         }
 
         [Fact]
+        public void CentroidOfClockwisePolygonIsNotNegated()
+        {
+            var square = Square(10);
+            square.Reverse();
+            Assert.Equal(0, SeeBaseMathUtility.GetPolygonCentroid(square).DistanceTo(new Point2D(5, 5)), 9);
+        }
+
+        [Fact]
+        public void TriangleContainsPointAndSmallerTriangle()
+        {
+            var triangle = new List<Point3D> { new Point3D(0, 0, 0), new Point3D(10, 0, 0), new Point3D(0, 10, 0) };
+            var small = new List<Point3D> { new Point3D(1, 1, 0), new Point3D(3, 1, 0), new Point3D(1, 3, 0) };
+            Assert.True(SeeBaseMathUtility.PointInsidePolygon(new Point3D(2, 2, 0), triangle));
+            Assert.True(SeeBaseMathUtility.PolygonInsidePolygon(small, triangle));
+        }
+
+        [Fact]
+        public void BoxOfEntitiesSkipsATextFirst()
+        {
+            var paper = TestPaper.Paper();
+            var component = paper.Entities.OfType<BlockReference>().First();
+            var text = new Text(Plane.XY, new Point3D(0, 0, 0), "K3", 2.5);
+            Point3D min, max;
+            SeeBaseMathUtility.GetMinMaxGraphicsBox(new List<Entity> { text, component }, paper.Blocks, true, true, out min, out max);
+            Assert.Equal(new Point3D(200, 0, 0), min);
+            Assert.Equal(new Point3D(300, 40, 0), max);
+        }
+
+        [Fact]
         public void RailComponentGetsItsDrillHoles()
         {
             var paper = TestPaper.Paper();
