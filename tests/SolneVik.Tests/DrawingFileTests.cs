@@ -40,6 +40,22 @@ namespace SolneVik.Tests
         }
 
         [Fact]
+        public void DrawingWithOnlyTemporaryEntitiesOpensEmpty()
+        {
+            var saved = new SeeBasePaper { DrawingIdentifier = "drawing-1" };
+            saved.AddTemporaryEntity(new Line(new Point3D(0, 0, 0), new Point3D(10, 5, 0)));
+            var raw = Save(saved);
+            var zipped = new MemoryStream();
+            using (var gz = new GZipStream(zipped, CompressionMode.Compress, true)) gz.Write(raw, 0, raw.Length);
+
+            var paper = new SeeBasePaper();
+            paper.OpenFile(zipped.ToArray());
+
+            Assert.Empty(paper.Entities);
+            Assert.Equal("drawing-1", paper.DrawingIdentifier);
+        }
+
+        [Fact]
         public void OldDrawingUpdatedToLatestVersionKeepsItsContent()
         {
             string path = Path.Combine(Path.GetTempPath(), "solnevik-update-test.dw3d");
