@@ -93,14 +93,18 @@ namespace SeeCommon.Behaviors {
 			// Format is "maximized,left,top,width,height" with invariant culture, e.g.
 			// "0,120.00,80.00,1024.00,768.00"; a comma decimal separator would break the split on
 			// restore.
+			// A minimized window reports off-screen coordinates, so its normal bounds are used.
+			Rect bounds = (window.WindowState == WindowState.Minimized && !window.RestoreBounds.IsEmpty)
+				? window.RestoreBounds
+				: new Rect(window.Left, window.Top, window.Width, window.Height);
 			value.Append((window.WindowState == WindowState.Maximized) ? "1," : "0,");
-			value.Append(window.Left.ToString("0.00", CultureInfo.InvariantCulture));
+			value.Append(bounds.Left.ToString("0.00", CultureInfo.InvariantCulture));
 			value.Append(",");
-			value.Append(window.Top.ToString("0.00", CultureInfo.InvariantCulture));
+			value.Append(bounds.Top.ToString("0.00", CultureInfo.InvariantCulture));
 			value.Append(",");
-			value.Append(window.Width.ToString("0.00", CultureInfo.InvariantCulture));
+			value.Append(bounds.Width.ToString("0.00", CultureInfo.InvariantCulture));
 			value.Append(",");
-			value.Append(window.Height.ToString("0.00", CultureInfo.InvariantCulture));
+			value.Append(bounds.Height.ToString("0.00", CultureInfo.InvariantCulture));
 
 			return value.ToString();
 		}
