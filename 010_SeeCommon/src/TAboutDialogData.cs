@@ -117,14 +117,13 @@ namespace SeeCommon.Data
 
         public double Width
         {
-            // Assumes the brush holds a BitmapImage; a brush passed in with any other source
-            // throws here.
-            get { return Image != null ? ((BitmapImage)Image.ImageSource).PixelWidth : 0; }
+            // A brush with no bitmap source gives 0.
+            get { return (Image?.ImageSource as BitmapSource)?.PixelWidth ?? 0; }
         }
 
         public double Height
         {
-            get { return Image != null ? ((BitmapImage)Image.ImageSource).PixelHeight : 0; }
+            get { return (Image?.ImageSource as BitmapSource)?.PixelHeight ?? 0; }
         }
     }
 
