@@ -20,7 +20,7 @@ namespace SeeCommon.IISTools.ServiceInstancesDlg
             // Takes the window background from the current DevExpress theme's tooltip background
             // brush, so the window matches the themed controls.
             FloatingContainerThemeKeyExtension themeKey = new FloatingContainerThemeKeyExtension { ResourceKey = FloatingContainerThemeKey.ToolTipBackground, ThemeName = ApplicationThemeHelper.ApplicationThemeName };
-            var resource = FindResource(themeKey) as Brush;
+            var resource = TryFindResource(themeKey) as Brush;
             if (resource != null)
                 Background = resource;
         }
