@@ -96,7 +96,7 @@ namespace SeeWOSelection
         /// </summary>
         public void Initialize()
         {
-            System.Windows.Media.Brush theme = this.FindResource(new FloatingContainerThemeKeyExtension { ResourceKey = FloatingContainerThemeKey.Background, ThemeName = ApplicationThemeHelper.ApplicationThemeName }) as System.Windows.Media.Brush;
+            System.Windows.Media.Brush theme = this.TryFindResource(new FloatingContainerThemeKeyExtension { ResourceKey = FloatingContainerThemeKey.Background, ThemeName = ApplicationThemeHelper.ApplicationThemeName }) as System.Windows.Media.Brush;
             if (theme != null)
                 this.Background = theme;
             string wos = "";
