@@ -126,6 +126,19 @@ namespace SeeCommon.Jobs.Tests
         }
 
         [Fact]
+        public void Format_FiltrationFlagReadsAsWritten()
+        {
+            FiltrationJob();
+        }
+
+        private static void FiltrationJob()
+        {
+            string xml = Format.Replace("<FreeTextProperty Name=\"Text\" Value=\"W-\" />", "<FiltrationProperty Value=\"True\" />");
+            var blocks = SeeCommon.FormatDefinition.TXMLBlockReader.ReadBlocksFromFile(xml, true);
+            Assert.True(((SeeCommon.FormatDefinition.BoolProperty)blocks[0].Properties.Single()).Value);
+        }
+
+        [Fact]
         public void FormatEditor_ReadsTheDefinitionsAndGivesTheFormatBack()
         {
             FormatEditorJob();
