@@ -55,6 +55,7 @@ namespace SeeCommon.Jobs.Tests
             byte[] secret = crypto.EncryptString("connection secret");
             Assert.NotEqual(Encoding.UTF8.GetBytes("connection secret"), secret);
             Assert.Equal("connection secret", crypto.DecryptString(secret));
+            Assert.Equal("Kennwort f\u00fcr M\u00fcller", crypto.DecryptString(crypto.EncryptString("Kennwort f\u00fcr M\u00fcller")));
 
             var factory = new ImpersonationCredentialsFactory();
             IImpersonationCredentials credentials = factory.CreateCredentials("DOM\\user", "pw");
