@@ -61,8 +61,8 @@ namespace ElvoTor.CommonTools.Xml
 
         try
         {
-          // An empty target namespace means the schema's own targetNamespace attribute is used.
-          xmlSchemaSet.Add("", XmlReader.Create(validationSchemaReader));
+          // A null target namespace means the schema's own targetNamespace attribute is used.
+          xmlSchemaSet.Add(null, XmlReader.Create(validationSchemaReader));
         }
         catch (Exception ex)
         {
