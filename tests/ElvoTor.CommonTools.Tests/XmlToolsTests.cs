@@ -33,6 +33,16 @@ namespace ElvoTor.CommonTools.Tests
         }
 
         [Fact]
+        public void SchemaValidator_TakesNamespacedSchema_AndForgetsEarlierErrors()
+        {
+            const string xsd = "<xs:schema xmlns:xs='http://www.w3.org/2001/XMLSchema' targetNamespace='urn:o' elementFormDefault='qualified'><xs:element name='Id' type='xs:int'/></xs:schema>";
+            var validator = new SchemaValidator();
+
+            Assert.False(validator.ValidateXmlDataString("<Id xmlns='urn:o'>x</Id>", new[] { xsd }));
+            Assert.True(validator.ValidateXmlDataString("<Id xmlns='urn:o'>1</Id>", new[] { xsd }));
+        }
+
+        [Fact]
         public void Validation_OfMalformedXml_ThrowsXmlValidationException()
         {
             var ex = Assert.Throws<XmlValidationException>(() => XmlValidator.ValidateXmlStringFromSchemeStringsArray("<Order>", new[] { Xsd }));
