@@ -184,6 +184,8 @@ namespace SeeWebCatalogCalviRa.Tests
         // specific lists of unequal length are dropped, the contacts still count.
         [InlineData("RELAIS", "C1TYPE=XX|C1BORNE=1-2|C2TYPE=S|C2BORNE=3-4", "1200", "")]
         [InlineData("RELAIS", "C1TYPE=ZR|C1BORNE=1-2", "1200", "IEC;0,1;12002;CONTACT_NC;0;0;0;0;;;;;;;;;;;;;;")]
+        // An incomplete last group (one of three POW3 contacts) is dropped, the complete channels stay.
+        [InlineData("RELAIS", "C1TYPE=ZR|C1BORNE=1-2|C2TYPE=POT3|C2BORNE=3-4", "1200", "IEC;0,1;12002;CONTACT_NC;0;0;0;0;;;;;;;;;;;;;;")]
         [InlineData("RELAIS", "SEE_EL_PROCESS:Int32=1|C1TYPE=NO|C1BORNE=1-2|3D_VIEW=R3D", "1200", ";;;;;;;;;;;;;$5011;;;R3D;;;;;")]
         [InlineData("RELAIS", "SEE_EL_SYMBOL=A;B|SEE_EL_PIN_LIST=1;2|SEE_EL_ID=7|C1TYPE=NA|C1BORNE=1-2", "1200", "IEC;0,1;12001;CONTACT_NO;0;0;0;0;;;;;;;;;;;;;;")]
         public void EquipmentCells_Rules(string className, string fields, string column, string expected)
