@@ -14,7 +14,7 @@ namespace SeeXControl.Tests
         /// <summary>
         /// A symbol library made with SolneVik's own SeeSymbolDb (folder, symbol file) from
         /// stubs/OleDb/symboldb.sql, shown by the control: its entities go to the Default layer
-        /// without group, moved by minus the reference point.
+        /// without group, moved by minus the reference point; shown again after ClearContent, at the same place.
         /// </summary>
         [Fact]
         public void ShowSymbolFrom3DLibraryMadeBySolneVik()
@@ -53,6 +53,10 @@ namespace SeeXControl.Tests
                 Assert.Equal(-1, shown.GroupIndex);
                 Assert.Equal(0, shown.StartPoint.X, 6);
                 Assert.Equal(20, shown.EndPoint.X, 6);
+                ctrl.ClearContent();
+                Assert.True(ctrl.ShowSymbol(db, "Boxes", "Box"));
+                shown = Assert.IsType<Line>(Assert.Single(ctrl.DrawingObject.Entities));
+                Assert.Equal(0, shown.StartPoint.X, 6);
             }
         }
 
