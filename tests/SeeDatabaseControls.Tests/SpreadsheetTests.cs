@@ -53,6 +53,53 @@ namespace SeeDatabaseControls.Tests
             }
         }
 
+        [Fact]
+        public void CsvValueWithLineBreakStaysInItsRow()
+        {
+            using (var db = new TestDb())
+            {
+                string file = Path.Combine(db.Folder, "types.csv");
+                DataSet set = Sample();
+                set.Tables[0].Rows[0][1] = "Relay\nsecond line";
+                CsvFileReader.ExportCsvSpreadsheetFile(file, set);
+                DataTable t = CsvFileReader.ImportCsvSpreadsheetFile(file).Tables[0];
+                Assert.Equal(2, t.Rows.Count);
+                Assert.Equal("Relay" + System.Environment.NewLine + "second line", t.Rows[0][1]);
+                Assert.Equal("C-3G15", t.Rows[1][0]);
+            }
+        }
+
+        [Fact]
+        public void Excel2003XmlSheetNameWithAmpersandReadsBack()
+        {
+            using (var db = new TestDb())
+            {
+                string file = Path.Combine(db.Folder, "types.xml");
+                DataSet set = Sample();
+                set.Tables[0].TableName = "Relays & Co";
+                var queries = new SeeDbQueries("");
+                queries.ExportXmlSpreadsheetFile(file, set, false);
+                Assert.Equal("Relays & Co", queries.ImportXmlSpreadsheetFile(file).Tables[0].TableName);
+            }
+        }
+
+        /// <summary>Excel skips empty cells with ss:Index, in the title row too.</summary>
+        [Fact]
+        public void Excel2003XmlTitleAfterSkippedCellStaysAboveItsValues()
+        {
+            using (var db = new TestDb())
+            {
+                string file = Path.Combine(db.Folder, "types.xml");
+                File.WriteAllText(file, "<?xml version=\"1.0\"?><Workbook xmlns=\"urn:schemas-microsoft-com:office:spreadsheet\" xmlns:ss=\"urn:schemas-microsoft-com:office:spreadsheet\"><Worksheet ss:Name=\"Types\"><Table>"
+                    + "<Row><Cell><Data ss:Type=\"String\">160040</Data></Cell><Cell ss:Index=\"3\"><Data ss:Type=\"String\">12000005</Data></Cell></Row>"
+                    + "<Row><Cell><Data ss:Type=\"String\">R-100</Data></Cell><Cell ss:Index=\"3\"><Data ss:Type=\"String\">Relay</Data></Cell></Row>"
+                    + "</Table></Worksheet></Workbook>");
+                DataTable t = new SeeDbQueries("").ImportXmlSpreadsheetFile(file).Tables[0];
+                Assert.Equal("R-100", t.Rows[0]["160040"]);
+                Assert.Equal("Relay", t.Rows[0]["12000005"]);
+            }
+        }
+
         /// <summary>A one-sheet .xlsx written by hand (inline strings), read through ExcelDataReader.</summary>
         [Fact]
         public void XlsxImportThroughExcelDataReader()
