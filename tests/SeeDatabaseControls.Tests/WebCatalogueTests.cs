@@ -113,6 +113,23 @@ namespace SeeDatabaseControls.Tests
             Assert.Contains(exported.Values, v => v.Contains("K1") && v.Contains("5011"));
         }
     
+        /// <summary>A symbol replace that fails (no binary) is rolled back with the old symbol.</summary>
+        [Fact]
+        public void FailedSymbolReplaceKeepsTheOldSymbol()
+        {
+            using (var db = new TestDb("symboldb"))
+            using (var watch = new MessageBoxWatch())
+            {
+                var queries = new SeeSymbolDbQueries(db.Path);
+                var connection = queries.OpenDbConnection(false);
+                queries.SetSymbolBinary(connection, "Relays", "K-coil", "", new byte[] { 1, 2, 3 });
+                queries.SetSymbolBinary(connection, "Relays", "K-coil", "", null);
+                Assert.Equal(new byte[] { 1, 2, 3 }, queries.GetSymbolBinary(connection, "Relays", "K-coil"));
+                queries.CloseDbConnection(connection);
+                Assert.Single(watch.Messages);
+            }
+        }
+
         /// <summary>The symbols file of a catalogue download goes into the symbol library of each
         /// symbol's family (a symbol database made from stubs/OleDb/symboldb.sql).</summary>
         [Fact]
