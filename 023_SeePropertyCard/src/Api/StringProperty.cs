@@ -489,6 +489,7 @@ namespace SeePropertyCard.Api
                         // The previous value is resynced to the restored item's current text,
                         // which may be in a different culture than the one stored.
                         PreviousValue = Value;
+                        PreviousValueID = ValueID;
                     }
                     else
                     {
