@@ -36,5 +36,20 @@ namespace SeePropertyCard.Tests
             count.Value = 50;
             Assert.Equal(10, count.Value);
         }
+
+        [Fact]
+        public void PairedLists_RemoveLastItem_StayInStep()
+        {
+            var values = new SynchronizedObservableCollection();
+            var ids = new SynchronizedObservableCollection();
+            values.Other = ids;
+            ids.Other = values;
+            values.Add("Steel");
+            values.Add("Plastic");
+            values.RemoveAt(1);
+            values.Add("Wood");
+            Assert.Equal(2, ids.Count);
+            Assert.False(values.IsLocked || ids.IsLocked);
+        }
     }
 }

@@ -33,5 +33,25 @@ namespace SeePropertyCard.Tests
             Assert.Equal("Name", document.GetPropertyById("1", "").Name);
             Assert.Equal("PLASTIC", document.GetPropertyById<StringProperty>("5").PredefinedValues.GetById("plastic").Value);
         }
+
+        [Fact]
+        public void SelectedChoice_FollowsDisplayCulture()
+        {
+            ApiDocument document = TestSupport.LoadRunTime();
+            StringProperty material = document.GetPropertyById<StringProperty>("5");
+            document.DisplayCultureID = CultureID.de_DE;
+            Assert.Equal("Stahl", material.Value);
+            Assert.Equal("steel", material.ValueID);
+        }
+
+        [Fact]
+        public void MultilanguageString_TypedValue_IsAssigned()
+        {
+            ApiDocument document = new ApiDocument();
+            MultilanguageStringProperty text = document.Items.AddProperty<MultilanguageStringProperty>("Colour");
+            text.ProcessNewValue("Blue");
+            Assert.Equal("Blue", text.Value);
+            Assert.Equal("Blue", text.PredefinedValues[text.ValueID].Value);
+        }
     }
 }

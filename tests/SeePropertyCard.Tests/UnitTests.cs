@@ -24,5 +24,15 @@ namespace SeePropertyCard.Tests
             Assert.Equal(EUnitType.eLength, inch.UnitType);
             Assert.Equal("km", inch.DisplayUnitAsText);
         }
+
+        [Fact]
+        public void DoubleProperty_Emptied_ShowsNoNumber()
+        {
+            ApiDocument document = TestSupport.LoadRunTime();
+            DoubleProperty width = document.GetPropertyById<DoubleProperty>("3");
+            width.Value = null;
+            Assert.Equal(string.Empty, width.ValueAsString);
+            Assert.Equal(0m, width.ValueInSelectedUnit);
+        }
     }
 }
