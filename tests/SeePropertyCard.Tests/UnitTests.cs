@@ -33,6 +33,8 @@ namespace SeePropertyCard.Tests
             width.Value = null;
             Assert.Equal(string.Empty, width.ValueAsString);
             Assert.Equal(0m, width.ValueInSelectedUnit);
+            width.ValueInSelectedUnit = 0m;
+            Assert.Equal(0m, width.Value);
         }
     }
 }
