@@ -247,8 +247,8 @@ namespace SeeWOSelection
 			ESPMPLMClientError result = ESPMPLMClientError.epceOK;
 
 			// The XML manager is fetched lazily on first import and reused until Disconnect.
-			// _Session must be connected, because a null session throws here outside the try.
-			if (_plmXmlManager == null)
+			// Without a session the manager stays null and the call returns false.
+			if (_plmXmlManager == null && _Session != null)
 			{
 				result = _Session.GetPLM_XMLManager(out _plmXmlManager);
 			}
@@ -269,7 +269,7 @@ namespace SeeWOSelection
 		{
 			ESPMPLMClientError result = ESPMPLMClientError.epceOK;
 
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
 			{
 				result = _Session.GetPLM_XMLManager(out _plmXmlManager);
 			}
@@ -293,7 +293,7 @@ namespace SeeWOSelection
         {
             ESPMPLMClientError result = ESPMPLMClientError.epceOK;
 
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
             {
                 result = _Session.GetPLM_XMLManager(out _plmXmlManager);
             }
