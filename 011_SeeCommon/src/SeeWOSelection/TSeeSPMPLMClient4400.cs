@@ -366,10 +366,10 @@ namespace SeeWOSelection
         {
             ESPMPLMClientError retVal = ESPMPLMClientError.erSPMPLM_CLIENT_NO_ERROR;
             // The XML manager is fetched on first use and then cached until Disconnect clears it.
-            if (this._plmXmlManager == null)
+            if (this._plmXmlManager == null && this._Session != null)
             {
-                // This runs outside the try and assumes a session exists; with none it throws
-                // NullReferenceException instead of returning false.
+                // This runs outside the try and needs a session; with none the manager stays null
+                // and the call returns false.
                 retVal = this._Session.GetPLM_XMLManager(out this._plmXmlManager);
             }
 
@@ -392,7 +392,7 @@ namespace SeeWOSelection
         public bool ImportDeviceList(string dlXmldata, bool withPublish=true)
         {
             ESPMPLMClientError retVal = ESPMPLMClientError.erSPMPLM_CLIENT_NO_ERROR;
-            if (this._plmXmlManager == null)
+            if (this._plmXmlManager == null && this._Session != null)
             {
                 // Same lazy fetch as ImportChangeManagement, with the same need for an existing
                 // session.
@@ -427,7 +427,7 @@ namespace SeeWOSelection
         public bool ImportPNConnectiveDevices(string cdXmlData)
         {
             ESPMPLMClientError retVal = ESPMPLMClientError.erSPMPLM_CLIENT_NO_ERROR;
-            if (this._plmXmlManager == null)
+            if (this._plmXmlManager == null && this._Session != null)
             {
                 // Same lazy fetch, with the same need for an existing session.
                 retVal = this._Session.GetPLM_XMLManager(out this._plmXmlManager);
