@@ -366,7 +366,7 @@ namespace SeeWOSelection
       ESPMPLMClientError _retValue = ESPMPLMClientError.OK;
       // The XML manager is fetched lazily on first use and cached until Disconnect clears it. The
       // fetch runs outside the try block, so a COM exception from it reaches the caller.
-      if (_plmXmlManager == null)
+      if (_plmXmlManager == null && _Session != null)
         _retValue = _Session.GetPLM_XMLManager(out _plmXmlManager);
       if (_retValue != ESPMPLMClientError.OK || (_plmXmlManager == null))
         return false;
@@ -393,7 +393,7 @@ namespace SeeWOSelection
       ESPMPLMClientError _retValue = ESPMPLMClientError.OK;
       // Uses the same lazily cached XML manager as the other imports. Its fetch is also not
       // covered by the try below.
-      if (_plmXmlManager == null)
+      if (_plmXmlManager == null && _Session != null)
         _retValue = _Session.GetPLM_XMLManager(out _plmXmlManager);
       if (_retValue != ESPMPLMClientError.OK || (_plmXmlManager == null))
         return false;
@@ -420,7 +420,7 @@ namespace SeeWOSelection
     {
       ESPMPLMClientError _retValue = ESPMPLMClientError.OK;
       // Uses the same lazy fetch of the shared XML manager as the other import methods.
-      if (_plmXmlManager == null)
+      if (_plmXmlManager == null && _Session != null)
         _retValue = _Session.GetPLM_XMLManager(out _plmXmlManager);
       if (_retValue != ESPMPLMClientError.OK || (_plmXmlManager == null))
         return false;
@@ -449,7 +449,7 @@ namespace SeeWOSelection
       ESPMPLMClientError _retValue = ESPMPLMClientError.OK;
       // The export manager is cached separately from the XML manager, under the same lazy-fetch
       // and Disconnect-reset rules.
-      if (_plmExportManager == null)
+      if (_plmExportManager == null && _Session != null)
         _retValue = _Session.GetPLMExportManager(out _plmExportManager);
       if (_retValue != ESPMPLMClientError.OK || (_plmExportManager == null))
         return false;
