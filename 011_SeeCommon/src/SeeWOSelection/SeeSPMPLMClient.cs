@@ -337,9 +337,9 @@ namespace SeeWOSelection
             ESPMPLMClientError res = ESPMPLMClientError.SPMPLMClientError_OK;
 
             // The XML manager is fetched lazily once and then reused until Disconnect clears it.
-            // _Session is not null-checked here, so calling this before login throws outside the
-            // try.
-            if (_plmXmlManager == null)
+            // Before login there is no session, so the manager stays null and the call returns
+            // false.
+            if (_plmXmlManager == null && _Session != null)
                 res = _Session.GetPLM_XMLManager(out _plmXmlManager);
 
             if (res != ESPMPLMClientError.SPMPLMClientError_OK || _plmXmlManager == null)
@@ -362,7 +362,7 @@ namespace SeeWOSelection
 
             // The XML manager is fetched lazily and reused, the same as in ImportChangeManagement.
             // This call is not covered by the try.
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
                 res = _Session.GetPLM_XMLManager(out _plmXmlManager);
 
             if (res != ESPMPLMClientError.SPMPLMClientError_OK || _plmXmlManager == null)
@@ -390,7 +390,7 @@ namespace SeeWOSelection
             ESPMPLMClientError res = ESPMPLMClientError.SPMPLMClientError_OK;
 
             // The XML manager is fetched lazily here too, from the same shared field.
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
                 res = _Session.GetPLM_XMLManager(out _plmXmlManager);
 
             if (res != ESPMPLMClientError.SPMPLMClientError_OK || _plmXmlManager == null)
@@ -684,7 +684,7 @@ namespace SeeWOSelection
         {
             ESPMPLMClientError res = ESPMPLMClientError.SPMPLMClientError_OK;
 
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
                 res = _Session.GetPLM_XMLManager(out _plmXmlManager);
 
             if (res != ESPMPLMClientError.SPMPLMClientError_OK || _plmXmlManager == null)
@@ -706,7 +706,7 @@ namespace SeeWOSelection
         {
             ESPMPLMClientError res = ESPMPLMClientError.SPMPLMClientError_OK;
 
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
                 res = _Session.GetPLM_XMLManager(out _plmXmlManager);
 
             if (res != ESPMPLMClientError.SPMPLMClientError_OK || _plmXmlManager == null)
@@ -730,7 +730,7 @@ namespace SeeWOSelection
         {
             ESPMPLMClientError res = ESPMPLMClientError.SPMPLMClientError_OK;
 
-            if (_plmXmlManager == null)
+            if (_plmXmlManager == null && _Session != null)
                 res = _Session.GetPLM_XMLManager(out _plmXmlManager);
 
             if (res != ESPMPLMClientError.SPMPLMClientError_OK || _plmXmlManager == null)
@@ -750,8 +750,7 @@ namespace SeeWOSelection
 
         /// <summary>
         /// Only the 4700 client offers this call. The export manager is fetched lazily from
-        /// _Session and dropped on Disconnect. It throws before login, because the fetch is outside
-        /// the try.
+        /// _Session and dropped on Disconnect. Before login it returns false.
         /// </summary>
         public bool ExportAllEQLObjectsMetacommands(out string objectsMetacommandsXml)
         {
@@ -761,7 +760,7 @@ namespace SeeWOSelection
             objectsMetacommandsXml = String.Empty;
             ESPMPLMClientError res = ESPMPLMClientError.SPMPLMClientError_OK;
 
-            if (_plmExportManager == null)
+            if (_plmExportManager == null && _Session != null)
                 res = _Session.GetPLMExportManager(out _plmExportManager);
 
             if (res != ESPMPLMClientError.SPMPLMClientError_OK || _plmExportManager == null)
