@@ -228,8 +228,7 @@ namespace SeeWOSelection
 
         /// <summary>
         /// References are dropped only when Logout succeeds. A failed logout keeps the session and
-        /// managers usable. _ClientAppID is not reset here, so Connect on this instance keeps
-        /// refusing afterwards.
+        /// managers usable. _ClientAppID is reset with them, so Connect can run again.
         /// </summary>
         public bool Disconnect()
         {
@@ -242,6 +241,7 @@ namespace SeeWOSelection
             if (error == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
             {
                 _Session = null;
+                _ClientAppID = 0;
                 _ChangeManager = null;
                 _PLMObjectManager = null;
                 _plmXmlManager = null;
