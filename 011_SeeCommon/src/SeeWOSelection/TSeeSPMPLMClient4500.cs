@@ -226,8 +226,8 @@ namespace SeeWOSelection
         }
 
         /// <summary>
-        /// References are cleared only when Logout succeeds. _ClientAppID is not reset, so Connect
-        /// on this instance keeps refusing afterwards.
+        /// References are cleared only when Logout succeeds. _ClientAppID is reset with them, so
+        /// Connect can run again.
         /// </summary>
         public bool Disconnect()
         {
@@ -240,6 +240,7 @@ namespace SeeWOSelection
             if (error == SeeSPMPLMClientWrapper_4500.ESPMPLMClientError.errNoError)
             {
                 _Session = null;
+                _ClientAppID = 0;
                 _ChangeManager = null;
                 _PLMObjectManager = null;
                 _plmXmlManager = null;
