@@ -190,8 +190,8 @@ namespace SeeWOSelection
 
         /// <summary>
         /// The references are cleared only when Logout succeeds. If it fails, the session and
-        /// managers stay, so the call can be tried again. _ClientAppID is never reset, so Connect
-        /// on the same instance keeps returning false after a logout.
+        /// managers stay, so the call can be tried again. _ClientAppID is reset with them, so
+        /// Connect can run again after a logout.
         /// </summary>
         public bool Disconnect()
         {
@@ -213,6 +213,7 @@ namespace SeeWOSelection
             if (res == ESPMPLMClientError.SPMPLMClientError_OK)
             {
                 _Session = null;
+                _ClientAppID = 0;
                 _ChangeManager = null;
                 _PLMObjectManager = null;
                 _plmXmlManager = null;
@@ -578,6 +579,7 @@ namespace SeeWOSelection
             if (res == ESPMPLMClientError.SPMPLMClientError_OK)
             {
                 _Session = null;
+                _ClientAppID = 0;
                 _ChangeManager = null;
                 _PLMObjectManager = null;
                 _plmXmlManager = null;
