@@ -178,7 +178,15 @@ namespace SeeWOSelection
                 return false;
             // State is cleared only on a successful logout. On failure the instance stays marked
             // as connected and Connect stays blocked.
-            ESPMPLMClientError errorCode = _Session.Logout();
+            ESPMPLMClientError errorCode;
+            try
+            {
+                errorCode = _Session.Logout();
+            }
+            catch (Exception)
+            {
+                errorCode = ESPMPLMClientError.epceFailed;
+            }
             if (errorCode == ESPMPLMClientError.epceOK)
             {
                 _Session = null;
