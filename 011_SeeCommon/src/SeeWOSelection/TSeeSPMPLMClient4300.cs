@@ -237,7 +237,15 @@ namespace SeeWOSelection
                 return false;
             }
 
-            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error = _Session.Logout();
+            SeeSPMPLMClientWrapper_4300.ESPMPLMClientError error;
+            try
+            {
+                error = _Session.Logout();
+            }
+            catch (System.Exception)
+            {
+                error = SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errWrapper;
+            }
             if (error == SeeSPMPLMClientWrapper_4300.ESPMPLMClientError.errNoError)
             {
                 _Session = null;
