@@ -225,8 +225,15 @@ namespace SeeWOSelection
             }
             else
             {
-                // Logout is not wrapped in a try, so a COM exception here reaches the caller.
-                retVal = this._Session.Logout();
+                // Logout is wrapped in a try, so a COM exception here becomes a false result.
+                try
+                {
+                    retVal = this._Session.Logout();
+                }
+                catch (Exception ex)
+                {
+                    retVal = ESPMPLMClientError.erSPMPLM_CLIENT_UNKNOWN_ERROR;
+                }
                 // References are cleared only on a successful logout; after a failed one the
                 // session stays usable. _ClientAppID is reset too, so Connect can run again after
                 // this.
