@@ -236,7 +236,15 @@ namespace SeeWOSelection
                 return false;
             }
 
-            SeeSPMPLMClientWrapper_4500.ESPMPLMClientError error = _Session.Logout();
+            SeeSPMPLMClientWrapper_4500.ESPMPLMClientError error;
+            try
+            {
+                error = _Session.Logout();
+            }
+            catch (System.Exception)
+            {
+                error = SeeSPMPLMClientWrapper_4500.ESPMPLMClientError.errWrapper;
+            }
             if (error == SeeSPMPLMClientWrapper_4500.ESPMPLMClientError.errNoError)
             {
                 _Session = null;
