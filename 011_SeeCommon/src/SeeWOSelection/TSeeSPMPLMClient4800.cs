@@ -226,7 +226,15 @@ namespace SeeWOSelection
       // With no session, false is returned without calling Logout.
       if (_Session == null)
         return false;
-      ESPMPLMClientError _retValue = _Session.Logout();
+      ESPMPLMClientError _retValue;
+      try
+      {
+        _retValue = _Session.Logout();
+      }
+      catch (System.Exception)
+      {
+        _retValue = ESPMPLMClientError.Error;
+      }
       // Cached references are dropped only on a successful Logout. On failure they stay, and
       // Disconnect can be called again.
       if (_retValue == ESPMPLMClientError.OK)
