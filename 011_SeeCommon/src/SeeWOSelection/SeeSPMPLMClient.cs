@@ -574,7 +574,15 @@ namespace SeeWOSelection
             if (_Session == null)
                 return false;
 
-            ESPMPLMClientError res = _Session.Logout();
+            ESPMPLMClientError res;
+            try
+            {
+                res = _Session.Logout();
+            }
+            catch (Exception)
+            {
+                res = ESPMPLMClientError.SPMPLMClientError_ObjectNotFound3;
+            }
 
             if (res == ESPMPLMClientError.SPMPLMClientError_OK)
             {
