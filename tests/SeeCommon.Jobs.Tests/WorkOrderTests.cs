@@ -62,5 +62,22 @@ namespace SeeCommon.Jobs.Tests
                 File.Delete(store);
             }
         }
+
+        [Fact]
+        public void Client_ConnectsAgainAfterDisconnect()
+        {
+            var client = new TSeeSPMPLMClient4800();
+            bool registered;
+            Assert.True(client.Connect(7, out registered));
+            Assert.True(client.Disconnect());
+            Assert.True(client.Connect(7, out registered));
+            Assert.True(client.Disconnect());
+        }
+
+        [Fact]
+        public void Client_ImportBeforeConnect_ReturnsFalse()
+        {
+            Assert.False(new TSeeSPMPLMClient4800().ImportChangeManagement("<CM/>"));
+        }
     }
 }
