@@ -79,5 +79,14 @@ namespace SeeCommon.Jobs.Tests
         {
             Assert.False(new TSeeSPMPLMClient4800().ImportChangeManagement("<CM/>"));
         }
+
+        [Fact]
+        public void Grid_SortsLongNumberChunksByValue()
+        {
+            HostStandIn.WpfTypeShim.Install();
+            var comparer = (System.Collections.Generic.IComparer<object>)Activator.CreateInstance(typeof(TEQLHelper).Assembly.GetType("SeeWOSelection.TEQLDataGrid+AlphanumComparator"), true);
+            Assert.True(comparer.Compare("WO-9", "WO-10") < 0);
+            Assert.True(comparer.Compare("WO-99999999999", "WO-100000000000") < 0);
+        }
     }
 }
