@@ -81,6 +81,13 @@ namespace SeeCommon.Jobs.Tests
         }
 
         [Fact]
+        public void WrapEQLQuery_KeepsADoubleQuoteInTheQuery()
+        {
+            string eql = "Select [1] from workorder where [1]='2\" valve'";
+            Assert.Equal(eql, (string)XElement.Parse(TEQLHelper.WrapEQLQuery(eql)).Element("QueryList").Element("Query").Attribute("Query"));
+        }
+
+        [Fact]
         public void Grid_SortsLongNumberChunksByValue()
         {
             HostStandIn.WpfTypeShim.Install();
