@@ -459,8 +459,7 @@ namespace PelvaVel
         /// </summary>
         protected override SeeDbData CreateDbData()
         {
-            SeeDbNetExtremity newNetExtremity = new SeeDbNetExtremity();
-            return newNetExtremity;
+            return new SeeDbNetExtremity();
         }
 
         #endregion

@@ -191,8 +191,7 @@ namespace PelvaVel
         /// </summary>
         protected override SeeDbData CreateDbData()
         {
-            SeeDbUserProperties newUserProperties = new SeeDbUserProperties();
-            return newUserProperties;
+            return new SeeDbUserProperties();
         }
         #endregion
     }

@@ -1297,8 +1297,7 @@ namespace PelvaVel
         /// </summary>
         protected override SeeDbData CreateDbData()
         {
-            SeeDbWire newWire = new SeeDbWire();
-            return newWire;
+            return new SeeDbWire();
         }
         #endregion
 

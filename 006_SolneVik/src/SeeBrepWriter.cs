@@ -1040,8 +1040,7 @@ namespace SolneVik
                     vertices.Add(v);
                 }
 
-                Point3D[] vertices_ = vertices.ToArray();
-                return vertices_;
+                return vertices.ToArray();
             }
             // A count of 0 or less yields null rather than an empty array.
             return null;

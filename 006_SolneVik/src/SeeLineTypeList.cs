@@ -318,8 +318,7 @@ namespace SolneVik
 			{
 				for (int i = 0; i < _linePattern.Pattern.Length; i++)
 				{
-					float num2 = _linePattern.Pattern[i];
-					_writer.Write(num2);
+					_writer.Write(_linePattern.Pattern[i]);
 				}
 			}
 		}
@@ -344,8 +343,7 @@ namespace SolneVik
 				List<float> values = new List<float>();
 				for (int i = 0; i < num; i++)
 				{
-					float num2 = reader.ReadSingle();
-					values.Add(num2);
+					values.Add(reader.ReadSingle());
 				}
 				pattern = values.ToArray();
 			}

@@ -271,8 +271,7 @@ namespace SolneVik
             double focalLength = reader.ReadDouble();
             double zoomfactor = reader.ReadDouble();
             bool anaglyph3D = reader.ReadBoolean();
-            Camera newCamera = new devDept.Eyeshot.Camera(target, distance, rotation, projectionType, focalLength, zoomfactor, anaglyph3D);
-            return newCamera;
+            return new devDept.Eyeshot.Camera(target, distance, rotation, projectionType, focalLength, zoomfactor, anaglyph3D);
         }
         #endregion
     }

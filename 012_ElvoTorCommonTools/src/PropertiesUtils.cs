@@ -45,8 +45,7 @@ namespace ElvoTor.CommonTools
             if (obj != null)
             {
                 // Type.GetProperties() returns public properties only.
-                var rc = new List<PropertyInfo>(obj.GetType().GetProperties());
-                return rc;
+                return new List<PropertyInfo>(obj.GetType().GetProperties());
             }
             return Enumerable.Empty<PropertyInfo>();
         }
