@@ -13,16 +13,16 @@ namespace ElvoTor.PanelThermalDissipation.Controls
 {
     internal static class PropertyCardPopulator
     {
-        public static void SaveEquipmentsValues(ELVOTOR_PANEL_THERMAL_DISSIPATION data, ApiDocument еquipmentDocument)
+        public static void SaveEquipmentsValues(ELVOTOR_PANEL_THERMAL_DISSIPATION data, ApiDocument equipmentDocument)
         {
-            if (еquipmentDocument != null)
+            if (equipmentDocument != null)
             {
-                foreach (Property prop in еquipmentDocument.SelectAllProperties())
+                foreach (Property prop in equipmentDocument.SelectAllProperties())
                 {
                     // UserData holds the part number written by CreateEquipmentsDefinition, so it
                     // is the key back into the model.
                     string pnName = prop.UserData;
-                    DoubleProperty eqProp = еquipmentDocument.GetPropertyById<DoubleProperty>(pnName);
+                    DoubleProperty eqProp = equipmentDocument.GetPropertyById<DoubleProperty>(pnName);
 
                     // First throws if no part number in the model matches the property's UserData,
                     // so every equipment property must come from a part number still present in
