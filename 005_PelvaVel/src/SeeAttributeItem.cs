@@ -57,7 +57,7 @@ namespace PelvaVel {
         /// </summary>
         private string GetDescription(string _text) {
 
-            string text = (string)_text;
+            string text = _text;
 
             text = text.TrimStart(new char[] { '$' });
             text = text.TrimStart(new char[] { '[' });

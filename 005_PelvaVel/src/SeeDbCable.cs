@@ -43,7 +43,7 @@ namespace PelvaVel
         /// <summary>
         /// Joins the entries of SourceName and TargetName into the full-name strings.
         /// </summary>
-        private const char nameSeparator = (char)',';
+        private const char nameSeparator = ',';
 
         /// <summary>
         /// A new cable gets a fresh GUID string as id. The cores collection must know its cable

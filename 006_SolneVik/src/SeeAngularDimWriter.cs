@@ -43,9 +43,9 @@ namespace SolneVik
 			if (_reader == null)
 				return null;
 
-			Point3D extLine1 = (Point3D) SeeEntityWriter.ReadPoint3D(_reader, _dataVersion);
-			Point3D extLine2 = (Point3D) SeeEntityWriter.ReadPoint3D(_reader, _dataVersion);
-			Point3D dimLinePosition = (Point3D) SeeEntityWriter.ReadPoint3D(_reader, _dataVersion);
+			Point3D extLine1 = SeeEntityWriter.ReadPoint3D(_reader, _dataVersion);
+			Point3D extLine2 = SeeEntityWriter.ReadPoint3D(_reader, _dataVersion);
+			Point3D dimLinePosition = SeeEntityWriter.ReadPoint3D(_reader, _dataVersion);
 			double extLineExt = _reader.ReadDouble();
 			double extLineOffset = _reader.ReadDouble();
 			devDept.Eyeshot.Entities.arrowheadType leftArrowhead = (devDept.Eyeshot.Entities.arrowheadType) _reader.ReadByte();

@@ -2950,7 +2950,7 @@ namespace SolneVik
             // left.
             _pointsList.Sort(new Comparison<devDept.Geometry.Point2D>(delegate(devDept.Geometry.Point2D a, devDept.Geometry.Point2D b)
             {
-                return (EqualsRound(a.X, b.X, PelvaVel.SeeGlobalDefinitions.ERROR_VALUE) ? (int)(CompareRound(a.Y, b.Y, PelvaVel.SeeGlobalDefinitions.ERROR_VALUE)) : (a.X > b.X) ? 1 : -1);
+                return (EqualsRound(a.X, b.X, PelvaVel.SeeGlobalDefinitions.ERROR_VALUE) ? CompareRound(a.Y, b.Y, PelvaVel.SeeGlobalDefinitions.ERROR_VALUE) : (a.X > b.X) ? 1 : -1);
             })
             );
 

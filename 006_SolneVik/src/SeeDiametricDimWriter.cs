@@ -44,7 +44,7 @@ namespace SolneVik
 			if (_reader == null)
 				return null;
 
-			Point3D point = (Point3D) SeeEntityWriter.ReadPoint3D(_reader, _dataVersion);
+			Point3D point = SeeEntityWriter.ReadPoint3D(_reader, _dataVersion);
 			double radius = _reader.ReadDouble();
 			devDept.Eyeshot.Entities.arrowheadType arrowhead = (devDept.Eyeshot.Entities.arrowheadType) _reader.ReadByte();
 			double centerMarkSize = _reader.ReadDouble();

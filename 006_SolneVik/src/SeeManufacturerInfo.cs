@@ -549,7 +549,7 @@ namespace SolneVik
         public string GetWireColorFromColor(System.Drawing.Color color)
         {
             string val = "BK";
-            SeeWireColor foundColor = internalList.SingleOrDefault(mapColor => mapColor.Color.ToArgb() == color.ToArgb()) as SeeWireColor;
+            SeeWireColor foundColor = internalList.SingleOrDefault(mapColor => mapColor.Color.ToArgb() == color.ToArgb());
             if (foundColor != null)
                 val = foundColor.WireColor;
             return val;
@@ -561,7 +561,7 @@ namespace SolneVik
         public System.Drawing.Color GetColorFromWireColor(string wireColor)
         {
             System.Drawing.Color color = System.Drawing.Color.Black;
-            SeeWireColor foundColor = internalList.SingleOrDefault(mapColor => mapColor.WireColor == wireColor) as SeeWireColor;
+            SeeWireColor foundColor = internalList.SingleOrDefault(mapColor => mapColor.WireColor == wireColor);
             if (foundColor != null)
                 color = foundColor.Color;
             return color;
@@ -662,7 +662,7 @@ namespace SolneVik
             // example, reading "BK" with a different color replaces index 0 of the default list.
             // Throws if one entry matches by color and another matches by code.
             SeeWireColor currentWireColor = internalList.SingleOrDefault(map => map.Color.ToArgb() == wireColor.Color.ToArgb() ||
-                                                                        map.WireColor.Equals(wireColor.WireColor) ) as SeeWireColor;
+                                                                        map.WireColor.Equals(wireColor.WireColor) );
             if (currentWireColor != null)
             {
                 int index = internalList.IndexOf(currentWireColor);

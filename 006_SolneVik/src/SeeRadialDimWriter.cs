@@ -37,7 +37,7 @@ namespace SolneVik
 			if (_reader == null)
 				return null;
 
-			Point3D point = (Point3D) SeeEntityWriter.ReadPoint3D(_reader, _dataVersion);
+			Point3D point = SeeEntityWriter.ReadPoint3D(_reader, _dataVersion);
 			double radius = _reader.ReadDouble();
 			// The arrowhead byte is cast back without a range check, so enum values must fit in a
 			// byte.
