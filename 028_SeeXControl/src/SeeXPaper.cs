@@ -182,28 +182,28 @@ namespace SeeXControl
                 // sorted below.
                 ssbbMax = this.WorldToScreen(this.Entities.BoxMax);//For orthogonal cameras, the point with coordinates = 0 falls on the lower left side of the client window.
 
-                double hertX = ssbbMin.X;
-                double hertY = ssbbMin.Y;
-                double vertX = ssbbMax.X;
-                double vertY = ssbbMax.Y;
+                double minX = ssbbMin.X;
+                double minY = ssbbMin.Y;
+                double maxX = ssbbMax.X;
+                double maxY = ssbbMax.Y;
 
 
-                if (hertX > vertX)
+                if (minX > maxX)
                 {
-                    vertX = hertX;
-                    hertX = ssbbMax.X;
+                    maxX = minX;
+                    minX = ssbbMax.X;
                 }
 
-                if (hertY > vertY)
+                if (minY > maxY)
                 {
-                    vertY = hertY;
-                    hertY = ssbbMax.Y;
+                    maxY = minY;
+                    minY = ssbbMax.Y;
                 }
 
-                ssbbMin.X = hertX;
-                ssbbMin.Y = hertY;
-                ssbbMax.X = vertX;
-                ssbbMax.Y = vertY;
+                ssbbMin.X = minX;
+                ssbbMin.Y = minY;
+                ssbbMax.X = maxX;
+                ssbbMax.Y = maxY;
                 
                 //지정영역.
                 var regionToCapture = new System.Drawing.RectangleF((float)ssbbMin.X, (float)(Size.Height - ssbbMax.Y), (float)(ssbbMax.X - ssbbMin.X), (float)(ssbbMax.Y - ssbbMin.Y));
