@@ -175,7 +175,7 @@ namespace SeeWebCatalogCalviRa
                     plcio = downloadedRowFields.EquipmentFields["SEE_EL_INFO_IO"].ToString();
                 #endregion
                 #region Check the normal mode
-                if ((int)eqpFlag == 0) // Process all existing fields
+                if (eqpFlag == ProceedFlag.Default) // Process all existing fields
                 {
                     //Contact names and codes
                     //Loop through the equipment contacts downloaded to find all of them. Do not break the loop with a single miss.
@@ -243,7 +243,7 @@ namespace SeeWebCatalogCalviRa
                 #endregion
 
                 #region Check the normal mode
-                if ((int)eqpFlag == 0) // process all existing fields
+                if (eqpFlag == ProceedFlag.Default) // process all existing fields
                 {
                     //Contact names and codes
                     int cindex = 1;
