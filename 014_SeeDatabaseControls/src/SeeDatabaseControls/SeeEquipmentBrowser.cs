@@ -112,14 +112,12 @@ namespace SeeDatabaseControls
             var itemsList = seeEditListBox.GetListOfItems();
             // Joined with ';' and no spaces, so the result round-trips through
             // SetSelectedItemsAsString unless an item itself starts with '#' or contains ';'.
-            string selected = string.Join(";", itemsList);
-            return selected;
+            return string.Join(";", itemsList);
         }
 
         public List<string> GetSelectedItems()
         {
-            var itemsList = seeEditListBox.GetListOfItems();
-            return itemsList;
+            return seeEditListBox.GetListOfItems();
         }
 
         public List<string> GetSelectedEquipmentsChannels(int _moduleId, out Dictionary<string, Dictionary<string, string>> _dicChannelsInfo)
@@ -264,8 +262,7 @@ namespace SeeDatabaseControls
             // to the database.
             SeeTypeDbQueries seeTypeDbQueries = new SeeTypeDbQueries(seeEquipmentGrid.DbPath, false);
 
-            bool status = seeTypeDbQueries.GetEquipmentsProperties(_lstEquipments, out _dicProperties, out _dicPropertiesDescription);
-            return status;
+            return seeTypeDbQueries.GetEquipmentsProperties(_lstEquipments, out _dicProperties, out _dicPropertiesDescription);
         }
 
         public void ClearFilters()

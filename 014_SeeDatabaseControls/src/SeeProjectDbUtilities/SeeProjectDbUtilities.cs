@@ -205,8 +205,7 @@ namespace SeeProjectDbUtilities
                         {
                             // The cast fails for DBNull, and the empty catch turns that into a
                             // null result.
-                            byte[] result = (byte[])row["DrawingObject"];
-                            return result;
+                            return (byte[])row["DrawingObject"];
                         }
                         catch
                         {

@@ -138,8 +138,7 @@ namespace SeeLog.Tools
 
 		private static string GetEnvironmentVariable(string Name)
 		{
-			string value = Environment.GetEnvironmentVariable(Name);
-			return value;
+			return Environment.GetEnvironmentVariable(Name);
 		}
 
 		private static string GetRegistryVariableValue(string Name)

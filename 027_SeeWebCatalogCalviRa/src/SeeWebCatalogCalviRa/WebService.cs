@@ -187,8 +187,7 @@ namespace SeeWebCatalogCalviRa
             {
                 Settings settings = new Settings();
                 settings.Load();
-                string url = settings.DatabaseServerURI;
-                return url;
+                return settings.DatabaseServerURI;
             }
             catch
             {
