@@ -828,7 +828,7 @@ namespace SeeDatabaseControls
     {
       // LocateByValue returns int.MinValue when no row matches; in that case the selection is left
       // as it is.
-      int locatedIndex = this.gridView.LocateByValue("160040", (object)equipmentId);
+      int locatedIndex = this.gridView.LocateByValue("160040", equipmentId);
       if (locatedIndex != int.MinValue)
       {
         this.gridView.ClearSelection();
