@@ -986,7 +986,7 @@ namespace SeeTypeDbUtilities
                         if (currentCounter != lastCounter)
                         {
                             //get which is the type name of this equipment
-                            typeName = dr["160040"].ToString().Trim();
+                            typeName = dr[SeeTypeIDs.typeId].ToString().Trim();
 
                             //if its empty then continue (probably is deprecated)
                             if (string.IsNullOrEmpty(typeName))
@@ -1136,10 +1136,10 @@ namespace SeeTypeDbUtilities
                 {
                     if (bFirstRow)
                     {
-                        _typeName = dr["160040"].ToString().Trim();
-                        _typeDescription = dr["12000005"].ToString();
-                        _goodsGroup = dr["12000006"].ToString();
-                        _manufacturer = dr["12000007"].ToString();
+                        _typeName = dr[SeeTypeIDs.typeId].ToString().Trim();
+                        _typeDescription = dr[SeeTypeIDs.descriptionId].ToString();
+                        _goodsGroup = dr[SeeTypeIDs.goodsgroupId].ToString();
+                        _manufacturer = dr[SeeTypeIDs.supplierId].ToString();
 
                         bFirstRow = false;
                     }
@@ -1220,9 +1220,9 @@ namespace SeeTypeDbUtilities
                 if (dt.Rows.Count > 0)
                 {
                     DataRow dr = dt.Rows[0];
-                    _typeName = dr["160040"].ToString().Trim();
-                    _typeDescription = dr["12000005"].ToString();
-                    _goodsGroup = dr["12000006"].ToString();
+                    _typeName = dr[SeeTypeIDs.typeId].ToString().Trim();
+                    _typeDescription = dr[SeeTypeIDs.descriptionId].ToString();
+                    _goodsGroup = dr[SeeTypeIDs.goodsgroupId].ToString();
                 }
             }
         }
@@ -1254,10 +1254,10 @@ namespace SeeTypeDbUtilities
                 if (dt.Rows.Count > 0)
                 {
                     DataRow dr = dt.Rows[0];
-                    _typeName = dr["160040"].ToString().Trim();
-                    _typeDescription = dr["12000005"].ToString();
-                    _goodsGroup = dr["12000006"].ToString();
-                    _manufacturer = dr["12000007"].ToString();
+                    _typeName = dr[SeeTypeIDs.typeId].ToString().Trim();
+                    _typeDescription = dr[SeeTypeIDs.descriptionId].ToString();
+                    _goodsGroup = dr[SeeTypeIDs.goodsgroupId].ToString();
+                    _manufacturer = dr[SeeTypeIDs.supplierId].ToString();
                 }
             }
         }
