@@ -10,7 +10,7 @@ namespace SeePropertyCard.Api
     public partial class DateTimeProperty : Property<DateTime?>
     {
         // The constructor, PropertyType, the value conversions and the settings (de)serialization
-        // stand once, in their fuller form, in DateTimeProperty.2.cs; both parts share _Behaviour.
+        // stand once, in their fuller form, in DateTimeProperty.Settings.cs; both parts share _Behaviour.
 
         #region Not Serialized Members
 
