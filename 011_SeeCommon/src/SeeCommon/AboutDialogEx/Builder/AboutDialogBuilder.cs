@@ -102,7 +102,7 @@ namespace SeeCommon.AboutDialogEx.Builder
         /// <returns></returns>
         public IAboutDialogBuilder AddBackgroundImage(long image)
         {
-            this.aboutDialogData.BackgroundImage = new AboutBackgroundImage((long)image);
+            this.aboutDialogData.BackgroundImage = new AboutBackgroundImage(image);
 
             return this;
         }

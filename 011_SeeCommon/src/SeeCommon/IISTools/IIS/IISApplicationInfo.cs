@@ -55,7 +55,7 @@ namespace SeeCommon.IISTools.IIS
             EnabledProtocols = app.EnabledProtocols;
             // A null state from the server is mapped to NoConnection, so State always holds a
             // value.
-            State = (IISObjectState)(IISManager.GetApplicationState(PhysicalPath) ?? IISObjectState.NoConnection);
+            State = IISManager.GetApplicationState(PhysicalPath) ?? IISObjectState.NoConnection;
         }        
         #endregion
     }    

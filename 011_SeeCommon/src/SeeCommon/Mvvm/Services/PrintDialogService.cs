@@ -35,7 +35,7 @@ namespace SeeCommon.Mvvm.Services
             PrintQueue printQueue = null;
             if (queueEnumerator.MoveNext())
             {
-                printQueue = (PrintQueue)queueEnumerator.Current;
+                printQueue = queueEnumerator.Current;
             }
 
             if (printQueue != null)
