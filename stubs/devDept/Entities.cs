@@ -494,7 +494,7 @@ namespace devDept.Eyeshot.Entities
         {
             var ca = a?.GetNurbsForm(); var cb = b?.GetNurbsForm();
             if (ca == null || cb == null) return null;
-            var pts = ca.ControlPoints.Concat(cb.ControlPoints.Skip(1)).Select(p => (Point3D)p.Euclid).ToList();
+            var pts = ca.ControlPoints.Concat(cb.ControlPoints.Skip(1)).Select(p => p.Euclid).ToList();
             return new Curve(Math.Min(ca.Degree, pts.Count - 1), pts);
         }
         /// <summary>The curve projected on the plane (2D, in plane coordinates).</summary>
