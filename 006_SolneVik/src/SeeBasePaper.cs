@@ -447,10 +447,7 @@ namespace SolneVik {
             if (plane == null) {
                 return;
             }
-            int index = seePlanes.IndexOf(plane);
-            if (index >= 0) {
-                seePlanes.DeletePlane(seePlanes[index].Name);
-            }
+            seePlanes.Remove(plane);
         }
 
         public bool DeletePlane(string _planeName) {

@@ -109,6 +109,25 @@ namespace SolneVik
         }
 
         /// <summary>
+        /// Keeps the selected index on the same plane when a plane before it is removed.
+        /// </summary>
+        public new void RemoveAt(int index)
+        {
+            base.RemoveAt(index);
+            if (index < selectedIndex)
+                --selectedIndex;
+        }
+
+        public new bool Remove(SeePlane plane)
+        {
+            int index = IndexOf(plane);
+            if (index < 0)
+                return false;
+            RemoveAt(index);
+            return true;
+        }
+
+        /// <summary>
         /// Removes only the first plane whose name matches, ignoring case.
         /// </summary>
         public bool DeletePlane(string _planeName)
@@ -122,8 +141,6 @@ namespace SolneVik
                 if (this[i].Name.Equals(_planeName, StringComparison.OrdinalIgnoreCase))
                 {
                     this.RemoveAt(i);
-                    if (i < selectedIndex)
-                        --selectedIndex;
                     return true;
                 }
             }
