@@ -685,19 +685,12 @@ namespace SolneVik
             {
                 Transformation inverseTransform = (Transformation)entityTransform.Clone();
                 inverseTransform.Invert();
-                minTr = new Point3D(1E+17, 1E+17, 1E+17);
-                maxTr = new Point3D(-1E+17, -1E+17, -1E+17);
-                foreach (Point3D corner in Utility.GetBoundingBoxCorners(min, max))
+                Point3D[] corners = Utility.GetBoundingBoxCorners(min, max);
+                foreach (Point3D corner in corners)
                 {
-                    Point3D p = (Point3D)corner.Clone();
-                    p.TransformBy(inverseTransform);
-                    minTr.X = Math.Min(minTr.X, p.X);
-                    minTr.Y = Math.Min(minTr.Y, p.Y);
-                    minTr.Z = Math.Min(minTr.Z, p.Z);
-                    maxTr.X = Math.Max(maxTr.X, p.X);
-                    maxTr.Y = Math.Max(maxTr.Y, p.Y);
-                    maxTr.Z = Math.Max(maxTr.Z, p.Z);
+                    corner.TransformBy(inverseTransform);
                 }
+                Utility.BoundingBox(corners, out minTr, out maxTr);
             }
 
             size = new Size3D(minTr, maxTr);
