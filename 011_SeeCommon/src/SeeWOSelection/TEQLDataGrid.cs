@@ -518,9 +518,6 @@ namespace SeeWOSelection
 
             foreach (DisplayElement currentElement in currentData)
             {
-                if (currentElement.Identifier == "")
-                    return false;
-
                 if (dataToInsert.ContainsKey(currentElement.Identifier))
                     newData.Remove(dataToInsert[currentElement.Identifier]);
                 else
