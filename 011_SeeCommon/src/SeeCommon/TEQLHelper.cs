@@ -35,6 +35,9 @@ namespace SeeCommon
 		{
 			// Every branch assigns this, so the empty string is never returned.
 			string tqelQuery = string.Empty;
+			// XText.ToString escapes ampersands and angle brackets but not double quotes, so double
+			// quotes are replaced separately to keep the query inside the attribute.
+			string escapedQuery = new XText(query).ToString().Replace("\"", "&quot;");
 			// An empty context omits the QueryContext attribute entirely rather than writing it
 			// blank.
 			if (string.IsNullOrEmpty(productContext))
@@ -43,11 +46,9 @@ namespace SeeCommon
                 // is written.
                 if (dynamicOrStatic != DynamicOrStatic.Undefined)
                 {
-                    // XText.ToString escapes ampersands and angle brackets but not double quotes,
-                    // so double quotes are replaced separately to keep the query inside the attribute.
                     tqelQuery = string.Format(
                         "<ELVOTOR_EQLQUERY XSDversion=\"1.00\"><QueryList><Query Query=\"{0}\" DynamicOrStatic=\"{1}\" /></QueryList></ELVOTOR_EQLQUERY>",
-                        new XText(query).ToString().Replace("\"", "&quot;"),
+                        escapedQuery,
                         dynamicOrStatic.ToString()
                     );
                 }
@@ -55,7 +56,7 @@ namespace SeeCommon
                 {
                     tqelQuery = string.Format(
                         "<ELVOTOR_EQLQUERY XSDversion=\"1.00\"><QueryList><Query Query=\"{0}\" /></QueryList></ELVOTOR_EQLQUERY>",
-                        new XText(query).ToString().Replace("\"", "&quot;")
+                        escapedQuery
                     );
                 }
 			}
@@ -66,7 +67,7 @@ namespace SeeCommon
                     // Unlike the query, productContext is inserted without any escaping.
                     tqelQuery = string.Format(
                         "<ELVOTOR_EQLQUERY XSDversion=\"1.00\"><QueryList><Query Query=\"{0}\" QueryContext=\"{1}\" DynamicOrStatic=\"{2}\" /></QueryList></ELVOTOR_EQLQUERY>",
-                        new XText(query).ToString().Replace("\"", "&quot;"),
+                        escapedQuery,
                         productContext,
                         dynamicOrStatic.ToString()
                     );
@@ -75,7 +76,7 @@ namespace SeeCommon
                 {
                     tqelQuery = string.Format(
                         "<ELVOTOR_EQLQUERY XSDversion=\"1.00\"><QueryList><Query Query=\"{0}\" QueryContext=\"{1}\" /></QueryList></ELVOTOR_EQLQUERY>",
-                        new XText(query).ToString().Replace("\"", "&quot;"),
+                        escapedQuery,
                         productContext
                     );
                 }
