@@ -120,7 +120,7 @@ namespace SolneVik
                     ms.Seek(0, System.IO.SeekOrigin.Begin);
                     using (System.IO.BinaryReader reader = new System.IO.BinaryReader(ms))
                     {
-                        clone = CustomData.Read(reader, 51) as CableData;
+                        clone = CustomData.Read(reader, 52) as CableData;
 
                         reader.Close();
                     }
@@ -141,8 +141,9 @@ namespace SolneVik
         /// </summary>
         public override void Write(BinaryWriter writer)
         {
-            // Interface ids are written last. Streams before version 7 end after the cores, so
-            // they still line up with ReadCustom.
+            // Interface ids follow the cores and the product comes last. Streams before version 7
+            // end after the cores, and before version 52 after the interface ids, so they still
+            // line up with ReadCustom.
             if (writer == null)
                 return;
 
@@ -168,7 +169,7 @@ namespace SolneVik
 
             writer.Write(this.sourceInterfaceId);
             writer.Write(this.targetInterfaceId);
-
+            writer.Write(this.product);
 
         }
 
@@ -219,6 +220,9 @@ namespace SolneVik
                 sourceInterfaceId = reader.ReadInt64();
                 targetInterfaceId = reader.ReadInt64();
             }
+            // Present only from version 52 on. Older cables keep an empty product.
+            if (dataVersion > 51)
+                product = reader.ReadString();
         }
 
         #endregion

@@ -118,9 +118,9 @@ namespace SolneVik
 
                     using (var br = new BinaryReader(memStream))
                     {
-                        // 51 is above every version threshold checked in this read path, so Read
+                        // 52 is above every version threshold checked in this read path, so Read
                         // takes the layout that Write produced.
-                        attributeClone = Read(br, 51);
+                        attributeClone = Read(br, 52);
                         br.Close();
                     }
 

@@ -2320,7 +2320,7 @@ namespace SolneVik {
             }
             // Format version of everything that follows. Read uses it to decide which sections
             // exist and how older blocks, text styles and line types are laid out.
-            writer.Write(51);
+            writer.Write(52);
             seeSettings.Write(writer);
             printViewList.Write(writer);
             Layers.Write(writer);

@@ -106,9 +106,9 @@ namespace SolneVik
 
                     using (var br = new BinaryReader(memStream))
                     {
-                        // 51 is above every version threshold checked in this read path, so Read
+                        // 52 is above every version threshold checked in this read path, so Read
                         // takes the layout that Write produced.
-                        refClone = Read(br, 51);
+                        refClone = Read(br, 52);
                         br.Close();
                     }
 

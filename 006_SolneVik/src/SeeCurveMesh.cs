@@ -235,7 +235,7 @@ namespace SolneVik
         }
 
         /// <summary>
-        /// Deep copy made by writing to memory and reading back. 51 selects the layout for version
+        /// Deep copy made by writing to memory and reading back. 52 selects the layout for version
         /// 22 and later, which is what Write produces.
         /// </summary>
         public override object Clone()
@@ -250,7 +250,7 @@ namespace SolneVik
                     memoryStream.Seek(0, SeekOrigin.Begin);
                     using (BinaryReader binaryReader = new BinaryReader(memoryStream))
                     {
-                        mesh = SeeCurveMesh.Read(binaryReader, 51);
+                        mesh = SeeCurveMesh.Read(binaryReader, 52);
                         binaryReader.Close();
                     }
                     binaryWriter.Close();

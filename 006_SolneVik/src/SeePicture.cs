@@ -270,9 +270,9 @@ namespace SolneVik
                     stream.Seek(0, SeekOrigin.Begin);
                     using (BinaryReader reader = new BinaryReader(stream))
                     {
-                        // 51 passes every version gate in Read, so all fields Write emits are read
+                        // 52 passes every version gate in Read, so all fields Write emits are read
                         // back.
-                        retVal = SeePicture.Read(reader, 51);
+                        retVal = SeePicture.Read(reader, 52);
                         reader.Close();
                     }
                     writer.Close();

@@ -135,7 +135,7 @@ namespace SolneVik
             // Int32 format version, which Read uses to pick the layout of everything after it.
             // Name, description and paths are not written at this version, so a plain Write/Read
             // round trip returns them empty.
-            writer.Write(51);
+            writer.Write(52);
 
             SeeEntityWriter.WritePoint3D(writer, ReferencePoint);
 

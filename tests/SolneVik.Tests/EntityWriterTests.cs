@@ -87,6 +87,20 @@ namespace SolneVik.Tests
         }
 
         [Fact]
+        public void CableProductTravelsWithTheDrawingAndClone()
+        {
+            var paper = new SeeBasePaper();
+            paper.Entities.Add(new Line(new Point3D(0, 0, 0), new Point3D(10, 0, 0)) { EntityData = new CableData("W1") { Product = "-W1" } });
+            var ms = new MemoryStream();
+            paper.Write(new BinaryWriter(ms));
+            ms.Position = 0;
+            var back = new SeeBasePaper();
+            back.Read(new BinaryReader(ms));
+            Assert.Equal("-W1", SeeBaseUtility.GetCableData(back.Entities[0]).Product);
+            Assert.Equal("-W1", ((CableData)SeeBaseUtility.GetCableData(paper.Entities[0]).Clone()).Product);
+        }
+
+        [Fact]
         public void PlacedBlockReferenceKeepsItsTransformation()
         {
             var reference = new BlockReference(new Point3D(200, 50, 0), "Box", System.Math.PI / 2);
