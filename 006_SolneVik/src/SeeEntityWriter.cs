@@ -216,6 +216,12 @@ namespace SolneVik
 					SeePicture.Write((SeePicture)entity, writer);
 					break;
 
+				// Plain pictures and imported OLE frames are written in the SeePicture layout, which
+				// Read takes for this tag.
+				case "devDept.Eyeshot.Entities.Picture":
+					SeePicture.Write(new SeePicture((Picture)entity), writer);
+					break;
+
 				case "devDept.Eyeshot.Entities.PlanarEntity":
 					SeePlanarEntityWriter.Write((PlanarEntity)entity, writer);
 					break;

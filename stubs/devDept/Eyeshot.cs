@@ -810,6 +810,7 @@ namespace devDept.Eyeshot.Translators
     public class BlockReferenceEx : devDept.Eyeshot.Entities.BlockReference { public BlockReferenceEx(devDept.Geometry.Point3D p, string name, double rotation) : base(p, name, rotation) { } }
     public class LinearPathEx : devDept.Eyeshot.Entities.LinearPath { public LinearPathEx(params devDept.Geometry.Point3D[] v) : base(v) { } }
     public class BlockEx : devDept.Eyeshot.Block { public BlockEx(string name) : base(name) { } }
+    public class Ole2Frame : devDept.Eyeshot.Entities.Picture { public Ole2Frame(devDept.Geometry.Plane plane, double width, double height, System.Drawing.Image image) : base(plane, width, height, image) { } }
 }
 
 namespace devDept.Serialization

@@ -76,6 +76,21 @@ namespace SolneVik.Tests
         }
 
         [Fact]
+        public void OleFrameAndPlainPictureAreReadBackBeforeTheNextEntity()
+        {
+            var ms = new MemoryStream();
+            var writer = new BinaryWriter(ms);
+            SeeEntityWriter.Write(writer, new devDept.Eyeshot.Translators.Ole2Frame(Plane.XY, 40, 20, new System.Drawing.Bitmap(2, 1)));
+            SeeEntityWriter.Write(writer, new Picture(Plane.XY, 30, 10, new System.Drawing.Bitmap(2, 1)));
+            SeeEntityWriter.Write(writer, new Line(new Point3D(1, 2, 3), new Point3D(4, 5, 6)));
+            ms.Position = 0;
+            var reader = new BinaryReader(ms);
+            Assert.Equal(40, ((SeePicture)SeeEntityWriter.Read(reader, 51)).Width);
+            Assert.Equal(10, ((SeePicture)SeeEntityWriter.Read(reader, 51)).Height);
+            Assert.Equal(new Point3D(4, 5, 6), ((Line)SeeEntityWriter.Read(reader, 51)).EndPoint);
+        }
+
+        [Fact]
         public void ComponentDataTravelsWithTheEntity()
         {
             var reference = TestPaper.Component("Box", 42, 7, new Point3D(1, 2, 3), "$Function", "=B2");
