@@ -127,6 +127,23 @@ namespace SeeCompareProjects.Tests
         }
 
         [Fact]
+        public void RemoveObsolete_FirstProjectGoneAfterTheScan()
+        {
+            using (SeeMergeProjectsDialog dialog = new SeeMergeProjectsDialog { DbPathFirst = first, DbPathSecond = second })
+            {
+                dialog.Show();
+                File.Delete(first);
+                // the question, the open error, then the rescan's missing file
+                List<string> seen = Ui.Run(Ui.Find<Button>(dialog, "simpleButtonRemove").PerformClick, DialogResult.Yes);
+                Assert.Equal(3, seen.Count);
+                Assert.Contains("first.sep", seen[1]);
+                Assert.StartsWith("Error: Projekt leider falsch", seen[2]);
+                Assert.Empty(States(dialog));
+                dialog.Close();
+            }
+        }
+
+        [Fact]
         public void ChangeLogAndReport_ListTheDifferences()
         {
             string log = Path.Combine(data.Folder, "changes.csv");

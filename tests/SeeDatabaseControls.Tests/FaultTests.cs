@@ -22,6 +22,20 @@ namespace SeeDatabaseControls.Tests
             }
         }
 
+        /// <summary>A project database that does not open: its error is shown once and no page is
+        /// found, instead of the query that follows failing.</summary>
+        [Fact]
+        public void MissingProjectDatabaseFindsNoPage()
+        {
+            using (var db = new TestDb())
+            using (var watch = new MessageBoxWatch())
+            {
+                var q = new SeeProjectDbUtilities.SeeProjectDbQueries(System.IO.Path.Combine(db.Folder, "none.sep"));
+                Assert.Equal("", q.GetDrawingPaperId("1#1#A#1"));
+                Assert.Contains("none.sep", Assert.Single(watch.Messages));
+            }
+        }
+
         /// <summary>Types without a name are dropped and empty descriptions filled when the
         /// database is opened (the Jet "DELETE * FROM" form runs on the stand-in).</summary>
         [Fact]

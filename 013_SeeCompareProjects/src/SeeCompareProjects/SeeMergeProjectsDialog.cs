@@ -270,6 +270,11 @@ namespace SeeCompareProjects
                 OleDbConnection connectionSecond = queriesSecond.OpenDbConnection(true);
                 try
                 {
+                    // a database that did not open has shown its error; nothing is compared
+                    if (connectionFirst == null || connectionSecond == null)
+                    {
+                        return false;
+                    }
                     foreach (string key in pagesFirst.Keys.Concat(pagesSecond.Keys.Where(k => !pagesFirst.ContainsKey(k))))
                     {
                         bool inFirst = pagesFirst.ContainsKey(key);
@@ -396,6 +401,10 @@ namespace SeeCompareProjects
             SeeProjectDbQueries queries = new SeeProjectDbQueries(dbPath);
             int removed = 0;
             OleDbConnection connection = queries.OpenDbConnection(false);
+            if (connection == null)
+            {
+                return removed;
+            }
             try
             {
                 foreach (string key in keys)

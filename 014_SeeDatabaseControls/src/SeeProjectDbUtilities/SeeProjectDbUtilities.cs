@@ -47,15 +47,19 @@ namespace SeeProjectDbUtilities
             catch(SystemException ex)
             {
                 MessageBox.Show(ex.Message);                
+                // A connection that did not open is not handed out; the caller sees null.
+                connection = null;
             }
             return connection;
         }
 
         /// <summary>
-        /// Throws if connection is null, which happens when OpenConnection failed to build it.
+        /// A null connection, which OpenConnection returns when the open failed, is left alone.
         /// </summary>
         protected void CloseConnection(OleDbConnection connection)
         {
+            if (connection == null)
+                return;
             connection.Close();
             connection.Dispose();
         }
@@ -178,6 +182,8 @@ namespace SeeProjectDbUtilities
         {
             string result = "";
             var connection = OpenConnection(true);
+            if (connection == null)
+                return result;
             result = GetDrawingPaperId(connection, paperId);
             CloseConnection(connection);
             return result;
