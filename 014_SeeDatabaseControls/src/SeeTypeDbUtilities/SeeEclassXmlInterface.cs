@@ -258,14 +258,20 @@ namespace SeeTypeDbUtilities {
             string featurename = "";
             string featurevalue = "";
             // If both FVALUE and VALUE_IDREF occur, the last one in document order wins. A value
-            // in another language yields "", overwriting an earlier match.
+            // in another language yields "" and leaves an earlier match in place.
             foreach(XmlNode child in node) {
                 if(child.Name == IDS_XML_NODE_FTEMPLATE) {
                     featurename = ParseFeatureName(child);
                 } else if(child.Name == IDS_XML_NODE_FVALUE) {
-                    featurevalue = ParseFeatureValue(child);
+                    string value = ParseFeatureValue(child);
+                    if(value != "") {
+                        featurevalue = value;
+                    }
                 } else if(child.Name == IDS_XML_NODE_VALUE_IDREF) {
-                    featurevalue = ParseFeatureReferenceValue(child);
+                    string value = ParseFeatureReferenceValue(child);
+                    if(value != "") {
+                        featurevalue = value;
+                    }
                 }
             }
             if(featurename != "" && mapOfPropertyMappings.ContainsKey(featurename)) {
@@ -282,8 +288,7 @@ namespace SeeTypeDbUtilities {
             string result = "";
             if(node.Name == IDS_XML_NODE_FVALUE) {
                 string language = ((XmlElement)node).GetAttribute(IDS_XML_ATT_LANG).ToString();
-                // Values tagged with another language give "" rather than being skipped by the
-                // caller.
+                // Values tagged with another language give "", which ParseFeature skips.
                 if(language == null || language == "" || language == languageId) {
                     result = node.InnerText.ToString();
                 }
