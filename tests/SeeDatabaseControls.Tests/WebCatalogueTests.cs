@@ -99,21 +99,24 @@ namespace SeeDatabaseControls.Tests
         }
 
         /// <summary>A feature's value in the mapping's language stays when a value in another
-        /// language follows it.</summary>
+        /// language follows it, alone or in a feature group.</summary>
         [Fact]
         public void EclassFeatureKeepsTheValueInTheMappingsLanguage()
         {
             using (var db = new TestDb())
             {
                 string mappings = Path.Combine(db.Folder, "mappings.xml");
-                File.WriteAllText(mappings, "<Mappings><Properties language=\"eng\"><Property name=\"AAA123\" value=\"12000040\"/></Properties></Mappings>");
+                File.WriteAllText(mappings, "<Mappings><Properties language=\"eng\"><Property name=\"AAA123\" value=\"12000040\"/><Property name=\"BBB456\" value=\"12000050\" group=\"G1\"/></Properties></Mappings>");
                 string bmecat = Path.Combine(db.Folder, "catalogue.xml");
                 File.WriteAllText(bmecat, "<BMECAT><T_NEW_CATALOG><PRODUCT><PRODUCT_DETAILS><MANUFACTURER_PID>R-300</MANUFACTURER_PID></PRODUCT_DETAILS><PRODUCT_FEATURES>"
-                    + "<FEATURE><FTEMPLATE><FT_ID>AAA123</FT_ID></FTEMPLATE><FVALUE lang=\"eng\">red</FVALUE><FVALUE lang=\"deu\">rot</FVALUE></FEATURE></PRODUCT_FEATURES></PRODUCT></T_NEW_CATALOG></BMECAT>");
+                    + "<FEATURE><FTEMPLATE><FT_ID>AAA123</FT_ID></FTEMPLATE><FVALUE lang=\"eng\">red</FVALUE><FVALUE lang=\"deu\">rot</FVALUE></FEATURE>"
+                    + "<FEATURE_GROUP><REFERENCE_FEATURE_GROUP_ID>G1</REFERENCE_FEATURE_GROUP_ID><FEATURE><FTEMPLATE><FT_ID>BBB456</FT_ID></FTEMPLATE><FVALUE lang=\"eng\">blue</FVALUE><FVALUE lang=\"deu\">blau</FVALUE></FEATURE></FEATURE_GROUP>"
+                    + "</PRODUCT_FEATURES></PRODUCT></T_NEW_CATALOG></BMECAT>");
                 var eclass = new SeeEclassXmlInterface();
                 eclass.ImportMappings(mappings);
                 eclass.ImportXmlFile(bmecat);
                 Assert.Equal("red", eclass.MapOfEquipments["R-300"]["12000040"]);
+                Assert.Equal("blue", eclass.MapOfEquipments["R-300"]["12000050"]);
             }
         }
 

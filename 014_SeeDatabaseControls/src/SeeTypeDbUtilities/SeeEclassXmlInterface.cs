@@ -288,7 +288,7 @@ namespace SeeTypeDbUtilities {
             string result = "";
             if(node.Name == IDS_XML_NODE_FVALUE) {
                 string language = ((XmlElement)node).GetAttribute(IDS_XML_ATT_LANG).ToString();
-                // Values tagged with another language give "", which ParseFeature skips.
+                // Values tagged with another language give "", which the callers skip.
                 if(language == null || language == "" || language == languageId) {
                     result = node.InnerText.ToString();
                 }
@@ -323,18 +323,20 @@ namespace SeeTypeDbUtilities {
                 if(child.Name == IDS_XML_NODE_FTEMPLATE) {
                     featurename = ParseFeatureName(child);
                 } else if(child.Name == IDS_XML_NODE_FVALUE) {
-                    // Several values in one feature are joined with ";". A skipped language value
-                    // still adds an empty part, for example "a;".
-                    if(featurevalue != "") {
-                        featurevalue = featurevalue + ";" + ParseFeatureValue(child);
-                    } else {
-                        featurevalue = ParseFeatureValue(child);
+                    // Several values in one feature are joined with ";". A value in another
+                    // language gives "" and adds no part.
+                    string value = ParseFeatureValue(child);
+                    if(featurevalue != "" && value != "") {
+                        featurevalue = featurevalue + ";" + value;
+                    } else if(featurevalue == "") {
+                        featurevalue = value;
                     }
                 } else if(child.Name == IDS_XML_NODE_VALUE_IDREF) {
-                    if(featurevalue != "") {
-                        featurevalue = featurevalue + ";" + ParseFeatureReferenceValue(child);
-                    } else {
-                        featurevalue = ParseFeatureReferenceValue(child);
+                    string value = ParseFeatureReferenceValue(child);
+                    if(featurevalue != "" && value != "") {
+                        featurevalue = featurevalue + ";" + value;
+                    } else if(featurevalue == "") {
+                        featurevalue = value;
                     }
                 }
             }
