@@ -38,6 +38,16 @@ namespace SeePropertyCard.Tests
         }
 
         [Fact]
+        public void Category_SelectWithNullPredicate_SelectsAll()
+        {
+            ApiDocument document = new ApiDocument();
+            document.LoadDefinition(TestSupport.DefinitionXml);
+            Category general = document.GetCategoryById("100");
+            Assert.Equal(new[] { "1", "2", "3", "4", "5" }, general.SelectAll<Property>(null).Select(p => p.Id).ToArray());
+            Assert.Equal("1", general.SelectSingle<Property>(null).Id);
+        }
+
+        [Fact]
         public void DocumentBuiltInCode_SavesDefinitionThatLoads()
         {
             ApiDocument document = new ApiDocument();

@@ -684,9 +684,7 @@ namespace SeePropertyCard.Api
         {
             foreach (var item in SelectAllRecursivly<T>())
             {
-                // A null predicate throws here, although the comments describe null as selecting
-                // all.
-                if (predicate(item))
+                if (predicate == null || predicate(item))
                 {
                     yield return item;
                 }
