@@ -48,6 +48,31 @@ namespace SeePropertyCard.Tests
         }
 
         [Fact]
+        public void CategoryValue_DesignEditInDefinition_RunTimeEditInValues()
+        {
+            ApiDocument document = new ApiDocument();
+            document.LoadDefinition(TestSupport.DefinitionXml);
+            document.GetCategoryById("100").Value = "Design";
+            string definition;
+            document.SaveDefinition(out definition);
+
+            ApiDocument run = new ApiDocument();
+            run.LoadDefinition(definition);
+            run.EnterMode(DocumentMode.RunTime);
+            run.OnDocumentAttached();
+            Assert.Equal("Design", run.GetCategoryById("100").Value);
+            run.GetCategoryById("100").Value = "Run";
+            string values = run.ValuesXml;
+            run.SaveDefinition(out definition);
+            Assert.Contains("Value=\"Design\"", definition);
+            Assert.DoesNotContain("Run", definition);
+
+            ApiDocument other = TestSupport.LoadRunTime();
+            other.LoadValues(values);
+            Assert.Equal("Run", other.GetCategoryById("100").Value);
+        }
+
+        [Fact]
         public void Values_WithWrongRoot_AreRejected()
         {
             ApiDocument document = TestSupport.LoadRunTime();

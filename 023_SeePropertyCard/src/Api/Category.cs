@@ -163,16 +163,16 @@ namespace SeePropertyCard.Api
         {
             // Run time and design time keep separate copies, so values edited at run time never
             // overwrite the definition value.
-            get { return (this.Document.Mode == DocumentMode.RunTime) ? _Loaded_Value : _Value; }
+            get { return (this.Document.Mode == DocumentMode.RunTime) ? _Value : _Loaded_Value; }
             set
             {
                 if (this.Document.Mode == DocumentMode.RunTime)
                 {
-                    _Loaded_Value = value;
+                    _Value = value;
                 }
                 else
                 {
-                    _Value = value;
+                    _Loaded_Value = value;
                 }
 
                 this.RaisePropertyChanged(() => this.BindingProxyValue);
@@ -324,8 +324,8 @@ namespace SeePropertyCard.Api
         /// </summary>
         public string GetStringValue()
         {
-            // Returns the design-time field directly, ignoring the run-time copy that Value
-            // returns.
+            // Returns the run-time field directly, ignoring the definition copy that Value
+            // returns at design time.
             return _Value;
         }
         #endregion
