@@ -159,6 +159,45 @@ namespace SeeCommon.Jobs.Tests
             Assert.Equal(2, XDocument.Parse(new SeeCommon.FormatDefinition.FormatDefinitionEditor(Format, twice).Format).Root.Elements().Count());
         }
 
+        // ---- Tab control ----
+
+        /// <summary>A tab's content that can or cannot save at the moment.</summary>
+        private class Saveable : SeeCommon.TabControl.Tab.ISaveable
+        {
+            public bool Savable, Saved;
+            public bool Save() { Saved = true; return true; }
+            public bool CanSave() { return Savable; }
+            public void Discard() { }
+            public bool IsSaveNotifying { get; set; }
+            public void SaveNotify() { }
+            public bool RequireSaveToProceed() { return true; }
+        }
+
+        [Fact]
+        public void Tabs_SaveWhileOneItemCannotSave_KeepsTheChanges()
+        {
+            TabsSaveJob();
+        }
+
+        private static void TabsSaveJob()
+        {
+            var tabs = new SeeCommon.TabControl.Tab.SeeTabs();
+            var ready = new Saveable { Savable = true };
+            var notReady = new Saveable { Savable = false };
+            tabs.RegisterUnsavedTab(ready);
+            tabs.RegisterUnsavedTab(notReady);
+
+            tabs.Save();
+            Assert.True(tabs.Unsaved);
+            Assert.False(ready.Saved);
+
+            // Once the item can save, the kept changes are saved.
+            notReady.Savable = true;
+            tabs.Save();
+            Assert.False(tabs.Unsaved);
+            Assert.True(ready.Saved && notReady.Saved);
+        }
+
         // ---- 010 protection settings ----
 
         /// <summary>The host's licence handler: a licence-server stand-in that refuses every request.</summary>

@@ -223,8 +223,9 @@ namespace SeeCommon.TabControl
         }
 
         /// <summary>
-        /// Returns false when there is no tab, or when the user answers anything but Yes to the
-        /// prompt. Returns true when notifying is off or nothing is unsaved.
+        /// Returns false when there is no tab, when the user answers anything but Yes to the
+        /// prompt, or when the changes could not be saved. Returns true when notifying is off or
+        /// nothing is unsaved.
         /// </summary>
         public bool RequireSaveToProceed()
         {
@@ -241,7 +242,7 @@ namespace SeeCommon.TabControl
                 if (answer == MessageBoxResult.Yes)
                 {
                     TabItem.RootCollection.Save();
-                    result = true;
+                    result = !TabItem.RootCollection.Unsaved;
                 }
             }
             else

@@ -202,6 +202,8 @@ namespace SeeCommon.TabControl
                         if (messageBoxResult == (int)MessageBoxResult.Yes)
                         {
                             ApplicationCommands.Save.Execute(this, SeeTabInstance);
+                            // Changes that could not be saved keep the window open.
+                            e.Cancel = SeeTabInstance.HasUnsavedChanges;
                         }
                         else if (messageBoxResult == (int)MessageBoxResult.Cancel)
                         {

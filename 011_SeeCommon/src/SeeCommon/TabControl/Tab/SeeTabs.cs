@@ -292,9 +292,10 @@ namespace SeeCommon.TabControl.Tab
                     
                     if (answer == (int)MessageBoxResult.Yes)
                     {
-                        // Save can itself fall back to DiscardChanges when any registered item
-                        // refuses to save, and the switch goes ahead in both cases.
+                        // Save keeps every change when any registered item refuses to save; the
+                        // user then stays on the current tab.
                         this.Save();
+                        canDeactivateViewModel = !this.Unsaved;
                     }
                     else if(answer == (int)MessageBoxResult.No)
                     {
@@ -447,12 +448,11 @@ namespace SeeCommon.TabControl.Tab
         public void Save()
         {
             // Every item is checked before any is saved, so a single refusal means nothing gets
-            // saved and all changes are discarded.
+            // saved and all changes stay unsaved.
             foreach (ISaveable saveable in UnsavedTabs)
             {
                 if (!saveable.CanSave())
                 {
-                    this.DiscardChanges();
                     return;
                 }
             }
