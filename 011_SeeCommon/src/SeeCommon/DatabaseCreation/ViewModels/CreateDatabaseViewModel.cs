@@ -134,9 +134,9 @@ namespace SeeCommon.DatabaseCreation.ViewModels
 
             var connectionStringGenerator = new SqlConnectionStringBuilder(ConnectionString);
             
-            // The generator is disposed when Create finishes on every path, so a second call to
-            // Create on the same view model works with an already disposed generator.
-            using(dbRemoteGenerator)
+            // The generator's connection is closed when Create finishes on every path; the
+            // generator itself is not disposed, so a second call to Create connects again.
+            try
             {
                 try
                 {
@@ -208,6 +208,10 @@ namespace SeeCommon.DatabaseCreation.ViewModels
 
                 IsDbCreating = false;
                 notificationManager.ShowNotification(string.Format(Resources.DatabaseCreation_DbCreatedSuccessfully, DatabaseName), DefaultIcon.Success);
+            }
+            finally
+            {
+                dbRemoteGenerator.Close();
             }
         }
 
