@@ -60,6 +60,7 @@ namespace SeeCommon.Jobs.Tests
 
                     Assert.Equal(3, XmlReportHelper.GetMessageCount(text, XmlReportMessageType.Warning | XmlReportMessageType.Error));
                     Assert.Equal(new[] { "PN" }, report.GetMetadataNames());
+                    Assert.Equal(new[] { "PN" }, report.GetMetadataNames());
                 }
 
                 // Loaded back from the file it validates against the report schema: appending it

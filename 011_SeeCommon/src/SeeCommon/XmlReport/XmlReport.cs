@@ -749,13 +749,14 @@ namespace SeeCommon.XmlReport
 
         /// <summary>
         /// Collects names from every Item element, table and row metadata included, with duplicates
-        /// removed. Loading starts at the stream's current position, and only the close rewinds it.
+        /// removed. The stream is rewound before loading, so the names can be read again.
         /// </summary>
         public IList<string> GetMetadataNames()
         {
             if (!_closed)
                 InternalClose();
 
+            _stream.Position = 0;
             var document = XDocument.Load(_stream);
             return document.Root.Descendants("Item").Select(i => i.Attribute("Name").Value).Distinct().ToList();
         }
