@@ -93,6 +93,33 @@ namespace SeeCommon.Jobs.Tests
         }
 
         /// <summary>
+        /// Appending a report file, whether it is read or refused, leaves the file free again.
+        /// </summary>
+        [Fact]
+        public void AppendReportFile_ReleasesTheFile()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                using (var report = new XmlReport.XmlReport(new MemoryStream(), XmlReportMode.Write))
+                {
+                    File.WriteAllText(path, "<ELVOTOR_REPORT_LOG XSDversion=\"1.01\"><Message Text=\"A\" Type=\"1\" /></ELVOTOR_REPORT_LOG>");
+                    report.AppendReportFile(path);
+                    File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+
+                    File.WriteAllText(path, "<ELVOTOR_REPORT_LOG XSDversion=\"1.01\"><Unknown /></ELVOTOR_REPORT_LOG>");
+                    Assert.ThrowsAny<System.Xml.Schema.XmlSchemaException>(() => report.AppendReportFile(path));
+                    File.Open(path, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+                    Assert.Equal(1, report.Summary.Informations);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        /// <summary>
         /// The report page's script carries the five switches the dialog's check boxes set.
         /// </summary>
         [Fact]

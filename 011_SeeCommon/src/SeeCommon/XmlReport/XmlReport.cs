@@ -505,7 +505,9 @@ namespace SeeCommon.XmlReport
             ValidateDisposed();
             ValidateClosed();
 
-            WriteReport(XmlReader.Create(File.OpenRead(reportPath), _reader_settings));
+            using (var file = File.OpenRead(reportPath))
+            using (var reader = XmlReader.Create(file, _reader_settings))
+                WriteReport(reader);
 
             return this;
         }
