@@ -43,11 +43,11 @@ namespace SeeCommon.FormatDefinition
         public override FrameworkElement GetPropertyUI()
         {
             _SpinEdit = new TSpinEdit();
-            // The value is assigned before the limits, while the editor still has its defaults
-            // (1..long.MaxValue); the new limits apply from the next edit.
+            // The minimum is set before the value, so a stored value below the editor's default
+            // minimum of 1 is kept where the property's minimum allows it.
+            _SpinEdit.MinValue = MinValue;
             _SpinEdit.Value = Value;
             _SpinEdit.MaxValue = MaxValue;
-            _SpinEdit.MinValue = MinValue;
             _SpinEdit.SpinValue = SpinValue;
 
             _SpinEdit.IsEnabled = _Editable;
