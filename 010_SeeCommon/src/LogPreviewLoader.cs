@@ -84,7 +84,7 @@ namespace SeeCommon.Data
         private void bgw_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             // Runs on the thread that called StartLoad when that thread has a dispatcher, so the
-            // bound Data collection is only changed there, one item per file.
+            // bound Data collection is only changed there, one item per log file read.
             _progress = e.ProgressPercentage;
             _data.Add((LogItem)e.UserState);
             // Progress has no setter, so its change is announced here.
@@ -101,16 +101,25 @@ namespace SeeCommon.Data
             // and 100. An empty folder skips the loop, so iCount is never used as a divisor.
             for (int i = 1; i < iCount+1; i++)
             {
-                
-
-                  bw.ReportProgress(i*100/iCount, new LogItem(fi[i-1]));
+                try
+                {
+                    bw.ReportProgress(i*100/iCount, new LogItem(fi[i-1]));
+                }
+                catch (Exception ex)
+                {
+                    // A file that cannot be read as a log is left out and the rest still load;
+                    // the first such error is shown when loading ends.
+                    if (e.Result == null)
+                        e.Result = ex;
+                }
             }
 
         }
 
         /// <summary>
         /// Also runs when DoWork throws, for example on a missing folder, so Loading is still
-        /// cleared and the empty-list panel is shown.
+        /// cleared and the empty-list panel is shown; that error, or the first file's that could
+        /// not be read, is shown in a message box.
         /// </summary>
         private void bgw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
@@ -122,6 +131,12 @@ namespace SeeCommon.Data
                 NoLogFilesGridVisibility = Visibility.Visible;
 
 
+            }
+
+            Exception error = e.Error ?? e.Result as Exception;
+            if (error != null)
+            {
+                MessageBox.Show(error.Message, Resources.TechnicalInformation_Title, MessageBoxButton.OK, MessageBoxImage.Error);
             }
        }
 
