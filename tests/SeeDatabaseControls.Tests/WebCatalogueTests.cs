@@ -82,12 +82,14 @@ namespace SeeDatabaseControls.Tests
             using (var db = new TestDb())
             {
                 string mappings = Path.Combine(db.Folder, "mappings.xml");
-                File.WriteAllText(mappings, "<Mappings><Properties language=\"eng\"><Property name=\"AAA123\" value=\"12000040\"/></Properties><GoodsGroup name=\"27-37-10-01\" value=\"Relays\"/></Mappings>");
+                File.WriteAllText(mappings, "<Mappings><Properties language=\"eng\"><Property name=\"AAA123\" value=\"12000040\"/><Property name=\"BBB456\" value=\"12000050\" group=\"G1\"/></Properties><GoodsGroup name=\"27-37-10-01\" value=\"Relays\"/></Mappings>");
                 string bmecat = Path.Combine(db.Folder, "catalogue.xml");
                 File.WriteAllText(bmecat, "<BMECAT><T_NEW_CATALOG><PRODUCT><PRODUCT_DETAILS><MANUFACTURER_PID>R-300</MANUFACTURER_PID>"
                     + "<DESCRIPTION_LONG lang=\"eng\">Relay 48V</DESCRIPTION_LONG><DESCRIPTION_LONG lang=\"deu\">Relais 48V</DESCRIPTION_LONG></PRODUCT_DETAILS>"
                     + "<PRODUCT_FEATURES><REFERENCE_FEATURE_GROUP_ID>27-37-10-01</REFERENCE_FEATURE_GROUP_ID>"
-                    + "<FEATURE><FTEMPLATE><FT_ID>AAA123</FT_ID></FTEMPLATE><FVALUE>22.5</FVALUE></FEATURE></PRODUCT_FEATURES></PRODUCT></T_NEW_CATALOG></BMECAT>");
+                    + "<FEATURE><FTEMPLATE><FT_ID>AAA123</FT_ID></FTEMPLATE><FVALUE lang=\"eng\">22.5</FVALUE><FVALUE lang=\"deu\">22,5</FVALUE></FEATURE>"
+                    + "<FEATURE_GROUP><REFERENCE_FEATURE_GROUP_ID>G1</REFERENCE_FEATURE_GROUP_ID><FEATURE><FTEMPLATE><FT_ID>BBB456</FT_ID></FTEMPLATE><FVALUE lang=\"eng\">blue</FVALUE><FVALUE lang=\"deu\">blau</FVALUE></FEATURE></FEATURE_GROUP>"
+                    + "</PRODUCT_FEATURES></PRODUCT></T_NEW_CATALOG></BMECAT>");
                 var eclass = new SeeEclassXmlInterface { PartnumberId = SeeTypeIDs.typeId, DescriptionId = SeeTypeIDs.descriptionId, GoodsGroupId = SeeTypeIDs.goodsgroupId };
                 eclass.ImportMappings(mappings);
                 eclass.ImportXmlFile(bmecat);
@@ -95,28 +97,7 @@ namespace SeeDatabaseControls.Tests
                 Assert.Equal("Relay 48V", equipment[SeeTypeIDs.descriptionId]);
                 Assert.Equal("Relays", equipment[SeeTypeIDs.goodsgroupId]);
                 Assert.Equal("22.5", equipment["12000040"]);
-            }
-        }
-
-        /// <summary>A feature's value in the mapping's language stays when a value in another
-        /// language follows it, alone or in a feature group.</summary>
-        [Fact]
-        public void EclassFeatureKeepsTheValueInTheMappingsLanguage()
-        {
-            using (var db = new TestDb())
-            {
-                string mappings = Path.Combine(db.Folder, "mappings.xml");
-                File.WriteAllText(mappings, "<Mappings><Properties language=\"eng\"><Property name=\"AAA123\" value=\"12000040\"/><Property name=\"BBB456\" value=\"12000050\" group=\"G1\"/></Properties></Mappings>");
-                string bmecat = Path.Combine(db.Folder, "catalogue.xml");
-                File.WriteAllText(bmecat, "<BMECAT><T_NEW_CATALOG><PRODUCT><PRODUCT_DETAILS><MANUFACTURER_PID>R-300</MANUFACTURER_PID></PRODUCT_DETAILS><PRODUCT_FEATURES>"
-                    + "<FEATURE><FTEMPLATE><FT_ID>AAA123</FT_ID></FTEMPLATE><FVALUE lang=\"eng\">red</FVALUE><FVALUE lang=\"deu\">rot</FVALUE></FEATURE>"
-                    + "<FEATURE_GROUP><REFERENCE_FEATURE_GROUP_ID>G1</REFERENCE_FEATURE_GROUP_ID><FEATURE><FTEMPLATE><FT_ID>BBB456</FT_ID></FTEMPLATE><FVALUE lang=\"eng\">blue</FVALUE><FVALUE lang=\"deu\">blau</FVALUE></FEATURE></FEATURE_GROUP>"
-                    + "</PRODUCT_FEATURES></PRODUCT></T_NEW_CATALOG></BMECAT>");
-                var eclass = new SeeEclassXmlInterface();
-                eclass.ImportMappings(mappings);
-                eclass.ImportXmlFile(bmecat);
-                Assert.Equal("red", eclass.MapOfEquipments["R-300"]["12000040"]);
-                Assert.Equal("blue", eclass.MapOfEquipments["R-300"]["12000050"]);
+                Assert.Equal("blue", equipment["12000050"]);
             }
         }
 
